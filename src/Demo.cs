@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class Demo : MonoBehaviour {
+
+	public bool doPay = false;
+
+	private void Start()
+	{
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// A single member, so its value is zero.
+/// </summary>
+public enum EffectType
+{
+    Upgrade,
+}
