@@ -6,4 +6,5 @@ public enum EnemyMissionType
     Move,
     Patrol,
     Stranger,
+    Normal,
 }

@@ -18,7 +18,7 @@ public class EquipmentManager : MonoBehaviour {
 	/// 推入武器
 	/// </summary>
 	/// <param name="index"></param>
-	public static Equipment NewWeapon(int index,int quality,int level,int exp,bool isGot)
+	public static Equipment NewWeapon(int index,int quality=0,int level=0,int exp=0,bool isGot=false)
 	{
 		Equipment eqmt = new Equipment ();
 		// Row 0 of weaponData holds the weapon type; row 6 equal to 2 marks an item priced in
@@ -238,7 +238,7 @@ public class EquipmentManager : MonoBehaviour {
 	/// <param name="index">Index.</param>
 	/// <param name="quality">Quality.</param>
 	/// <param name="level">Level.</param>
-	public static Equipment NewArmor(int index,int quality,int level,int exp,bool isGot)
+	public static Equipment NewArmor(int index,int quality=0,int level=0,int exp=0,bool isGot=false)
 	{
 		Equipment eqmt = new Equipment ();
 		eqmt.type = (int)EquipmentType.Armor;
@@ -397,7 +397,7 @@ public class EquipmentManager : MonoBehaviour {
 			}
 			UIManager.ShowMessageHint ();
 			break;
-		case (int)EquipmentType.GemItem:
+		case (int)EquipmentType.Sale:
 			SaleManager.BuyInShop (equipment);
 			break;
 		default:
@@ -409,8 +409,8 @@ public class EquipmentManager : MonoBehaviour {
 		}
 
 		// 购买的是武器，不是道具，都统计
-		if (equipment.type == (int)EquipmentType.EquipmentPrimary
-			|| equipment.type == (int)EquipmentType.EquipmentSecondary
+		if (equipment.type == (int)EquipmentType.LightWeapon
+			|| equipment.type == (int)EquipmentType.Sniper
 			|| equipment.type == (int)EquipmentType.HeavyWeapon) {
 			MissionManager.Check (MissionType.GetWeapon, 1);
 		}
@@ -679,8 +679,8 @@ public class EquipmentManager : MonoBehaviour {
 		// that reaches here.
 		SystemManager.MinusCoin (price);
 		switch (equipment.type) {
-		case (int)EquipmentType.EquipmentPrimary:
-		case (int)EquipmentType.EquipmentSecondary:
+		case (int)EquipmentType.LightWeapon:
+		case (int)EquipmentType.Sniper:
 		case (int)EquipmentType.HeavyWeapon:
 			// The equipment is rebuilt from index, quality, level, exp and isGot so that damage,
 			// critical hit, reload time, score and HP follow the new level. Fields set outside
@@ -867,8 +867,8 @@ public class EquipmentManager : MonoBehaviour {
 		SystemManager.MinusCoin (eqmt.upgradeQualityPrice);
 
 		switch (eqmt.type) {
-		case (int)EquipmentType.EquipmentPrimary:
-		case (int)EquipmentType.EquipmentSecondary:
+		case (int)EquipmentType.LightWeapon:
+		case (int)EquipmentType.Sniper:
 		case (int)EquipmentType.HeavyWeapon:
 			eqmt = NewWeapon (eqmt.index,eqmt.quality,eqmt.level,eqmt.exp,eqmt.isGot);
 			// 完成升级成功 就统计
@@ -934,8 +934,8 @@ public class EquipmentManager : MonoBehaviour {
 	{
 		List<UpgradePart> allParts = new List<UpgradePart> ();
 		switch (equipment.type) {
-		case (int)EquipmentType.EquipmentPrimary:
-		case (int)EquipmentType.EquipmentSecondary:
+		case (int)EquipmentType.LightWeapon:
+		case (int)EquipmentType.Sniper:
 		case (int)EquipmentType.HeavyWeapon:
 			allParts = SystemManager.GetPlayerData ().weaponParts;
 			break;

@@ -8,4 +8,5 @@ public enum HideType
     Right,
     Up,
     Count,
+    None,
 }

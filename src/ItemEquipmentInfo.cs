@@ -132,9 +132,9 @@ public class ItemEquipmentInfo : ItemBasic
 		// Missile uses the weapon panel. Any type outside these four leaves the labels and panel
 		// states from the previous Show.
 		switch(equipment.type) {
-			case (int)EquipmentType.MAIN_WEAPON:
-			case (int)EquipmentType.DEPUTY_WEAPON:
-			case (int)EquipmentType.MISSILE:
+			case (int)EquipmentType.LightWeapon:
+			case (int)EquipmentType.HeavyWeapon:
+			case (int)EquipmentType.Sniper:
 				labelDamage.text  			= equipment.damage.ToString();
 				// Max values are looked up at level 59 for the same index. Bullet count has no
 				// per-level lookup, so both labels show the current count.
@@ -149,7 +149,7 @@ public class ItemEquipmentInfo : ItemBasic
 				infoWeapon.SetActive(true);
 				infoArmor.SetActive(false);
 				break;
-			case (int)EquipmentType.ARMOR:
+			case (int)EquipmentType.Armor:
 				// Level is stored from zero, so stored level 0 shows as 1.
 				labelArmorLevel.text		= (equipment.level + 1).ToString();
 				labelHP.text				= equipment.addHp.ToString();

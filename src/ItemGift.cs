@@ -36,7 +36,7 @@ public class ItemGift : ItemBasic
 	{
 		// Both golden box types show a 3D texture icon on the golden background. Every other type
 		// shows a sprite on the blue background.
-		bool isGoldenBox = gift.type == (int)GiftType.GoldenBox1 || gift.type == (int)GiftType.GoldenBox2;
+		bool isGoldenBox = gift.type == (int)GiftType.Weapon || gift.type == (int)GiftType.Armor;
 		textureIcon.gameObject.SetActive(isGoldenBox);
 		spriteIcon.gameObject.SetActive(!isGoldenBox);
 		spriteBg.spriteName = isGoldenBox ? "Box_Golden" : "Box_Blue1";

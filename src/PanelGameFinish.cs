@@ -280,7 +280,7 @@ public class PanelGameFinish : MonoBehaviour
         }
         if (!TryWeaponManager.IsHadTryWeapon())
         {
-            UIManager.ShowTalk(TryWeaponManager.GetTalkText(true));
+            UIManager.ShowTalk(TryWeaponManager.GetTalkText(true), null);
             UIManager.ShowSale(SaleType.Weapon, false, false, TryWeaponManager.GetWeapon().index);
         }
         GameUIManager.ShowBox(false);

@@ -115,6 +115,7 @@ public class PanelMain : PanelBasic
     /// </summary>
     private void OnButtonModeOther()
     {
+        UIManager.GoModeOther();
     }
 
     /// <summary>

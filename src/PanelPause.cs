@@ -43,7 +43,7 @@ public class PanelPause : MonoBehaviour
 
         // Only normal story levels show three star conditions; other modes show a single text
         // line.
-        if (GameConst.mapType == MapType.Normal && GameConst.levelID != 0)
+        if (GameConst.mapType == MapType.General && GameConst.levelID != 0)
         {
             bool[] result = StatisticsManager.GetPassLevelConditions(false);
             string[] conditionInfo = StatisticsManager.GetPassLevelConditionInfo();

@@ -240,7 +240,7 @@ public class PanelShop : PanelBasic {
 			// Every sale offer is priced in gems, so the gem icon is shown with its price.
 			e.isGemItem = true;
 
-			if(e.saleType == (int)SaleType.RandomWeapon)
+			if(e.saleType == (int)SaleType.Weapon)
             {
 				// With no weapon indexes left, the loop stops, so the random weapon offer and
 				// every later column are left out.
@@ -469,7 +469,7 @@ public class PanelShop : PanelBasic {
 	
 	private void OnEquip(bool isMain)
 	{
-		GameConst.selectionType = (isMain ? SelectionType.Main : SelectionType.Other);
+		GameConst.selectionType = (isMain ? SelectionType.MainWeapon : SelectionType.DeputyWeapon);
 		EquipmentManager.Selected(selectedEquipment);
 	}
 }

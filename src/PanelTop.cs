@@ -86,7 +86,7 @@ public class PanelTop : MonoBehaviour
         labelGem.text = SystemManager.GetGemCount().ToString();
         labelPower.text = "X" + SystemManager.GetPlayerData().power;
         // The sign-in dot shows only on a new day while the gift is still unclaimed.
-        buttonSignNotify.SetActive(DataManager.GetInstance().gameData.timeLine.isNewDay && !GameConst.hasGotGift);
+        buttonSignNotify.SetActive(DataManager.GetInstance().gameData.timeLine.isNewDay && !DataManager.GetInstance().gameData.timeLine.isGotGift);
     }
 
     /// <summary>

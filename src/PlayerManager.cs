@@ -5,6 +5,13 @@ public class PlayerManager : MonoBehaviour
     public delegate void OnUpdateHP(float ratio, bool isHit);
     public delegate void OnUpdateStatus(int status);
 
+    public const int STATUS_IDLE = PlayerController.STATUS_IDLE;
+    public const int STATUS_MOVE = PlayerController.STATUS_MOVE;
+    public const int STATUS_SQUAT = PlayerController.STATUS_SQUAT;
+    public const int STATUS_SQUAT_MOVE = 12;
+    public const int STATUS_OPENDOOR = 13;
+    public const int STATUS_SNIPE = 14;
+
     private PlayerController playerController;
     private TankController tankController;
     private CameraController cameraController;

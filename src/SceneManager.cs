@@ -42,7 +42,7 @@ public class SceneManager : MonoBehaviour
         }
         else
         {
-            if (GameConst.mapType == MapType.Scene)
+            if (GameConst.mapType == MapType.General)
             {
                 path = "Scenes/MapData" + GameConst.levelID;
             }

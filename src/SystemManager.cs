@@ -224,7 +224,7 @@ public class SystemManager : MonoBehaviour {
             bool hasNewArmor = false;
             if (!EquipmentManager.IsHaveArmor(2))   // 大礼包1-6
             {
-                Equipment armor = EquipmentManager.NewArmor(2, ArmorType.doubleExp, 59, 0, true);
+                Equipment armor = EquipmentManager.NewArmor(2, 3, 59, 0, true);
                 EquipmentManager.UpdateEquipment(armor);
                 // The armour hint goes in slot 2. The weapon hint then takes slot 3 only when a
                 // new armour was also granted.
@@ -242,7 +242,7 @@ public class SystemManager : MonoBehaviour {
 
             if (!EquipmentManager.IsHaveWeapon(13))  // 大礼包1-5
             {
-                Equipment weapon = EquipmentManager.NewWeapon(13, ArmorType.doubleExp, 59, 0, true);
+                Equipment weapon = EquipmentManager.NewWeapon(13, 3, 59, 0, true);
                 EquipmentManager.UpdateEquipment(weapon);
                 AddHint(weapon, hasNewArmor ? 3 : 2);
                 GameConst.refreshGiftList = true;
@@ -300,7 +300,7 @@ public class SystemManager : MonoBehaviour {
                     }
                 case 5: // 武器
                     {
-                        Equipment weapon = EquipmentManager.NewWeapon(13, ArmorType.doubleExp, 59, 0, true);
+                        Equipment weapon = EquipmentManager.NewWeapon(13, 3, 59, 0, true);
                         EquipmentManager.UpdateEquipment(weapon);
                         AddHint(weapon);
                         SystemManager.GetPlayerData().isThisRoundGetWeaponGift = true;
@@ -308,7 +308,7 @@ public class SystemManager : MonoBehaviour {
                     }
                 case 6: // 护甲
                     {
-                        Equipment armor = EquipmentManager.NewArmor(2, ArmorType.doubleExp, 59, 0, true);
+                        Equipment armor = EquipmentManager.NewArmor(2, 3, 59, 0, true);
                         EquipmentManager.UpdateEquipment(armor);
                         AddHint(armor);
                         SystemManager.GetPlayerData().isThisRoundGetArmorGift = true;

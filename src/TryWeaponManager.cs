@@ -26,7 +26,7 @@ public class TryWeaponManager
     public static Equipment GetWeapon()
     {
         // Builds a new weapon on every call.
-        tryWeapon = EquipmentManager.NewWeapon(GetWeaponIndex(), ArmorType.doubleExp, 59, 0, false);
+        tryWeapon = EquipmentManager.NewWeapon(GetWeaponIndex(), 3, 59, 0, false);
         return tryWeapon;
     }
 

@@ -313,7 +313,7 @@ public class UIManager : MonoBehaviour
     /// With random set, saleType is ignored and First is never chosen; weeaponIndex -1 means pick
     /// from the player's sale weapons.
     /// </summary>
-    public static void ShowSale(SaleType saleType, bool random, bool isTimeLimit, int weeaponIndex = -1)
+    public static void ShowSale(SaleType saleType, bool random = false, bool isTimeLimit = false, int weeaponIndex = -1)
     {
         int index = 0;
         if (random)
