@@ -1,0 +1,36 @@
+using UnityEngine;
+
+/// <summary>
+/// Asks a new player for the name shown in the endless ranks, saves it and goes on to the ranks.
+/// </summary>
+public class PopupRegister : PanelBasic
+{
+    private UIInput inputName;
+
+    public override void DoInit()
+    {
+        inputName = GameTools.GetComponent<UIInput>(gameObject, "Input_Name");
+
+        GameTools.SetButton(gameObject, "Button_OK", OnButtonOK);
+        GameTools.SetButton(gameObject, "Button_Close", OnButtonClose);
+    }
+
+    private void OnButtonOK()
+    {
+        string name = inputName.value;
+        if (string.IsNullOrEmpty(name))
+        {
+            UIManager.ShowMessageFly("请输入昵称");
+            return;
+        }
+        SystemManager.GetPlayerData().name = name;
+        SystemManager.UpdatePlayerData();
+        Close();
+        UIManager.GetInstance().ShowPanel("Panel_Rank");
+    }
+
+    private void OnButtonClose()
+    {
+        Close();
+    }
+}

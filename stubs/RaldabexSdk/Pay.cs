@@ -1,0 +1,55 @@
+// Stand-in for the carrier-billing SDK's Java class com.raldabex.op.Pay: every payment answers unpaid.
+using UnityEngine;
+
+namespace RaldabexSdk
+{
+    [JavaClass("com.raldabex.op.Pay")]
+    public class Pay
+    {
+        public const string OP_ID = "10005439";
+
+        /// <summary>
+        /// Only a test sets this, to have payments answer paid.
+        /// </summary>
+        public static bool answerPaid;
+
+        /// <summary>
+        /// The SDK reports the result through UnitySendMessage: "0" is paid, any other code is not
+        /// ("1": the payment did not go through).
+        /// </summary>
+        public void onPay(MainActivity activity, string apiCode, string price, string amount, string name,
+            string number, string desc, string other)
+        {
+            Debug.Log("Pay request " + apiCode + ": " + name + " x" + number + ", " + price + " fen");
+            GameObject observer = GameObject.Find("RaldabexPayObserver");
+            if (observer != null)
+            {
+                observer.SendMessage("OnPayFinish", answerPaid ? "0" : "1");
+            }
+        }
+
+        public bool isEnableMusic(MainActivity activity)
+        {
+            return true;
+        }
+
+        public string getOpId(MainActivity activity)
+        {
+            return OP_ID;
+        }
+
+        public bool hasMoreGames(MainActivity activity)
+        {
+            return false;
+        }
+
+        public void viewMoreGames(MainActivity activity)
+        {
+        }
+
+        public void onExit(MainActivity activity)
+        {
+            Application.Quit();
+        }
+    }
+}

@@ -1,0 +1,38 @@
+// Stand-in for the carrier-billing SDK's Java class com.raldabex.pay.RaldabexConfig: the SDK's
+// settings; its free mode stays off whatever the game asks.
+using UnityEngine;
+
+namespace RaldabexSdk
+{
+    [JavaClass("com.raldabex.pay.RaldabexConfig")]
+    public class RaldabexConfig
+    {
+        public MainActivity activity;
+        public bool openUI;
+        public bool openCrack;
+
+        public void initConfig(MainActivity activity)
+        {
+            this.activity = activity;
+        }
+
+        public void setOpenDefault(bool openUI, bool openCrack)
+        {
+            this.openUI = openUI;
+            this.openCrack = openCrack;
+        }
+
+        public bool isOpenUI()
+        {
+            return openUI;
+        }
+
+        /// <summary>
+        /// Never opens paid goods for free.
+        /// </summary>
+        public bool isOpenCrack()
+        {
+            return false;
+        }
+    }
+}

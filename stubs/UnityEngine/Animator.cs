@@ -1,0 +1,62 @@
+// Stand-in for the Unity engine (UnityEngine.Animator, Animation): plain headless version for running the game's scripts.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    // No clips: the animator keeps its parameters.
+    public class Animator : Behaviour
+    {
+        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
+        readonly Dictionary<string, int> ints = new Dictionary<string, int>();
+        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+
+        public float speed = 1f;
+        public bool applyRootMotion;
+
+        public void SetFloat(string name, float value) { floats[name] = value; }
+        public void SetInteger(string name, int value) { ints[name] = value; }
+        public void SetBool(string name, bool value) { bools[name] = value; }
+        public void SetTrigger(string name) { bools[name] = true; }
+        public void ResetTrigger(string name) { bools[name] = false; }
+
+        public float GetFloat(string name)
+        {
+            float v;
+            return floats.TryGetValue(name, out v) ? v : 0f;
+        }
+
+        public int GetInteger(string name)
+        {
+            int v;
+            return ints.TryGetValue(name, out v) ? v : 0;
+        }
+
+        public bool GetBool(string name)
+        {
+            bool v;
+            return bools.TryGetValue(name, out v) && v;
+        }
+
+        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
+        {
+        }
+    }
+
+    public class Animation : Behaviour
+    {
+        public AnimationClip clip;
+        public bool playAutomatically = true;
+
+        public bool isPlaying { get { return false; } }
+
+        public bool Play() { return clip != null; }
+        public bool Play(string animation) { return false; }
+        public bool IsPlaying(string name) { return false; }
+        public void Stop() { }
+    }
+
+    public class AnimationClip : Object
+    {
+        public float length { get { return 0f; } }
+    }
+}

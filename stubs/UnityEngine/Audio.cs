@@ -1,0 +1,51 @@
+// Stand-in for the Unity engine (UnityEngine.AudioSource, AudioClip, AudioListener): plain headless version for running the game's scripts.
+namespace UnityEngine
+{
+    // No sound: the source keeps its clip, settings and play state.
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public float volume = 1f;
+        public float pitch = 1f;
+        public bool loop;
+        public bool mute;
+        public bool playOnAwake = true;
+        bool playing;
+
+        public bool isPlaying { get { return playing; } }
+
+        public void Play()
+        {
+            playing = clip != null;
+        }
+
+        public void Stop()
+        {
+            playing = false;
+        }
+
+        public void Pause()
+        {
+            playing = false;
+        }
+
+        public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
+        {
+        }
+
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
+        {
+        }
+    }
+
+    public class AudioClip : Object
+    {
+        public float length { get { return 0f; } }
+    }
+
+    public class AudioListener : Behaviour
+    {
+        public static float volume = 1f;
+        public static bool pause;
+    }
+}

@@ -1,0 +1,257 @@
+// Stand-in for the Unity engine (UnityEngine.Collider, BoxCollider, SphereCollider, Rigidbody): plain headless version for running the game's scripts.
+using System;
+
+namespace UnityEngine
+{
+    public enum ForceMode
+    {
+        Force = 0,
+        Impulse = 1,
+        VelocityChange = 2,
+        Acceleration = 5
+    }
+
+    public class Collider : Component
+    {
+        public bool enabled = true;
+        public bool isTrigger;
+
+        public Rigidbody attachedRigidbody
+        {
+            get
+            {
+                for (Transform t = transform; t != null; t = t.parent)
+                {
+                    Rigidbody body = t.gameObject.GetComponent<Rigidbody>();
+                    if (body != null)
+                    {
+                        return body;
+                    }
+                }
+                return null;
+            }
+        }
+
+        public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+        {
+            hitInfo = default(RaycastHit);
+            float distance;
+            Vector3 normal;
+            if (!Hit(ray, out distance, out normal) || distance > maxDistance)
+            {
+                return false;
+            }
+            hitInfo = new RaycastHit { point = ray.GetPoint(distance), normal = normal, distance = distance, collider = this };
+            return true;
+        }
+
+        // Entry distance along the ray (a ray starting inside does not hit), and the surface normal.
+        internal virtual bool Hit(Ray ray, out float distance, out Vector3 normal)
+        {
+            distance = 0f;
+            normal = Vector3.zero;
+            return false;
+        }
+
+        // World axis-aligned box around the collider.
+        internal virtual void Box(out Vector3 min, out Vector3 max)
+        {
+            min = max = transform.position;
+        }
+
+        internal bool Overlaps(Collider other)
+        {
+            SphereCollider sa = this as SphereCollider, sb = other as SphereCollider;
+            if (sa != null && sb != null)
+            {
+                return Vector3.Distance(sa.WorldCenter, sb.WorldCenter) <= sa.WorldRadius + sb.WorldRadius;
+            }
+            Vector3 minA, maxA, minB, maxB;
+            other.Box(out minB, out maxB);
+            if (sa != null || sb != null)
+            {
+                SphereCollider s = sa ?? sb;
+                if (s == sb)
+                {
+                    Box(out minB, out maxB);
+                }
+                Vector3 c = s.WorldCenter;
+                Vector3 closest = Vector3.Min(Vector3.Max(c, minB), maxB);
+                return Vector3.Distance(c, closest) <= s.WorldRadius;
+            }
+            Box(out minA, out maxA);
+            return minA.x <= maxB.x && maxA.x >= minB.x && minA.y <= maxB.y && maxA.y >= minB.y && minA.z <= maxB.z && maxA.z >= minB.z;
+        }
+    }
+
+    public class BoxCollider : Collider
+    {
+        public Vector3 center;
+        public Vector3 size = Vector3.one;
+
+        // Slab test in the collider's own space, so rotation and scale count.
+        internal override bool Hit(Ray ray, out float distance, out Vector3 normal)
+        {
+            distance = 0f;
+            normal = Vector3.zero;
+            Vector3 o = transform.InverseTransformPoint(ray.origin);
+            Vector3 d = transform.InverseTransformPoint(ray.origin + ray.direction) - o;
+            Vector3 min = center - size * 0.5f, max = center + size * 0.5f;
+            float enter = float.NegativeInfinity, exit = float.PositiveInfinity;
+            int axis = -1;
+            for (int i = 0; i < 3; i++)
+            {
+                if (Math.Abs(d[i]) < 1e-9f)
+                {
+                    if (o[i] < min[i] || o[i] > max[i])
+                    {
+                        return false;
+                    }
+                    continue;
+                }
+                float t1 = (min[i] - o[i]) / d[i], t2 = (max[i] - o[i]) / d[i];
+                if (Math.Min(t1, t2) > enter)
+                {
+                    enter = Math.Min(t1, t2);
+                    axis = i;
+                }
+                exit = Math.Min(exit, Math.Max(t1, t2));
+            }
+            if (axis < 0 || enter > exit || enter < 0f)
+            {
+                return false;
+            }
+            Vector3 n = Vector3.zero;
+            n[axis] = d[axis] > 0f ? -1f : 1f;
+            distance = enter;
+            normal = transform.TransformDirection(n).normalized;
+            return true;
+        }
+
+        internal override void Box(out Vector3 min, out Vector3 max)
+        {
+            min = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue);
+            max = -min;
+            for (int i = 0; i < 8; i++)
+            {
+                Vector3 corner = center + Vector3.Scale(size * 0.5f, new Vector3((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1));
+                Vector3 p = transform.TransformPoint(corner);
+                min = Vector3.Min(min, p);
+                max = Vector3.Max(max, p);
+            }
+        }
+    }
+
+    public class SphereCollider : Collider
+    {
+        public Vector3 center;
+        public float radius = 0.5f;
+
+        internal Vector3 WorldCenter { get { return transform.TransformPoint(center); } }
+
+        internal float WorldRadius
+        {
+            get
+            {
+                Vector3 s = transform.lossyScale;
+                return radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
+            }
+        }
+
+        internal override bool Hit(Ray ray, out float distance, out Vector3 normal)
+        {
+            distance = 0f;
+            normal = Vector3.zero;
+            Vector3 c = WorldCenter;
+            float r = WorldRadius;
+            Vector3 oc = ray.origin - c;
+            float b = Vector3.Dot(oc, ray.direction);
+            float disc = b * b - (oc.sqrMagnitude - r * r);
+            if (disc < 0f)
+            {
+                return false;
+            }
+            distance = -b - (float)Math.Sqrt(disc);
+            if (distance < 0f)
+            {
+                return false;
+            }
+            normal = (ray.GetPoint(distance) - c).normalized;
+            return true;
+        }
+
+        internal override void Box(out Vector3 min, out Vector3 max)
+        {
+            float r = WorldRadius;
+            min = WorldCenter - new Vector3(r, r, r);
+            max = WorldCenter + new Vector3(r, r, r);
+        }
+    }
+
+    public class Rigidbody : Component
+    {
+        public float mass = 1f;
+        public float drag;
+        public bool useGravity = true;
+        public bool isKinematic;
+        public bool freezeRotation;
+        public Vector3 velocity;
+        public Vector3 angularVelocity;
+        Vector3 pending;
+
+        public Vector3 position
+        {
+            get { return transform.position; }
+            set { transform.position = value; }
+        }
+
+        public Quaternion rotation
+        {
+            get { return transform.rotation; }
+            set { transform.rotation = value; }
+        }
+
+        // Applied at the next physics step, as in Unity.
+        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
+        {
+            switch (mode)
+            {
+                case ForceMode.Force:
+                    pending += force / mass * Time.fixedDeltaTime;
+                    break;
+                case ForceMode.Acceleration:
+                    pending += force * Time.fixedDeltaTime;
+                    break;
+                case ForceMode.Impulse:
+                    pending += force / mass;
+                    break;
+                default:
+                    pending += force;
+                    break;
+            }
+        }
+
+        public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force)
+        {
+            AddForce(new Vector3(x, y, z), mode);
+        }
+
+        public void MovePosition(Vector3 position)
+        {
+            transform.position = position;
+        }
+
+        internal void Step(float dt)
+        {
+            if (isKinematic)
+            {
+                pending = Vector3.zero;
+                return;
+            }
+            velocity += pending + (useGravity ? Physics.gravity * dt : Vector3.zero);
+            pending = Vector3.zero;
+            velocity *= Math.Max(0f, 1f - drag * dt);
+            transform.position += velocity * dt;
+        }
+    }
+}

@@ -1,0 +1,74 @@
+// Stand-in for the Unity engine (UnityEngine.NavMeshAgent): plain headless version for running the game's scripts.
+namespace UnityEngine
+{
+    // No navigation mesh: the agent walks straight to its destination at its speed, facing its way.
+    public class NavMeshAgent : Behaviour
+    {
+        public float speed = 3.5f;
+        public float angularSpeed = 120f;
+        public float acceleration = 8f;
+        public float stoppingDistance;
+        public bool updatePosition = true;
+        public bool updateRotation = true;
+        public bool isStopped;
+        Vector3 target;
+        bool hasTarget;
+
+        public Vector3 destination
+        {
+            get { return hasTarget ? target : transform.position; }
+            set
+            {
+                target = value;
+                hasTarget = true;
+            }
+        }
+
+        public bool hasPath { get { return hasTarget; } }
+        public bool pathPending { get { return false; } }
+        public float remainingDistance { get { return hasTarget ? Vector3.Distance(transform.position, target) : 0f; } }
+        public Vector3 velocity { get; private set; }
+
+        public bool SetDestination(Vector3 target)
+        {
+            destination = target;
+            return true;
+        }
+
+        public void Stop() { isStopped = true; }
+        public void Resume() { isStopped = false; }
+
+        public void ResetPath()
+        {
+            hasTarget = false;
+        }
+
+        public bool Warp(Vector3 position)
+        {
+            transform.position = position;
+            return true;
+        }
+
+        internal override void EngineUpdate()
+        {
+            velocity = Vector3.zero;
+            if (!hasTarget || isStopped || !updatePosition)
+            {
+                return;
+            }
+            Vector3 to = target - transform.position;
+            float step = speed * Time.deltaTime;
+            if (to.magnitude <= stoppingDistance)
+            {
+                return;
+            }
+            velocity = to.normalized * speed;
+            transform.position = Vector3.MoveTowards(transform.position, target, step);
+            Vector3 flat = new Vector3(to.x, 0f, to.z);
+            if (updateRotation && flat.sqrMagnitude > 1e-6f)
+            {
+                transform.rotation = Quaternion.LookRotation(flat);
+            }
+        }
+    }
+}

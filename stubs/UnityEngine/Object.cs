@@ -1,0 +1,171 @@
+// Stand-in for the Unity engine (UnityEngine.Object): plain headless version for running the game's scripts.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum HideFlags
+    {
+        None = 0,
+        HideInHierarchy = 1,
+        HideInInspector = 2,
+        DontSaveInEditor = 4,
+        NotEditable = 8,
+        DontSaveInBuild = 16,
+        DontUnloadUnusedAsset = 32,
+        DontSave = 52,
+        HideAndDontSave = 61
+    }
+
+    public class Object
+    {
+        static int lastId;
+
+        internal int id = ++lastId;
+        internal bool destroyed;
+        string objectName = "";
+
+        public virtual string name
+        {
+            get { return objectName; }
+            set { objectName = value; }
+        }
+
+        public HideFlags hideFlags { get; set; }
+
+        public int GetInstanceID()
+        {
+            return id;
+        }
+
+        internal static bool Alive(Object o)
+        {
+            return (object)o != null && !o.destroyed;
+        }
+
+        internal Object CloneRaw()
+        {
+            Object o = (Object)MemberwiseClone();
+            o.id = ++lastId;
+            return o;
+        }
+
+        public static bool operator ==(Object a, Object b)
+        {
+            if ((object)a == null || (object)b == null)
+            {
+                return !Alive(a) && !Alive(b);
+            }
+            return ReferenceEquals(a, b);
+        }
+
+        public static bool operator !=(Object a, Object b)
+        {
+            return !(a == b);
+        }
+
+        public static implicit operator bool(Object o)
+        {
+            return Alive(o);
+        }
+
+        public override bool Equals(object other)
+        {
+            return other == null ? !Alive(this) : ReferenceEquals(this, other);
+        }
+
+        public override int GetHashCode()
+        {
+            return id;
+        }
+
+        public override string ToString()
+        {
+            return name + " (" + GetType().FullName + ")";
+        }
+
+        public static void Destroy(Object obj)
+        {
+            Engine.ScheduleDestroy(obj, 0f);
+        }
+
+        public static void Destroy(Object obj, float t)
+        {
+            Engine.ScheduleDestroy(obj, t);
+        }
+
+        public static void DestroyImmediate(Object obj)
+        {
+            Engine.DestroyNow(obj);
+        }
+
+        public static void DestroyObject(Object obj)
+        {
+            Engine.ScheduleDestroy(obj, 0f);
+        }
+
+        public static Object Instantiate(Object original)
+        {
+            return Engine.Instantiate(original, null, null);
+        }
+
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+        {
+            return Engine.Instantiate(original, position, rotation);
+        }
+
+        public static T Instantiate<T>(T original) where T : Object
+        {
+            return (T)Engine.Instantiate(original, null, null);
+        }
+
+        public static void DontDestroyOnLoad(Object target)
+        {
+            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
+            if (go != null)
+            {
+                go.transform.root.gameObject.keep = true;
+            }
+        }
+
+        public static Object FindObjectOfType(Type type)
+        {
+            Object[] all = FindObjectsOfType(type);
+            return all.Length > 0 ? all[0] : null;
+        }
+
+        public static T FindObjectOfType<T>() where T : Object
+        {
+            return (T)FindObjectOfType(typeof(T));
+        }
+
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            List<Object> found = new List<Object>();
+            foreach (GameObject go in Engine.SceneObjects())
+            {
+                if (!go.activeInHierarchy)
+                {
+                    continue;
+                }
+                if (type.IsInstanceOfType(go))
+                {
+                    found.Add(go);
+                }
+                foreach (Component c in go.components)
+                {
+                    if (type.IsInstanceOfType(c))
+                    {
+                        found.Add(c);
+                    }
+                }
+            }
+            return found.ToArray();
+        }
+
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            return Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o);
+        }
+    }
+}

@@ -1,0 +1,54 @@
+using System;
+using System.IO;
+using System.Text;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Drives the game through the host's start, as a user types at it.
+/// </summary>
+public static class Play
+{
+    /// <summary>
+    /// Starts the game on the given save folder, or on a new empty one, and returns the folder.
+    /// </summary>
+    public static string Boot(string saveFolder = null)
+    {
+        saveFolder ??= Path.Combine(Path.GetTempPath(), "sniper-test-" + Guid.NewGuid().ToString("N"));
+        Environment.SetEnvironmentVariable("GAME_DATA_PATH", saveFolder);
+        GameHost.Boot();
+        return saveFolder;
+    }
+
+    /// <summary>
+    /// A profile past the guide (step 43), started again and tapped through to the main menu.
+    /// </summary>
+    public static string ToMainMenu()
+    {
+        string saveFolder = Boot();
+        SystemManager.GetPlayerData().guideStep = 43;
+        DataManager.SaveData();
+        Boot(saveFolder);
+        Do("wait 3", "click Button_Any", "wait 1");
+        return saveFolder;
+    }
+
+    /// <summary>
+    /// Runs typed commands and returns what they print.
+    /// </summary>
+    public static string Do(params string[] commands)
+    {
+        StringBuilder output = new StringBuilder();
+        foreach (string command in commands)
+        {
+            output.Append(GameHost.Execute(command));
+        }
+        return output.ToString();
+    }
+
+    public static string Screen()
+    {
+        return GameHost.PrintScreen();
+    }
+}
