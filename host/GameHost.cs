@@ -57,7 +57,7 @@ public static class GameHost
             case "click":
                 if ((target = Find(arg)) == null)
                 {
-                    return "no such object: " + arg;
+                    return "no such object: " + arg + "\n";
                 }
                 UICamera.Notify(target, "OnPress", true);
                 UICamera.Notify(target, "OnPress", false);
@@ -67,7 +67,7 @@ public static class GameHost
             case "release":
                 if ((target = Find(arg)) == null)
                 {
-                    return "no such object: " + arg;
+                    return "no such object: " + arg + "\n";
                 }
                 UICamera.Notify(target, "OnPress", words[0] == "press");
                 break;
@@ -95,7 +95,7 @@ public static class GameHost
                 EngineHost.quit = true;
                 return "";
             default:
-                return "unknown command: " + words[0];
+                return "unknown command: " + words[0] + "\n";
         }
         EngineHost.Run(COMMAND_FRAMES_TIME);
         return "";
@@ -172,6 +172,14 @@ public static class GameHost
         else if (sprite != null && sprite.enabled)
         {
             text.Append(PathOf(t)).Append(": [").Append(sprite.spriteName).Append(']').Append('\n');
+        }
+        else if (t.GetComponent<UIToggle>() != null)
+        {
+            text.Append(PathOf(t)).Append(": (toggle ").Append(t.GetComponent<UIToggle>().value ? "on" : "off").Append(")\n");
+        }
+        else if (t.GetComponent<UISlider>() != null)
+        {
+            text.Append(PathOf(t)).Append(": (slider ").Append(t.GetComponent<UISlider>().value.ToString("0.00")).Append(")\n");
         }
         else if (t.GetComponent<UIButton>() != null)
         {

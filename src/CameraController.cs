@@ -57,10 +57,11 @@ public class CameraController : MonoBehaviour
         markTime = Time.time;
         markPosition = basePosition;
 
-        // Going into cover puts the guns and the scope away at once.
+        // Going into cover puts the guns, the scope and the aiming sight away at once.
         if (isSquat)
         {
             GameUIManager.GetPanelGame().ShowScope(false);
+            GameUIManager.GetPanelGame().ShowFrontSight(false);
             PlayerController.GetInstance().SetGunsActive(false);
         }
     }

@@ -249,7 +249,6 @@ public static class GameConst
     public static bool isMissionShoot;
     public static bool isInvincible;
     public static bool isUpdateMap;
-    public static bool hasGotGift;
     public static bool refreshGiftList;
     public static int waveIndex;
     public static int WaveCount;

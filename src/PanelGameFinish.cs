@@ -360,6 +360,8 @@ public class PanelGameFinish : MonoBehaviour
     private void BackMain()
     {
         GameTools.GamePause(false);
+        UIManager.ShowUI(true);
+        ShowModelManager.ShowModels(true);
         SystemManager.LoadScene("Main", true);
     }
 

@@ -96,10 +96,11 @@ public class PlayerController : MonoBehaviour
 
     void Start()
     {
-        // Map types not listed leave destinationPoint null, but the lines below need it.
         switch (GameConst.mapType) {
             case MapType.General:
+            case MapType.Try:
             case MapType.Sniper:
+            case MapType.Elite:
                 for (int i = 0; i < EnemyManager.GetInstance().playerPoints.Count; i++)
                 {
                     // Starts at the first point that is not a hiding spot; moveIndex tracks it for

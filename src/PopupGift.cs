@@ -49,8 +49,6 @@ public class PopupGift : PanelBasic
 
     private void OnButtonGet()
     {
-        // Set before granting, so the top bar's refresh during GetGift already hides the sign dot.
-        GameConst.hasGotGift = true;
         // Every gift carries today's position in the week.
         SystemManager.GetGift(gifts[gifts[0].today], false);
         Close();

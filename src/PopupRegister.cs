@@ -17,13 +17,7 @@ public class PopupRegister : PanelBasic
 
     private void OnButtonOK()
     {
-        string name = inputName.value;
-        if (string.IsNullOrEmpty(name))
-        {
-            UIManager.ShowMessageFly("请输入昵称");
-            return;
-        }
-        SystemManager.GetPlayerData().name = name;
+        SystemManager.GetPlayerData().name = inputName.value;
         SystemManager.UpdatePlayerData();
         Close();
         UIManager.GetInstance().ShowPanel("Panel_Rank");

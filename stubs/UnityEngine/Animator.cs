@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.Animator, Animation): plain headless version for running the game's scripts.
+// Stand-in for the Unity engine (UnityEngine.Animator): plain headless version for running the game's scripts.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -11,7 +11,6 @@ namespace UnityEngine
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
         public float speed = 1f;
-        public bool applyRootMotion;
 
         public void SetFloat(string name, float value) { floats[name] = value; }
         public void SetInteger(string name, int value) { ints[name] = value; }
@@ -40,23 +39,5 @@ namespace UnityEngine
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
         {
         }
-    }
-
-    public class Animation : Behaviour
-    {
-        public AnimationClip clip;
-        public bool playAutomatically = true;
-
-        public bool isPlaying { get { return false; } }
-
-        public bool Play() { return clip != null; }
-        public bool Play(string animation) { return false; }
-        public bool IsPlaying(string name) { return false; }
-        public void Stop() { }
-    }
-
-    public class AnimationClip : Object
-    {
-        public float length { get { return 0f; } }
     }
 }

@@ -24,13 +24,8 @@ namespace UnityEngine
         static AsyncOperation pendingAsync;
 
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-        public static bool isEditor { get { return false; } }
-        public static bool isPlaying { get { return true; } }
         public static string loadedLevelName { get; private set; } = "";
         public static int loadedLevel { get; private set; } = -1;
-        public static bool isLoadingLevel { get { return pendingLoad != null || pendingAsync != null; } }
-        public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
 
         // The folder named by GAME_DATA_PATH, or "savedata" under the current directory.
         public static string persistentDataPath
@@ -47,17 +42,10 @@ namespace UnityEngine
             }
         }
 
-        // Loaded at the end of the current frame (at once when no frame runs).
+        // Loaded at the end of the current frame (called between frames: as the next frame starts).
         public static void LoadLevel(string name)
         {
-            if (Engine.inFrame)
-            {
-                pendingLoad = name;
-            }
-            else
-            {
-                Load(name);
-            }
+            pendingLoad = name;
         }
 
         // Loaded at the start of the next frame; the operation is done from then on.
@@ -89,7 +77,7 @@ namespace UnityEngine
             }
         }
 
-        static void Load(string name)
+        internal static void Load(string name)
         {
             int index = scenes.FindIndex(s => s.name == name);
             if (index < 0)
@@ -144,7 +132,6 @@ namespace UnityEngine
     {
         public static int width { get { return 1280; } }
         public static int height { get { return 720; } }
-        public static float dpi { get { return 320f; } }
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
     }
 
@@ -157,8 +144,6 @@ namespace UnityEngine
     public static class SystemInfo
     {
         public static bool supportsImageEffects { get { return true; } }
-        public static bool supportsRenderTextures { get { return true; } }
-        public static string deviceUniqueIdentifier { get { return "headless"; } }
     }
 
     public static class RenderSettings

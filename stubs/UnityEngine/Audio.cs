@@ -6,10 +6,7 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f;
-        public float pitch = 1f;
         public bool loop;
-        public bool mute;
-        public bool playOnAwake = true;
         bool playing;
 
         public bool isPlaying { get { return playing; } }
@@ -24,28 +21,17 @@ namespace UnityEngine
             playing = false;
         }
 
-        public void Pause()
-        {
-            playing = false;
-        }
-
         public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
-        {
-        }
-
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
         {
         }
     }
 
     public class AudioClip : Object
     {
-        public float length { get { return 0f; } }
     }
 
     public class AudioListener : Behaviour
     {
         public static float volume = 1f;
-        public static bool pause;
     }
 }

@@ -12,9 +12,6 @@ namespace UnityEngine
         public float depth;
         public bool orthographic;
         public float orthographicSize = 5f;
-        public int cullingMask = -1;
-        public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
-        public RenderTexture targetTexture;
 
         public static Camera main
         {
@@ -35,14 +32,9 @@ namespace UnityEngine
         // Set only while a camera renders, which never happens headless.
         public static Camera current { get { return null; } }
 
-        public static Camera[] allCameras
-        {
-            get { return Array.FindAll(FindObjectsOfType<Camera>(), c => c.isActiveAndEnabled); }
-        }
-
         public float aspect { get { return (float)pixelWidth / pixelHeight; } }
-        public int pixelWidth { get { return targetTexture != null ? targetTexture.width : Screen.width; } }
-        public int pixelHeight { get { return targetTexture != null ? targetTexture.height : Screen.height; } }
+        public int pixelWidth { get { return Screen.width; } }
+        public int pixelHeight { get { return Screen.height; } }
 
         // Half sizes of the view at distance 1 (perspective) or of the whole view (orthographic).
         Vector2 Extent(float z)
@@ -75,10 +67,6 @@ namespace UnityEngine
             Vector3 near = ViewportToWorldPoint(new Vector3(v.x, v.y, nearClipPlane));
             Vector3 dir = orthographic ? transform.forward : near - transform.position;
             return new Ray(near, dir);
-        }
-
-        public void Render()
-        {
         }
     }
 }

@@ -191,25 +191,11 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public float mass = 1f;
-        public float drag;
         public bool useGravity = true;
         public bool isKinematic;
         public bool freezeRotation;
         public Vector3 velocity;
-        public Vector3 angularVelocity;
         Vector3 pending;
-
-        public Vector3 position
-        {
-            get { return transform.position; }
-            set { transform.position = value; }
-        }
-
-        public Quaternion rotation
-        {
-            get { return transform.rotation; }
-            set { transform.rotation = value; }
-        }
 
         // Applied at the next physics step, as in Unity.
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
@@ -231,16 +217,6 @@ namespace UnityEngine
             }
         }
 
-        public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force)
-        {
-            AddForce(new Vector3(x, y, z), mode);
-        }
-
-        public void MovePosition(Vector3 position)
-        {
-            transform.position = position;
-        }
-
         internal void Step(float dt)
         {
             if (isKinematic)
@@ -250,7 +226,6 @@ namespace UnityEngine
             }
             velocity += pending + (useGravity ? Physics.gravity * dt : Vector3.zero);
             pending = Vector3.zero;
-            velocity *= Math.Max(0f, 1f - drag * dt);
             transform.position += velocity * dt;
         }
     }

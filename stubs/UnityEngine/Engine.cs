@@ -25,7 +25,6 @@ namespace UnityEngine
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
         static readonly Dictionary<Type, FieldInfo[]> fields = new Dictionary<Type, FieldInfo[]>();
-        internal static bool inFrame;
 
         internal static void Clear()
         {
@@ -40,7 +39,6 @@ namespace UnityEngine
             doomed.Clear();
             invokes.Clear();
             coroutines.Clear();
-            inFrame = false;
         }
 
         internal static GameObject[] SceneObjects()
@@ -677,7 +675,7 @@ namespace UnityEngine
 
         internal static void Frame()
         {
-            inFrame = true;
+            Application.LoadPending();
             Application.LoadPendingAsync();
             Time.Advance(Step);
             Pass(null, true);
@@ -694,7 +692,6 @@ namespace UnityEngine
             Pass("LateUpdate", false);
             RunCoroutines(true);
             DestroyDue();
-            inFrame = false;
             Application.LoadPending();
             Input.EndFrame();
         }

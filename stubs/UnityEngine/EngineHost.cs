@@ -26,7 +26,6 @@ namespace UnityEngine
             Input.Reset();
             Physics.Reset();
             AudioListener.volume = 1f;
-            AudioListener.pause = false;
             RenderSettings.ambientLight = new Color(0.2f, 0.2f, 0.2f, 1f);
             Screen.sleepTimeout = SleepTimeout.SystemSetting;
             quit = false;
@@ -40,9 +39,10 @@ namespace UnityEngine
             Application.scenes.Add((name, viewPaths));
         }
 
+        // Loads at once, as Application.LoadLevel does at the end of a frame.
         public static void LoadScene(string name)
         {
-            Application.LoadLevel(name);
+            Application.Load(name);
         }
 
         // One frame: a fixed step of 1/30 s of unscaled time.

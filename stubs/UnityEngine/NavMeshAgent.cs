@@ -5,11 +5,7 @@ namespace UnityEngine
     public class NavMeshAgent : Behaviour
     {
         public float speed = 3.5f;
-        public float angularSpeed = 120f;
-        public float acceleration = 8f;
         public float stoppingDistance;
-        public bool updatePosition = true;
-        public bool updateRotation = true;
         public bool isStopped;
         Vector3 target;
         bool hasTarget;
@@ -24,10 +20,7 @@ namespace UnityEngine
             }
         }
 
-        public bool hasPath { get { return hasTarget; } }
-        public bool pathPending { get { return false; } }
         public float remainingDistance { get { return hasTarget ? Vector3.Distance(transform.position, target) : 0f; } }
-        public Vector3 velocity { get; private set; }
 
         public bool SetDestination(Vector3 target)
         {
@@ -38,21 +31,9 @@ namespace UnityEngine
         public void Stop() { isStopped = true; }
         public void Resume() { isStopped = false; }
 
-        public void ResetPath()
-        {
-            hasTarget = false;
-        }
-
-        public bool Warp(Vector3 position)
-        {
-            transform.position = position;
-            return true;
-        }
-
         internal override void EngineUpdate()
         {
-            velocity = Vector3.zero;
-            if (!hasTarget || isStopped || !updatePosition)
+            if (!hasTarget || isStopped)
             {
                 return;
             }
@@ -62,10 +43,9 @@ namespace UnityEngine
             {
                 return;
             }
-            velocity = to.normalized * speed;
             transform.position = Vector3.MoveTowards(transform.position, target, step);
             Vector3 flat = new Vector3(to.x, 0f, to.z);
-            if (updateRotation && flat.sqrMagnitude > 1e-6f)
+            if (flat.sqrMagnitude > 1e-6f)
             {
                 transform.rotation = Quaternion.LookRotation(flat);
             }

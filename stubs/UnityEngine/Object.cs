@@ -99,11 +99,6 @@ namespace UnityEngine
             Engine.DestroyNow(obj);
         }
 
-        public static void DestroyObject(Object obj)
-        {
-            Engine.ScheduleDestroy(obj, 0f);
-        }
-
         public static Object Instantiate(Object original)
         {
             return Engine.Instantiate(original, null, null);
@@ -126,46 +121,6 @@ namespace UnityEngine
             {
                 go.transform.root.gameObject.keep = true;
             }
-        }
-
-        public static Object FindObjectOfType(Type type)
-        {
-            Object[] all = FindObjectsOfType(type);
-            return all.Length > 0 ? all[0] : null;
-        }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            return (T)FindObjectOfType(typeof(T));
-        }
-
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            List<Object> found = new List<Object>();
-            foreach (GameObject go in Engine.SceneObjects())
-            {
-                if (!go.activeInHierarchy)
-                {
-                    continue;
-                }
-                if (type.IsInstanceOfType(go))
-                {
-                    found.Add(go);
-                }
-                foreach (Component c in go.components)
-                {
-                    if (type.IsInstanceOfType(c))
-                    {
-                        found.Add(c);
-                    }
-                }
-            }
-            return found.ToArray();
-        }
-
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            return Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o);
         }
     }
 }

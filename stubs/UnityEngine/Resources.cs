@@ -10,12 +10,14 @@ using System.Text.RegularExpressions;
 namespace UnityEngine
 {
     // A view: one line a GameObject, indented two spaces a level: Name Component... key=value...
+    // A value "@a/b" refers to an object of the view; any other value of an Object field is a resource path.
     // A file whose only line is "asset TypeName" is a plain asset. When <path>.txt is missing, the file of that
     // folder whose name has '%' for any text and matches (longest literal part first) serves it.
     public static class Resources
     {
         static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
         static List<Type> types;
+        static Dictionary<string, Type> componentTypes;
 
         public static Object Load(string path)
         {
@@ -46,6 +48,7 @@ namespace UnityEngine
         {
             cache.Clear();
             types = null;
+            componentTypes = null;
         }
 
         // Types of the game and the stand-ins (the Game assembly is loaded if nobody has yet).
@@ -128,7 +131,8 @@ namespace UnityEngine
                 foreach (string token in lines[i].Skip(1))
                 {
                     int eq = token.IndexOf('=');
-                    Type type = eq >= 0 ? null : AllTypes().FirstOrDefault(t => t.Name == token && typeof(Component).IsAssignableFrom(t));
+                    componentTypes = componentTypes ?? AllTypes().Where(t => typeof(Component).IsAssignableFrom(t)).GroupBy(t => t.Name).ToDictionary(g => g.Key, g => g.First());
+                    Type type = eq >= 0 ? null : componentTypes.GetValueOrDefault(token);
                     if (eq >= 0)
                     {
                         settings.Add((go, comps, token.Substring(0, eq), token.Substring(eq + 1)));
@@ -140,7 +144,7 @@ namespace UnityEngine
                     else
                     {
                         // A component added already by a RequireComponent of this line is reused.
-                        Component added = go.GetComponents(type).FirstOrDefault(k => !comps.Contains(k));
+                        Component added = go.components.FirstOrDefault(k => type.IsInstanceOfType(k) && !comps.Contains(k));
                         comps.Add(added ?? go.AddComponent(type));
                     }
                 }
@@ -187,12 +191,12 @@ namespace UnityEngine
                 throw new ArgumentException("no component " + typeName + " on this line");
             }
             FieldInfo f = c.GetType().GetField(member, BindingFlags.Public | BindingFlags.Instance);
-            PropertyInfo p = c.GetType().GetProperty(member, BindingFlags.Public | BindingFlags.Instance);
+            PropertyInfo p = c.GetType().GetProperties().FirstOrDefault(x => x.Name == member && x.CanWrite);
             if (f != null)
             {
                 f.SetValue(c, Convert(root, value, f.FieldType));
             }
-            else if (p != null && p.CanWrite)
+            else if (p != null)
             {
                 p.SetValue(c, Convert(root, value, p.PropertyType));
             }
@@ -236,6 +240,10 @@ namespace UnityEngine
                     throw new ArgumentException("no object " + value);
                 }
                 return type == typeof(GameObject) ? t.go : type == typeof(Transform) ? t : type.IsAssignableFrom(typeof(GameObject)) ? t.go : (object)t.go.GetComponent(type);
+            }
+            if (typeof(Object).IsAssignableFrom(type))
+            {
+                return Load(value, type) ?? throw new ArgumentException("no resource " + value);
             }
             float[] n = value.Split(',').Select(s => float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : 0f).Concat(new[] { 0f, 0f, 1f }).ToArray();
             return type == typeof(Vector3) ? new Vector3(n[0], n[1], n[2])
