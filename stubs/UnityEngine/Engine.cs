@@ -95,20 +95,20 @@ namespace UnityEngine
                 object a = ps.Length == 0 ? null : arg ?? (ps[0].ParameterType.IsValueType ? Activator.CreateInstance(ps[0].ParameterType) : null);
                 return m.Invoke(target, ps.Length == 0 ? null : new[] { a });
             }
-            catch (TargetInvocationException e)
+            catch (Exception e)
             {
-                Debug.LogException(e.InnerException);
+                Debug.LogException(e is TargetInvocationException ? e.InnerException : e);
                 return null;
             }
         }
 
-        internal static void Message(Behaviour b, string name, object arg = null)
+        internal static void Message(Behaviour b, string name)
         {
             MonoBehaviour mb = b as MonoBehaviour;
-            if (mb != null && FindMethod(mb.GetType(), name, arg != null) != null)
+            if (mb != null && FindMethod(mb.GetType(), name, false) != null)
             {
-                IEnumerator routine = CallMethod(mb, name, arg, arg != null) as IEnumerator;
-                if (routine != null && name != "OnDestroy")
+                IEnumerator routine = CallMethod(mb, name, null, false) as IEnumerator;
+                if (routine != null)
                 {
                     StartCoroutine(mb, routine, name);
                 }

@@ -56,7 +56,13 @@ namespace UnityEngine
         {
             if (types == null)
             {
-                try { Assembly.Load("Game"); } catch (Exception) { }
+                try
+                {
+                    Assembly.Load("Game");
+                }
+                catch (Exception)
+                {
+                }
                 types = new List<Type>();
                 foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
                 {
