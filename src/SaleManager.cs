@@ -114,6 +114,9 @@ public class SaleManager
                 sale = new Sale(false, 2, 1, 1, 0);
                 sale.type = 2;
                 break;
+            case 3:
+                sale = new Sale(false, EquipmentManager.NewWeapon(equipment.index, 3, 59, 0, true));
+                break;
             default:
                 break;
         }

@@ -23,7 +23,7 @@ namespace UnityEngine
         static readonly List<(Object obj, float at)> doomed = new List<(Object, float)>();
         static readonly List<InvokeCall> invokes = new List<InvokeCall>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        static readonly Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
+        static readonly Dictionary<(Type, string, bool), (MethodInfo, ParameterInfo[])> methods = new Dictionary<(Type, string, bool), (MethodInfo, ParameterInfo[])>();
         static readonly Dictionary<Type, FieldInfo[]> fields = new Dictionary<Type, FieldInfo[]>();
 
         internal static void Clear()
@@ -56,11 +56,18 @@ namespace UnityEngine
 
         static MethodInfo FindMethod(Type type, string name, bool hasArg)
         {
+            return Find(type, name, hasArg).method;
+        }
+
+        // The method of that name, preferring the one taking an argument when there is one; cached per type.
+        static (MethodInfo method, ParameterInfo[] parameters) Find(Type type, string name, bool hasArg)
+        {
             var key = (type, name, hasArg);
-            if (methods.TryGetValue(key, out MethodInfo found))
+            if (methods.TryGetValue(key, out var cached))
             {
-                return found;
+                return cached;
             }
+            MethodInfo found = null;
             for (Type t = type; t != null && t != typeof(MonoBehaviour) && found == null; t = t.BaseType)
             {
                 foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -72,8 +79,7 @@ namespace UnityEngine
                     }
                 }
             }
-            methods[key] = found;
-            return found;
+            return methods[key] = (found, found?.GetParameters());
         }
 
         internal static bool HasMethod(Object target, string name)
@@ -81,17 +87,16 @@ namespace UnityEngine
             return FindMethod(target.GetType(), name, false) != null;
         }
 
-        // Calls a method by name at any access level; a returned IEnumerator of a message starts as a coroutine.
+        // Calls a method by name at any access level.
         internal static object CallMethod(Object target, string name, object arg, bool hasArg)
         {
-            MethodInfo m = FindMethod(target.GetType(), name, hasArg);
+            var (m, ps) = Find(target.GetType(), name, hasArg);
             if (m == null)
             {
                 return null;
             }
             try
             {
-                ParameterInfo[] ps = m.GetParameters();
                 object a = ps.Length == 0 ? null : arg ?? (ps[0].ParameterType.IsValueType ? Activator.CreateInstance(ps[0].ParameterType) : null);
                 return m.Invoke(target, ps.Length == 0 ? null : new[] { a });
             }
@@ -102,6 +107,7 @@ namespace UnityEngine
             }
         }
 
+        // A life cycle message; one that returns an IEnumerator starts as a coroutine.
         internal static void Message(Behaviour b, string name)
         {
             MonoBehaviour mb = b as MonoBehaviour;
@@ -673,20 +679,27 @@ namespace UnityEngine
             }
         }
 
+        public static long[] T = new long[8];
         internal static void Frame()
         {
+            var sw = System.Diagnostics.Stopwatch.StartNew();
             Application.LoadPending();
             Application.LoadPendingAsync();
             Time.Advance(Step);
             Pass(null, true);
+            T[0] += sw.ElapsedTicks; sw.Restart();
             while (Time.Reached(Time.fixedTime + Time.fixedDeltaTime))
             {
                 Time.BeginFixed();
                 Pass("FixedUpdate", false);
+            T[1] += sw.ElapsedTicks; sw.Restart();
                 Physics.Simulate(Time.fixedDeltaTime);
+            T[2] += sw.ElapsedTicks; sw.Restart();
                 Time.EndFixed();
             }
             Pass("Update", true);
+            T[3] += sw.ElapsedTicks; sw.Restart();
+            if (Time.frameCount % 600 == 0) Console.Error.WriteLine("T " + string.Join(" ", T) + " objs " + scene.Count);
             RunInvokes();
             RunCoroutines(false);
             Pass("LateUpdate", false);
