@@ -79,6 +79,7 @@ public class EnemyIntelligent : Enemy
 		this.isHeadShot = isHeadShot;
 		if (!isDied) {
 			isDied = true;
+			currentStatus = EnemyStatus.Died;
 			
 			// Unsubscribing first keeps player status events from restarting states after death.
 			PlayerManager.onUpdateStatus -= OnPlayerStatusChange;

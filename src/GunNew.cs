@@ -67,8 +67,9 @@ public class GunNew : MonoBehaviour
 		{
 			GameUIManager.FrontSightAnimation(0);
 		}
-		// The reload starts 0.3 seconds after the request.
-		Invoke("ReloadStart", 0.3f);
+		// The reload starts 0.3 seconds after the request; an enemy's gun just refills after its
+		// ReloadTime.
+		Invoke(isEnemy ? "ReloadFinish" : "ReloadStart", isEnemy ? ReloadTime : 0.3f);
 	}
 
 	public bool IsBulletsFull()
@@ -121,11 +122,11 @@ public class GunNew : MonoBehaviour
 
 	void ReloadFinish()
 	{
-		GameConst.isReloading = false;
-		GameUIManager.GetPanelGame().ShowFrontSightCircle(true);
 		m_bulletCount = BulltCount;
 		if (!isEnemy)
 		{
+			GameConst.isReloading = false;
+			GameUIManager.GetPanelGame().ShowFrontSightCircle(true);
 			ShowBulletCount();
 		}
 	}

@@ -22,7 +22,7 @@ public class PlayerBody : MonoBehaviour {
 
     public void ApplyDamage(float damage)
     {
-        if (GameConst.isInvincible)
+        if (GameConst.isInvincible || hp <= 0)
             return;
         
         MinusHP(damage);

@@ -295,16 +295,16 @@ public class PlayerController : MonoBehaviour
 
     public void ModelMove(bool isLeft)
     {
-        // Touch stays off until Stop_Invoke, 0.5 seconds after arrival.
-        GameUIManager.GetInstance().UseTouch(false);
-
         Destination nextPoint = GetPoint(isLeft);
-
-        PlayerManager.GetInstance().UpdateArrowView(nextPoint);
 
         // Null at either end of the point list; the player then stays put.
         if (nextPoint != null)
         {
+            // Touch stays off until Stop_Invoke, 0.5 seconds after arrival.
+            GameUIManager.GetInstance().UseTouch(false);
+
+            PlayerManager.GetInstance().UpdateArrowView(nextPoint);
+
             destinationPoint = nextPoint;
 
             ShowModel();

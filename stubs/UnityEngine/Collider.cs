@@ -53,34 +53,32 @@ namespace UnityEngine
             return false;
         }
 
-        // World axis-aligned box around the collider.
-        internal virtual void Box(out Vector3 min, out Vector3 max)
+        // World bounds: a box, and for a sphere its centre and radius.
+        internal struct Shape
         {
-            min = max = transform.position;
+            public Vector3 min;
+            public Vector3 max;
+            public Vector3 center;
+            public float radius;
         }
 
-        internal bool Overlaps(Collider other)
+        internal virtual Shape GetShape()
         {
-            SphereCollider sa = this as SphereCollider, sb = other as SphereCollider;
-            if (sa != null && sb != null)
+            return new Shape { min = transform.position, max = transform.position, radius = -1f };
+        }
+
+        internal static bool Overlap(Shape a, Shape b)
+        {
+            if (a.radius >= 0f && b.radius >= 0f)
             {
-                return Vector3.Distance(sa.WorldCenter, sb.WorldCenter) <= sa.WorldRadius + sb.WorldRadius;
+                return Vector3.Distance(a.center, b.center) <= a.radius + b.radius;
             }
-            Vector3 minA, maxA, minB, maxB;
-            other.Box(out minB, out maxB);
-            if (sa != null || sb != null)
+            if (a.radius >= 0f || b.radius >= 0f)
             {
-                SphereCollider s = sa ?? sb;
-                if (s == sb)
-                {
-                    Box(out minB, out maxB);
-                }
-                Vector3 c = s.WorldCenter;
-                Vector3 closest = Vector3.Min(Vector3.Max(c, minB), maxB);
-                return Vector3.Distance(c, closest) <= s.WorldRadius;
+                Shape s = a.radius >= 0f ? a : b, box = a.radius >= 0f ? b : a;
+                return Vector3.Distance(s.center, Vector3.Min(Vector3.Max(s.center, box.min), box.max)) <= s.radius;
             }
-            Box(out minA, out maxA);
-            return minA.x <= maxB.x && maxA.x >= minB.x && minA.y <= maxB.y && maxA.y >= minB.y && minA.z <= maxB.z && maxA.z >= minB.z;
+            return a.min.x <= b.max.x && a.max.x >= b.min.x && a.min.y <= b.max.y && a.max.y >= b.min.y && a.min.z <= b.max.z && a.max.z >= b.min.z;
         }
     }
 
@@ -128,10 +126,10 @@ namespace UnityEngine
             return true;
         }
 
-        internal override void Box(out Vector3 min, out Vector3 max)
+        internal override Shape GetShape()
         {
-            min = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue);
-            max = -min;
+            Vector3 min = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue), max = -min;
+            Vector3 c = transform.TransformPoint(center);
             for (int i = 0; i < 8; i++)
             {
                 Vector3 corner = center + Vector3.Scale(size * 0.5f, new Vector3((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1));
@@ -139,6 +137,7 @@ namespace UnityEngine
                 min = Vector3.Min(min, p);
                 max = Vector3.Max(max, p);
             }
+            return new Shape { min = min, max = max, center = c, radius = -1f };
         }
     }
 
@@ -180,11 +179,9 @@ namespace UnityEngine
             return true;
         }
 
-        internal override void Box(out Vector3 min, out Vector3 max)
+        internal override Shape GetShape()
         {
-            float r = WorldRadius;
-            min = WorldCenter - new Vector3(r, r, r);
-            max = WorldCenter + new Vector3(r, r, r);
+            return new Shape { center = WorldCenter, radius = WorldRadius };
         }
     }
 

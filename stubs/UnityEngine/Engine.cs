@@ -19,7 +19,7 @@ namespace UnityEngine
             public float rate;
         }
 
-        static readonly List<GameObject> scene = new List<GameObject>();
+        internal static readonly List<GameObject> scene = new List<GameObject>();
         static readonly List<(Object obj, float at)> doomed = new List<(Object, float)>();
         static readonly List<InvokeCall> invokes = new List<InvokeCall>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
@@ -679,27 +679,20 @@ namespace UnityEngine
             }
         }
 
-        public static long[] T = new long[8];
         internal static void Frame()
         {
-            var sw = System.Diagnostics.Stopwatch.StartNew();
             Application.LoadPending();
             Application.LoadPendingAsync();
             Time.Advance(Step);
             Pass(null, true);
-            T[0] += sw.ElapsedTicks; sw.Restart();
             while (Time.Reached(Time.fixedTime + Time.fixedDeltaTime))
             {
                 Time.BeginFixed();
                 Pass("FixedUpdate", false);
-            T[1] += sw.ElapsedTicks; sw.Restart();
                 Physics.Simulate(Time.fixedDeltaTime);
-            T[2] += sw.ElapsedTicks; sw.Restart();
                 Time.EndFixed();
             }
             Pass("Update", true);
-            T[3] += sw.ElapsedTicks; sw.Restart();
-            if (Time.frameCount % 600 == 0) Console.Error.WriteLine("T " + string.Join(" ", T) + " objs " + scene.Count);
             RunInvokes();
             RunCoroutines(false);
             Pass("LateUpdate", false);

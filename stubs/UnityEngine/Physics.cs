@@ -66,10 +66,10 @@ namespace UnityEngine
         public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
         {
             List<RaycastHit> hits = new List<RaycastHit>();
-            foreach (Collider c in Colliders())
+            foreach (Collider c in Colliders(layerMask))
             {
                 RaycastHit hit;
-                if ((layerMask & (1 << c.gameObject.layer)) != 0 && c.Raycast(ray, out hit, maxDistance))
+                if (c.Raycast(ray, out hit, maxDistance))
                 {
                     hits.Add(hit);
                 }
@@ -78,12 +78,12 @@ namespace UnityEngine
             return hits.ToArray();
         }
 
-        static List<Collider> Colliders()
+        static List<Collider> Colliders(int layerMask = AllLayers)
         {
             List<Collider> list = new List<Collider>();
-            foreach (GameObject go in Engine.SceneObjects())
+            foreach (GameObject go in Engine.scene)
             {
-                if (go.activeInHierarchy)
+                if ((layerMask & (1 << go.layer)) != 0 && go.activeInHierarchy)
                 {
                     foreach (Component c in go.components)
                     {
@@ -108,18 +108,16 @@ namespace UnityEngine
                 }
             }
             List<Collider> all = Colliders();
+            Rigidbody[] bodies = all.ConvertAll(c => c.attachedRigidbody).ToArray();
+            Collider.Shape?[] shapes = new Collider.Shape?[all.Count];
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
-            foreach (Collider a in all)
+            for (int i = 0; i < all.Count; i++)
             {
-                Rigidbody ra = a.attachedRigidbody;
-                if (ra == null)
+                for (int j = 0; j < all.Count && bodies[i] != null; j++)
                 {
-                    continue;
-                }
-                foreach (Collider b in all)
-                {
-                    Rigidbody rb = b.attachedRigidbody;
-                    if ((a.isTrigger || b.isTrigger) && ra != rb && (rb == null || a.id < b.id) && a.Overlaps(b))
+                    Collider a = all[i], b = all[j];
+                    if ((a.isTrigger || b.isTrigger) && bodies[i] != bodies[j] && (bodies[j] == null || a.id < b.id)
+                        && Collider.Overlap(shapes[i] ?? (shapes[i] = a.GetShape()).Value, shapes[j] ?? (shapes[j] = b.GetShape()).Value))
                     {
                         now.Add((a, b));
                     }
