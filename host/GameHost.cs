@@ -146,9 +146,22 @@ public static class GameHost
         return null;
     }
 
+    /// <summary>
+    /// The object's path; a second object of the same name under one parent is named "#1", a third "#2".
+    /// </summary>
     static string PathOf(Transform t)
     {
-        return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+        string name = t.name;
+        if (t.parent != null)
+        {
+            int same = 0;
+            for (int i = 0; t.parent.GetChild(i) != t; i++)
+            {
+                same += t.parent.GetChild(i).name == t.name ? 1 : 0;
+            }
+            name = same > 0 ? name + "#" + same : name;
+        }
+        return t.parent == null ? name : PathOf(t.parent) + "/" + name;
     }
 
     /// <summary>

@@ -66,9 +66,17 @@ public class CameraController : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// On the guide's RPG step the blast is the tank's shell landing on the player, which moves
+    /// the guide on to the medkit.
+    /// </summary>
     public static void Shake()
     {
         instance.shakeEndTime = Time.time + SHAKE_TIME;
+        if (GuideManager.GetStep() == GuideManager.RPG)
+        {
+            GuideManager.Guide();
+        }
     }
 
     /// <summary>

@@ -9,12 +9,13 @@ public static class GuideUIManager
     static PanelGuide panelGuide;
 
     /// <summary>
-    /// The panel lives under the menu effects while the menu UI is up, else under the in-game
-    /// effects; a new one is made when the place changes or the old one was destroyed.
+    /// The panel lives under the in-game effects while a level is loaded (its scene starts before
+    /// the loading screen hides the menu), else under the menu effects; a new one is made when the
+    /// place changes or the old one was destroyed.
     /// </summary>
     static PanelGuide GetPanel()
     {
-        GameObject parent = UIManager.GetInstance().gameObject.activeSelf ? UIManager.panelEffects.gameObject : GameUIManager.panelEffects;
+        GameObject parent = GameUIManager.panelEffects != null ? GameUIManager.panelEffects : UIManager.panelEffects.gameObject;
         if (panelGuide == null || panelGuide.transform.parent != parent.transform)
         {
             if (panelGuide != null)

@@ -199,9 +199,9 @@ public class PanelGameFinish : MonoBehaviour
         // Each condition met adds 0.5s, so stars show one after another; for example, conditions 0
         // and 2 met gives star 0 at 0.5s and star 2 at 1.0s.
         float delay = 0f;
-        // Conditions and stars are only shown on general maps with a levelID other than 0; other
-        // wins keep the condition labels hidden.
-        if (GameConst.mapType == MapType.General && GameConst.levelID != 0)
+        // Conditions and stars are only shown on the general maps of levels 1 to 30; other wins
+        // keep the condition labels hidden.
+        if (GameConst.mapType == MapType.General && GameConst.levelID != 0 && GameConst.levelID < 31)
         {
             bool[] conditions = StatisticsManager.GetPassLevelConditions(true);
             string[] conditionInfos = StatisticsManager.GetPassLevelConditionInfo();
@@ -243,7 +243,7 @@ public class PanelGameFinish : MonoBehaviour
 
         // The saved star count only goes up; replaying with fewer conditions met leaves the best
         // count in place.
-        if (GameConst.mapType == MapType.General && GameConst.levelID != 0 && StatisticsManager.GetPassLevelConditionCount() > GameConst.currentMap.starCount)
+        if (GameConst.mapType == MapType.General && GameConst.levelID != 0 && GameConst.levelID < 31 && StatisticsManager.GetPassLevelConditionCount() > GameConst.currentMap.starCount)
         {
             GameConst.currentMap.starCount = StatisticsManager.GetPassLevelConditionCount();
         }

@@ -567,6 +567,12 @@ public class PlayerController : MonoBehaviour
                         rotationY = rotationYtemp + yy * sensitivityY;
 
                         controllerPositionTemp = controllerPositionNext;
+
+                        // Aiming ends the guide's aim steps (6 and 38).
+                        if (GuideManager.GetStep() == 6 || GuideManager.GetStep() == 38)
+                        {
+                            GuideManager.StepDone();
+                        }
                     }
                 }       
             }

@@ -9,7 +9,7 @@ public class SceneManager : MonoBehaviour
 
     void Start()
     {
-        if (GuideManager.IsCurrentGuideStep(5))
+        if (GuideManager.IsCurrentGuideStep(5) || GuideManager.IsCurrentGuideStep(35))
         {
             GuideManager.Guide();
         }

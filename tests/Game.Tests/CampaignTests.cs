@@ -21,7 +21,7 @@ public class CampaignTests
 
         string screen = Play.Screen();
         Assert.Contains("Panel_Map(Clone)/Title/Label_Index: 第1章", screen);
-        Assert.Equal(6, screen.Split('\n').Count(l => l.EndsWith("Item_Map_Point(Clone): [Point]")));
+        Assert.Equal(6, screen.Split('\n').Count(l => l.Contains("/Item_Map_Point(Clone)") && l.EndsWith(": [Point]")));
         for (int i = 0; i < 30; i++)
         {
             Assert.Contains("/Item_Map" + i % 5 + "/Label_Number: " + GameConst.mapData[0, i], screen);

@@ -123,8 +123,8 @@ public class ModesTests
     [Fact]
     public void OnLevelSixReadyLendsTheTrialWeaponAndTheWinOffersIt()
     {
-        ItemMapArea chapter2 = ToChapter2();
-        Tap(chapter2.transform.FindChild("Item_Map0").gameObject);
+        ToChapter2();
+        Play.Do("click Item_Map_Area(Clone)#1/Item_Map0", "wait 1");
         Assert.Equal(6, GameConst.levelID);
         Assert.Contains("Item_Talk(Clone)/Label_Text: " + TryWeaponManager.GetTalkText(false), Play.Screen());
         Play.Do("click Item_Talk(Clone)/Button_Any", "wait 1");
@@ -153,8 +153,8 @@ public class ModesTests
     [Fact]
     public void ASniperMapRefusesASniperThatFallsShort()
     {
-        ItemMapArea chapter2 = ToChapter2();
-        Tap(chapter2.transform.FindChild("Item_Map1/Item_MissionMap").gameObject);
+        ToChapter2();
+        Play.Do("click Item_Map_Area(Clone)#1/Item_Map1/Item_MissionMap", "wait 1");
         Assert.Equal(MapType.Sniper, GameConst.mapType);
         Assert.Contains("Info_Sniper/Labels/Label_Req_Value: 3900", Play.Screen());
         Play.Do("click Button_Play", "wait 2");
@@ -166,10 +166,9 @@ public class ModesTests
     }
 
     /// <summary>
-    /// A profile with ten stars, level 6 and level 7's sniper map open, on the map browser; returns
-    /// the second chapter's page.
+    /// A profile with ten stars, level 6 and level 7's sniper map open, on the map browser.
     /// </summary>
-    private static ItemMapArea ToChapter2()
+    private static void ToChapter2()
     {
         string saveFolder = Play.ToMainMenu();
         PlayerData data = SystemManager.GetPlayerData();
@@ -183,18 +182,6 @@ public class ModesTests
         DataManager.SaveData();
         Play.Boot(saveFolder);
         Play.Do("wait 3", "click Button_Any", "wait 1", "click Popup_Gift(Clone)/Button_Close", "click Button_Mode_General", "wait 1");
-        return GameHost.Find("Panel_Map(Clone)").GetComponentsInChildren<ItemMapArea>().First(a => a.index == 1);
-    }
-
-    /// <summary>
-    /// A tap as the host's click makes it, on a page's item that every page names alike.
-    /// </summary>
-    private static void Tap(GameObject go)
-    {
-        UICamera.Notify(go, "OnPress", true);
-        UICamera.Notify(go, "OnPress", false);
-        UICamera.Notify(go, "OnClick", null);
-        Play.Do("wait 1");
     }
 
     /// <summary>
