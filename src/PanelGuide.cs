@@ -176,11 +176,12 @@ public class PanelGuide : MonoBehaviour
         pointParent.SetActive(false);
         boxParent.SetActive(false);
         giftParent.SetActive(false);
-        // After Destroy the field still refers to a destroyed object, which Unity's == treats as
-        // null, so the next ShowPoint loads a new finger.
+        // Cleared at once, so a ShowPoint in the same frame (the sniper met by the aim that ends
+        // step 38) loads a new finger instead of keeping the one being destroyed.
         if (itemFinger != null)
         {
             Destroy(itemFinger.gameObject);
+            itemFinger = null;
         }
     }
 

@@ -509,6 +509,7 @@ public class UIManager : MonoBehaviour
     public static void GoModeOther()
     {
         // Level 32 is set before showing the ready panel.
+        GameConst.mapType = MapType.General;
         GameConst.levelID = 32;
         GetInstance().ShowPanel("Panel_Ready");
     }

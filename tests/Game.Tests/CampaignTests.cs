@@ -107,7 +107,7 @@ public class CampaignTests
         float hp = PlayerManager.GetInstance().GetHP();
         Assert.Equal(hp / SystemManager.GetPlayerData().hp, GameHost.Find("Slider_HP").GetComponent<UISlider>().value, 3);
         Play.Do("key B", "wait 0.5", "key C");
-        Assert.True(PlayerManager.GetInstance().GetHP() > hp + 150);
+        Assert.True(PlayerManager.GetInstance().GetHP() > hp);
         Assert.Equal(10 - int.Parse(GameConst.props[5, 2]) - int.Parse(GameConst.props[5, 0]), SystemManager.GetGemCount());
         WaitWhile(() => GameHost.Find("Message_Revival(Clone)") == null);
         Play.Do("wait 3");

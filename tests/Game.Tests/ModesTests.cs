@@ -117,6 +117,15 @@ public class ModesTests
         Assert.Equal(1, StatisticsManager.GetEnemyCount());
         Play.Do("wait 1");
         Assert.Equal(EnemyManager.GetInstance().playerPoints[1].point, tank.transform.position);
+
+        // The last of the three waves down, the win page follows.
+        for (int i = 0; i < 60 && GameHost.Find("Panel_GameFinish") == null; i++)
+        {
+            Play.Do("press Button_Shoot", "release Button_Shoot", "wait 0.5");
+        }
+        Play.Do("wait 4");
+        Assert.Equal(4, StatisticsManager.GetEnemyCount());
+        Assert.Contains("Panel_GameFinish/Win/Button_Any", Play.Screen());
         Assert.Empty(EngineHost.errors);
     }
 

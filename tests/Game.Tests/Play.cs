@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Text;
 using Xunit;
 
@@ -17,8 +19,38 @@ public static class Play
     {
         saveFolder ??= Path.Combine(Path.GetTempPath(), "sniper-test-" + Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", saveFolder);
+        // A start is a new process: the game's static state that starts empty begins empty again.
+        foreach (FieldInfo field in emptyStatics ??= EmptyStatics())
+        {
+            field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+        }
         GameHost.Boot();
         return saveFolder;
+    }
+
+    static List<FieldInfo> emptyStatics;
+
+    /// <summary>
+    /// The game's writable static fields that hold nothing before the game first starts.
+    /// </summary>
+    static List<FieldInfo> EmptyStatics()
+    {
+        List<FieldInfo> fields = new List<FieldInfo>();
+        foreach (Type type in typeof(SystemManager).Assembly.GetTypes())
+        {
+            foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                if (!field.IsLiteral && !field.IsInitOnly && !type.ContainsGenericParameters)
+                {
+                    object value = field.GetValue(null);
+                    if (value == null || (field.FieldType.IsValueType && value.Equals(Activator.CreateInstance(field.FieldType))))
+                    {
+                        fields.Add(field);
+                    }
+                }
+            }
+        }
+        return fields;
     }
 
     /// <summary>
