@@ -159,7 +159,7 @@ public class CampaignTests
                 Play.Do("wait 0.5");
                 continue;
             }
-            AimAt(enemy.transform.FindChild("Head").position);
+            Play.AimAt(enemy.transform.FindChild("Head").position);
             Play.Do("press Button_Shoot", "release Button_Shoot");
         }
         Assert.Equal(9, StatisticsManager.GetEnemyCount());
@@ -212,22 +212,5 @@ public class CampaignTests
     private static string Label(string path)
     {
         return GameHost.Find(path).GetComponent<UILabel>().text;
-    }
-
-    /// <summary>
-    /// Drags the aim until the point sits under the sight, as a player does watching the screen.
-    /// </summary>
-    private static void AimAt(Vector3 point)
-    {
-        Camera camera = PlayerManager.GetInstance().GetMyCamera();
-        for (int i = 0; i < 5; i++)
-        {
-            Vector3 offset = camera.WorldToScreenPoint(point) - new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
-            if (new Vector2(offset.x, offset.y).magnitude < 2f)
-            {
-                return;
-            }
-            Play.Do("drag " + offset.x * 0.55f + " " + offset.y * 0.55f);
-        }
     }
 }

@@ -155,7 +155,7 @@ public class GuideTests
         Assert.True(PlayerController.GetInstance().GetGunHandler().GetCurrentGun().IsSniper);
         PointsAt("Panel_Game/AimPressChecker", "Item_Finger(Position)(Clone)", "移动准星到敌人身上");
         Enemy sniper = EngineHost.Roots().Select(g => g.GetComponent<Enemy>()).First(e => e != null && e.enemyType == 1);
-        AimAt(sniper.transform.FindChild("Head").position);
+        Play.AimAt(sniper.transform.FindChild("Head").position);
         PointsAt("Panel_Game/Button_Shoot", "Item_Finger(Scale)(Clone)", "点击按钮打开瞄准镜");
         Play.Do("press Button_Shoot", "release Button_Shoot", "wait 1.5");
         Assert.Contains(GUIDE + "Talk/Label_Text: 开枪消灭敌人，攻击头部会造成更大伤害。", Play.Screen());
@@ -233,7 +233,7 @@ public class GuideTests
                 .FirstOrDefault(e => e != null && e.enemyType != 1 && e.GetComponent<Status>().hp > 0);
             if (shoot && enemy != null)
             {
-                AimAt(enemy.transform.FindChild("Head").position);
+                Play.AimAt(enemy.transform.FindChild("Head").position);
                 Play.Do("press Button_Shoot", "release Button_Shoot");
             }
             else
@@ -242,19 +242,5 @@ public class GuideTests
             }
         }
         Assert.True(condition());
-    }
-
-    private static void AimAt(Vector3 point)
-    {
-        Camera camera = PlayerManager.GetInstance().GetMyCamera();
-        for (int i = 0; i < 5; i++)
-        {
-            Vector3 offset = camera.WorldToScreenPoint(point) - new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
-            if (new Vector2(offset.x, offset.y).magnitude < 2f)
-            {
-                return;
-            }
-            Play.Do("drag " + offset.x * 0.55f + " " + offset.y * 0.55f);
-        }
     }
 }

@@ -19,8 +19,8 @@ public class MissionMapTests
         // Lie in wait a few steps ahead on its route and fire when its head crosses the sight.
         Enemy target = Enemies().Single(e => e.isMissionType);
         Transform head = target.transform.FindChild("Head");
-        AimAt(head.position + (target.GetComponent<NavMeshAgent>().destination - target.transform.position).normalized * 3f);
-        for (int i = 0; i < 200 && Mathf.Abs(OffSight(head.position).x) > 3f; i++)
+        Play.AimAt(head.position + (target.GetComponent<NavMeshAgent>().destination - target.transform.position).normalized * 3f);
+        for (int i = 0; i < 200 && Mathf.Abs(Play.OffSight(head.position).x) > 3f; i++)
         {
             Play.Do("wait 0.03");
         }
@@ -69,7 +69,7 @@ public class MissionMapTests
                 Play.Do("wait 0.2");
                 continue;
             }
-            AimAt(standing.GetComponentInChildren<TargetBody>().transform.position);
+            Play.AimAt(standing.GetComponentInChildren<TargetBody>().transform.position);
             Play.Do("press Button_Shoot", "release Button_Shoot");
             Assert.True(standing.GetBool("Fall"));
             Assert.Equal(++hits, StatisticsManager.GetCoinCount());
@@ -96,27 +96,5 @@ public class MissionMapTests
     private static Enemy[] Enemies()
     {
         return EngineHost.Roots().Select(g => g.GetComponent<Enemy>()).Where(e => e != null).ToArray();
-    }
-
-    private static Vector3 OffSight(Vector3 point)
-    {
-        return PlayerManager.GetInstance().GetMyCamera().WorldToScreenPoint(point) - new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
-    }
-
-    /// <summary>
-    /// Drags the aim until the point sits under the sight (the scope slows the aim fivefold).
-    /// </summary>
-    private static void AimAt(Vector3 point)
-    {
-        for (int i = 0; i < 5; i++)
-        {
-            Vector3 offset = OffSight(point);
-            if (new Vector2(offset.x, offset.y).magnitude < 2f)
-            {
-                return;
-            }
-            float k = GameConst.isShowScope ? 2.75f : 0.55f;
-            Play.Do("drag " + offset.x * k + " " + offset.y * k);
-        }
     }
 }

@@ -31,7 +31,7 @@ public class ModesTests
                 Enemy enemy = EngineHost.Roots().Select(g => g.GetComponent<Enemy>()).FirstOrDefault(e => e != null && e.GetComponent<Status>().hp > 0);
                 if (enemy != null)
                 {
-                    AimAt(enemy.transform.FindChild("Head").position);
+                    Play.AimAt(enemy.transform.FindChild("Head").position);
                 }
                 Play.Do("press Button_Shoot", "release Button_Shoot", "wait 0.5");
             }
@@ -148,7 +148,7 @@ public class ModesTests
                 Play.Do("wait 0.5");
                 continue;
             }
-            AimAt(enemy.transform.FindChild("Head").position);
+            Play.AimAt(enemy.transform.FindChild("Head").position);
             Play.Do("press Button_Shoot", "release Button_Shoot");
         }
         Play.Do("wait 4");
@@ -191,22 +191,5 @@ public class ModesTests
         DataManager.SaveData();
         Play.Boot(saveFolder);
         Play.Do("wait 3", "click Button_Any", "wait 1", "click Popup_Gift(Clone)/Button_Close", "click Button_Mode_General", "wait 1");
-    }
-
-    /// <summary>
-    /// Drags the aim until the point sits under the sight.
-    /// </summary>
-    private static void AimAt(Vector3 point)
-    {
-        Camera camera = PlayerManager.GetInstance().GetMyCamera();
-        for (int i = 0; i < 5; i++)
-        {
-            Vector3 offset = camera.WorldToScreenPoint(point) - new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
-            if (new Vector2(offset.x, offset.y).magnitude < 2f)
-            {
-                return;
-            }
-            Play.Do("drag " + offset.x * 0.55f + " " + offset.y * 0.55f);
-        }
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Text;
+using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -82,5 +83,31 @@ public static class Play
     public static string Screen()
     {
         return GameHost.PrintScreen();
+    }
+
+    /// <summary>
+    /// How far the point sits from the sight on the screen.
+    /// </summary>
+    public static Vector3 OffSight(Vector3 point)
+    {
+        return PlayerManager.GetInstance().GetMyCamera().WorldToScreenPoint(point) - new Vector3(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f, 0f);
+    }
+
+    /// <summary>
+    /// Drags the aim until the point sits under the sight, as a player does watching the screen
+    /// (the scope slows the aim fivefold).
+    /// </summary>
+    public static void AimAt(Vector3 point)
+    {
+        for (int i = 0; i < 5; i++)
+        {
+            Vector3 offset = OffSight(point);
+            if (new Vector2(offset.x, offset.y).magnitude < 2f)
+            {
+                return;
+            }
+            float k = GameConst.isShowScope ? 2.75f : 0.55f;
+            Do("drag " + offset.x * k + " " + offset.y * k);
+        }
     }
 }
