@@ -151,17 +151,7 @@ public class CampaignTests
         ToLevel();
         int cards = SystemManager.GetPlayerData().expCards.Count;
         Play.Do("click Button_Squat", "wait 0.5");
-        for (int i = 0; i < 100 && GameHost.Find("Panel_GameFinish") == null; i++)
-        {
-            Enemy enemy = EngineHost.Roots().Select(g => g.GetComponent<Enemy>()).FirstOrDefault(e => e != null && e.GetComponent<Status>().hp > 0);
-            if (enemy == null)
-            {
-                Play.Do("wait 0.5");
-                continue;
-            }
-            Play.AimAt(enemy.transform.FindChild("Head").position);
-            Play.Do("press Button_Shoot", "release Button_Shoot");
-        }
+        Play.ShootEveryEnemy();
         Assert.Equal(9, StatisticsManager.GetEnemyCount());
         Assert.True(StatisticsManager.GetHeadShotCount() >= 1);
         Assert.Equal("3/3", Label("Label_Wave"));

@@ -140,17 +140,7 @@ public class ModesTests
         Assert.Contains("Item_MainWeapon/Label_Name: 煌龙", Play.Screen());
 
         Play.Do("click Button_Play", "wait 3", "click Button_Squat", "wait 0.5");
-        for (int i = 0; i < 100 && GameHost.Find("Panel_GameFinish") == null; i++)
-        {
-            Enemy enemy = EngineHost.Roots().Select(g => g.GetComponent<Enemy>()).FirstOrDefault(e => e != null && e.GetComponent<Status>().hp > 0);
-            if (enemy == null)
-            {
-                Play.Do("wait 0.5");
-                continue;
-            }
-            Play.AimAt(enemy.transform.FindChild("Head").position);
-            Play.Do("press Button_Shoot", "release Button_Shoot");
-        }
+        Play.ShootEveryEnemy();
         Play.Do("wait 4");
         Assert.Equal(1, SystemManager.GetPlayerData().tryWeaponStep);
         Assert.Contains("Item_Talk(Clone)/Label_Text: " + TryWeaponManager.GetTalkText(true), Play.Screen());

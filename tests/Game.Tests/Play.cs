@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using UnityEngine;
@@ -108,6 +109,24 @@ public static class Play
             }
             float k = GameConst.isShowScope ? 2.75f : 0.55f;
             Do("drag " + offset.x * k + " " + offset.y * k);
+        }
+    }
+
+    /// <summary>
+    /// Aims at each living enemy's head in turn and shoots, until the level's result shows.
+    /// </summary>
+    public static void ShootEveryEnemy()
+    {
+        for (int i = 0; i < 100 && GameHost.Find("Panel_GameFinish") == null; i++)
+        {
+            Enemy enemy = EngineHost.Roots().Select(g => g.GetComponent<Enemy>()).FirstOrDefault(e => e != null && e.GetComponent<Status>().hp > 0);
+            if (enemy == null)
+            {
+                Do("wait 0.5");
+                continue;
+            }
+            AimAt(enemy.transform.FindChild("Head").position);
+            Do("press Button_Shoot", "release Button_Shoot");
         }
     }
 }
