@@ -183,6 +183,7 @@ public class PanelGameFinish : MonoBehaviour
         labelTargetCoin.text = StatisticsManager.GetCoinCount().ToString();
         // Coins are credited when the page opens, so calling Init twice would credit them twice.
         SystemManager.AddCoin(StatisticsManager.GetCoinCount());
+        SystemManager.UpdatePlayerData();
     }
 
     /// <summary>
@@ -326,8 +327,9 @@ public class PanelGameFinish : MonoBehaviour
     private void OnButtonAny()
     {
         BackMain();
-        GameConst.isUpdateMap = true;
-        UIManager.GetInstance().ShowPanel("Panel_Map");
+        // The tank level is no campaign map: its continue returns to the menu.
+        GameConst.isUpdateMap = GameConst.levelID != 32;
+        UIManager.GetInstance().ShowPanel(GameConst.isUpdateMap ? "Panel_Map" : "Panel_Main");
     }
 
     private void OnButtonConfirm()

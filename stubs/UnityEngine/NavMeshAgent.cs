@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine.NavMeshAgent): plain headless version for running the game's scripts.
 namespace UnityEngine
 {
-    // No navigation mesh: the agent walks straight to its destination at its speed, facing its way.
+    // No navigation mesh: the agent walks straight to its destination at its speed; its facing is left to the game.
     public class NavMeshAgent : Behaviour
     {
         public float speed = 3.5f;
@@ -44,11 +44,6 @@ namespace UnityEngine
                 return;
             }
             transform.position = Vector3.MoveTowards(transform.position, target, step);
-            Vector3 flat = new Vector3(to.x, 0f, to.z);
-            if (flat.sqrMagnitude > 1e-6f)
-            {
-                transform.rotation = Quaternion.LookRotation(flat);
-            }
         }
     }
 }

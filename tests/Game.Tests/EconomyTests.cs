@@ -30,6 +30,11 @@ public class EconomyTests
         Play.Do("click Button_Shop", "wait 1", "click Toggle_LightWeapon");
         Assert.Contains("Panel_Shop(Clone)/Infos/Label_Name: M4", Play.Screen());
         Assert.Contains("Info_Weapon/Label_Damage/Label_Max: 218", Play.Screen());
+        // Each weapon's clip in the shop is the one its gun fires with in a level.
+        for (int i = 0; i < GameConst.weaponData.GetLength(1); i++)
+        {
+            Assert.Equal(int.Parse(GameConst.weaponData[4, i]), Resources.Load<GunNew>("Weapons/" + GameConst.weaponData[2, i]).BulltCount);
+        }
 
         Play.Do("click Items_LightWeapon/01", "click Infos/Button_Buy");
         Assert.Contains("Button_Buy/Label_Price: 3000", Play.Screen());

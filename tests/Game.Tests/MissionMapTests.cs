@@ -76,7 +76,8 @@ public class MissionMapTests
         }
         Assert.True(hits >= 2);
         Assert.Contains("Panel_GameFinish/Target/Reward/Label_Coin: " + hits, Play.Screen());
-        Assert.Equal(coins + hits, SystemManager.GetCoinCount());
+        Play.Do("click Target/Button_Any", "wait 1");
+        Assert.Contains("Panel_Top/Coin/Label_Number: " + (coins + hits), Play.Screen());
         Assert.Empty(EngineHost.errors);
     }
 

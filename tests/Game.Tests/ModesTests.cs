@@ -125,7 +125,12 @@ public class ModesTests
         }
         Play.Do("wait 4");
         Assert.Equal(4, StatisticsManager.GetEnemyCount());
-        Assert.Contains("Panel_GameFinish/Win/Button_Any", Play.Screen());
+        int coins = SystemManager.GetCoinCount();
+        Play.Do("click Win/Button_Any", "wait 1");
+        Assert.Contains("Panel_Main(Clone)/Buttons/Button_Mode_General", Play.Screen());
+        Assert.Contains("Panel_Top/Coin/Label_Number: " + coins, Play.Screen());
+        Assert.True(coins > 1000);
+        Assert.False(SystemManager.GetPlayerData().maps[1].isOpen);
         Assert.Empty(EngineHost.errors);
     }
 
