@@ -76,7 +76,7 @@ public class MissionMapTests
         }
         Assert.True(hits >= 2);
         Assert.Contains("Panel_GameFinish/Target/Reward/Label_Coin: " + hits, Play.Screen());
-        Play.Do("click Target/Button_Any", "wait 1");
+        Play.Do("click Target/Button_Any");
         Assert.Contains("Panel_Top/Coin/Label_Number: " + (coins + hits), Play.Screen());
         Assert.Empty(EngineHost.errors);
     }
