@@ -238,6 +238,8 @@ public class PanelGameFinish : MonoBehaviour
         if (part != null)
         {
             itemRewards[expCards.Count].Init("Part_" + part.type + "_" + part.quality + "_" + part.location);
+            List<UpgradePart> parts = part.type == 0 ? SystemManager.GetPlayerData().weaponParts : SystemManager.GetPlayerData().armorParts;
+            parts.Find(p => p.quality == part.quality && p.location == part.location).count++;
         }
         // Waits one second after the last star, or one second after opening when no star is shown.
         Invoke("ShowLevelGift_Invoke", delay + 1f);

@@ -182,6 +182,24 @@ public class CampaignTests
         Assert.Empty(EngineHost.errors);
     }
 
+    [Fact]
+    public void BossMapsAreMarkedAndWinningOneGrantsAnUpgradePart()
+    {
+        Play.ToMainMenu();
+        SystemManager.GetPlayerData().maps[4].isOpen = true;
+        Play.Do("click Popup_Gift(Clone)/Button_Close", "click Button_Mode_General", "wait 1");
+        Assert.Contains("Item_Map_Area(Clone)/Item_Map4/Sprites/Sprite_Boss", Play.Screen());
+        Assert.DoesNotContain("Item_Map3/Sprites/Sprite_Boss", Play.Screen());
+
+        int parts = SystemManager.GetPlayerData().weaponParts.Sum(p => p.count);
+        Play.Do("click Item_Map_Area(Clone)/Item_Map4", "wait 1", "click Button_Play", "wait 2", "click Button_Squat", "wait 0.5");
+        Play.ShootEveryEnemy();
+        Assert.True(EnemyManager.GetInstance().isBossLevel);
+        Assert.Contains("/Sprite_Icon: [Part_0_0_", Play.Screen());
+        Assert.Equal(parts + 1, SystemManager.GetPlayerData().weaponParts.Sum(p => p.count));
+        Assert.Empty(EngineHost.errors);
+    }
+
     private static void ToMap()
     {
         Play.ToMainMenu();
