@@ -31,7 +31,7 @@ public class ItemProp : ItemBasic{
     {
         // Built as EQUIPMENT_TITLE, type, "_", index; e.g. type 4 and index 2 give EQUIPMENT_TITLE
         // + "4_2".
-        this.spriteIcon.spriteName = PanelBasic.EQUIPMENT_TITLE + equipment.type + "_" + equipment.index;
+        this.spriteIcon.spriteName = EQUIPMENT_TITLE + equipment.type + "_" + equipment.index;
     }
 
     private void OnButtonClick()
