@@ -28,8 +28,8 @@ public class DataManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs after every Awake of the first scene, so SystemManager's instance is set. Without a save
-    /// a new profile is built and saved at once.
+    /// Runs after every Awake of the first scene, so SystemManager's instance is set. A loaded save's
+    /// sound setting applies at once. Without a save a new profile is built and saved at once.
     /// </summary>
     void Start()
     {
@@ -37,6 +37,7 @@ public class DataManager : MonoBehaviour
         if (playerData != null)
         {
             SystemManager.GetInstance().SetData(playerData);
+            AudioListener.volume = DebugManager.GetSoundValue(playerData.soundValue);
             GameData data = Load<GameData>(GAME_DATA_FILE);
             if (data != null)
             {
