@@ -1,5 +1,5 @@
 // The start: plays Unity's part for the game's scripts. It builds the first scene, runs frames,
-// takes typed commands (click, press, release, type, key, drag, wait, screen, quit) and prints a text screen.
+// takes typed commands (click, press, release, type, slide, key, drag, wait, screen, quit) and prints a text screen.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -77,6 +77,13 @@ public static class GameHost
                     return "no such object: " + arg + "\n";
                 }
                 target.GetComponent<UIInput>().value = arg.Substring(words[1].Length).Trim();
+                break;
+            case "slide":
+                if ((target = Find(words.Length > 1 ? words[1] : "")) == null)
+                {
+                    return "no such object: " + arg + "\n";
+                }
+                target.GetComponent<UISlider>().value = float.Parse(words[2]);
                 break;
             case "key":
                 KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), arg, true);

@@ -32,13 +32,13 @@ public class StartTests
         Assert.Contains("Toggle_Sound: (toggle on)", Play.Screen());
         Play.Do("click Toggle_Sound");
         Assert.Equal(0f, AudioListener.volume);
-        GameHost.Find("Slider_Sensitivity").GetComponent<UISlider>().value = 0.8f;
-        Play.Do("click Button_Back", "wait 1");
+        Play.Do("slide Slider_Sensitivity 0.8", "click Button_Back", "wait 1");
         Assert.Contains("Panel_Main(Clone)/Buttons", Play.Screen());
         Assert.DoesNotContain("Toggle_Sound", Play.Screen());
 
         Play.Boot(saveFolder);
         Assert.False(SystemManager.GetPlayerData().soundValue);
+        Assert.Equal(0f, AudioListener.volume);
         Assert.Equal(0.8f, SystemManager.GetPlayerData().sensitivity);
     }
 
