@@ -1,4 +1,5 @@
-// Stand-in for the carrier-billing SDK's Java class com.raldabex.op.Pay: every payment answers unpaid.
+// Stand-in for the carrier-billing SDK's Java class com.raldabex.op.Pay: every payment answers unpaid;
+// more games is offered and its view only logged.
 using UnityEngine;
 
 namespace RaldabexSdk
@@ -40,11 +41,12 @@ namespace RaldabexSdk
 
         public bool hasMoreGames(MainActivity activity)
         {
-            return false;
+            return true;
         }
 
         public void viewMoreGames(MainActivity activity)
         {
+            Debug.Log("View more games");
         }
 
         public void onExit(MainActivity activity)

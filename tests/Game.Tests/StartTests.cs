@@ -1,9 +1,10 @@
 using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The start: boot to the main menu, settings, about and help, the daily gift, exit and messages.
+/// The start: boot to the main menu, settings, about and help, the daily gift, more games, exit and messages.
 /// </summary>
 public class StartTests
 {
@@ -85,12 +86,18 @@ public class StartTests
     }
 
     [Fact]
-    public void BackOnTheMainMenuExitsThroughTheSdkAndMoreGamesStaysHidden()
+    public void BackOnTheMainMenuExitsThroughTheSdkAndMoreGamesReachesIt()
     {
         Play.ToMainMenu();
         Assert.Contains("Button_Back/Label_Text: 退出", Play.Screen());
-        Assert.DoesNotContain("Button_MoreGames", Play.Screen());
-        Play.Do("click Popup_Gift(Clone)/Button_Close", "click Panel_Top/Button_Back");
+        Assert.Contains("Panel_Top/Button_MoreGames: (button)", Play.Screen());
+        StringWriter log = new StringWriter();
+        TextWriter stderr = Console.Error;
+        Console.SetError(log);
+        Play.Do("click Popup_Gift(Clone)/Button_Close", "click Button_MoreGames");
+        Console.SetError(stderr);
+        Assert.Contains("View more games", log.ToString());
+        Play.Do("click Panel_Top/Button_Back");
         Assert.True(EngineHost.quit);
     }
 
