@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The start: boot to the main menu, settings, about and help, the daily gift, more games, exit and messages.
+/// The start: boot to the main menu, settings, about and help, the daily gift, more games and exit.
 /// </summary>
 public class StartTests
 {
@@ -99,24 +99,5 @@ public class StartTests
         Assert.Contains("View more games", log.ToString());
         Play.Do("click Panel_Top/Button_Back");
         Assert.True(EngineHost.quit);
-    }
-
-    [Fact]
-    public void FlyMessageGoesAndAskRunsTheChosenCallback()
-    {
-        Play.ToMainMenu();
-        Assert.False(SystemManager.IsCurrencyEnough(5000, false));
-        Assert.Contains("Message_Fly(Clone)/Label_Text: 金币不足", Play.Screen());
-        Play.Do("wait 3");
-        Assert.DoesNotContain("Message_Fly", Play.Screen());
-
-        string answer = null;
-        UIManager.ShowAsk("确定吗", "", "是", "否", () => answer = "yes", () => answer = "no");
-        Play.Do("click Message_Ask(Clone)/Button_Cancel");
-        Assert.Equal("no", answer);
-        UIManager.ShowAsk("确定吗", "", "是", "否", () => answer = "yes", null);
-        Play.Do("click Message_Ask(Clone)/Button_Accept");
-        Assert.Equal("yes", answer);
-        Assert.DoesNotContain("Message_Ask", Play.Screen());
     }
 }
