@@ -27,11 +27,11 @@ public static class GameHost
     }
 
     /// <summary>
-    /// Every level scene the game loads: the guide, endless, PK, tank and each map's scene names.
+    /// Every level scene the game loads: the guide, endless, tank and each map's scene names.
     /// </summary>
     static IEnumerable<string> LevelScenes()
     {
-        HashSet<string> names = new HashSet<string> { "10", "Endless", "PK", "Tank0" };
+        HashSet<string> names = new HashSet<string> { "10", "Endless", "Tank0" };
         for (int i = 0; i < GameConst.mapData.GetLength(1); i++)
         {
             names.Add(GameConst.mapData[2, i]);
