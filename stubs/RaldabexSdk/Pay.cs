@@ -7,8 +7,6 @@ namespace RaldabexSdk
     [JavaClass("com.raldabex.op.Pay")]
     public class Pay
     {
-        public const string OP_ID = "10005439";
-
         /// <summary>
         /// Only a test sets this, to have payments answer paid.
         /// </summary>
@@ -27,16 +25,6 @@ namespace RaldabexSdk
             {
                 observer.SendMessage("OnPayFinish", answerPaid ? "0" : "1");
             }
-        }
-
-        public bool isEnableMusic(MainActivity activity)
-        {
-            return true;
-        }
-
-        public string getOpId(MainActivity activity)
-        {
-            return OP_ID;
         }
 
         public bool hasMoreGames(MainActivity activity)

@@ -7,19 +7,15 @@ namespace RaldabexSdk
     [JavaClass("com.raldabex.pay.RaldabexConfig")]
     public class RaldabexConfig
     {
-        public MainActivity activity;
         public bool openUI;
-        public bool openCrack;
 
         public void initConfig(MainActivity activity)
         {
-            this.activity = activity;
         }
 
         public void setOpenDefault(bool openUI, bool openCrack)
         {
             this.openUI = openUI;
-            this.openCrack = openCrack;
         }
 
         public bool isOpenUI()
