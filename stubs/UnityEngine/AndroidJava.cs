@@ -70,36 +70,25 @@ namespace UnityEngine
             return result is T ? (T)result : (T)Convert.ChangeType(result, typeof(T));
         }
 
-        object Invoke(string methodName, object[] args, bool isStatic)
+        object Invoke(string methodName, object[] args)
         {
             args = Unwrap(args);
-            BindingFlags flags = BindingFlags.Public | (isStatic ? BindingFlags.Static : BindingFlags.Instance);
-            MethodInfo m = Array.Find(type.GetMethods(flags), x => x.Name == methodName && x.GetParameters().Length == args.Length);
+            MethodInfo m = Array.Find(type.GetMethods(BindingFlags.Public | BindingFlags.Instance), x => x.Name == methodName && x.GetParameters().Length == args.Length);
             if (m == null)
             {
                 throw new AndroidJavaException("java.lang.NoSuchMethodError: " + type.Name + "." + methodName);
             }
-            return m.Invoke(isStatic ? null : instance, BindingFlags.DoNotWrapExceptions, null, args, null);
+            return m.Invoke(instance, BindingFlags.DoNotWrapExceptions, null, args, null);
         }
 
         public void Call(string methodName, params object[] args)
         {
-            Invoke(methodName, args, false);
+            Invoke(methodName, args);
         }
 
         public T Call<T>(string methodName, params object[] args)
         {
-            return Wrap<T>(Invoke(methodName, args, false));
-        }
-
-        public void CallStatic(string methodName, params object[] args)
-        {
-            Invoke(methodName, args, true);
-        }
-
-        public T CallStatic<T>(string methodName, params object[] args)
-        {
-            return Wrap<T>(Invoke(methodName, args, true));
+            return Wrap<T>(Invoke(methodName, args));
         }
 
         // A public static field or property of the class.

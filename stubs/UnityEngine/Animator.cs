@@ -10,19 +10,10 @@ namespace UnityEngine
         readonly Dictionary<string, int> ints = new Dictionary<string, int>();
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
-        public float speed = 1f;
-
         public void SetFloat(string name, float value) { floats[name] = value; }
         public void SetInteger(string name, int value) { ints[name] = value; }
-        public void SetBool(string name, bool value) { bools[name] = value; }
         public void SetTrigger(string name) { bools[name] = true; }
         public void ResetTrigger(string name) { bools[name] = false; }
-
-        public float GetFloat(string name)
-        {
-            float v;
-            return floats.TryGetValue(name, out v) ? v : 0f;
-        }
 
         public int GetInteger(string name)
         {
@@ -34,10 +25,6 @@ namespace UnityEngine
         {
             bool v;
             return bools.TryGetValue(name, out v) && v;
-        }
-
-        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
-        {
         }
     }
 }

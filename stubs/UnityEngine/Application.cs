@@ -7,13 +7,7 @@ namespace UnityEngine
 {
     public enum RuntimePlatform
     {
-        OSXEditor = 0,
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
-        WindowsEditor = 7,
-        IPhonePlayer = 8,
-        Android = 11,
-        LinuxPlayer = 13
+        Android = 11
     }
 
     public static class Application
@@ -24,8 +18,6 @@ namespace UnityEngine
         static AsyncOperation pendingAsync;
 
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-        public static string loadedLevelName { get; private set; } = "";
-        public static int loadedLevel { get; private set; } = -1;
 
         // The folder named by GAME_DATA_PATH, or "savedata" under the current directory.
         public static string persistentDataPath
@@ -92,8 +84,6 @@ namespace UnityEngine
                     Engine.DestroyNow(go);
                 }
             }
-            loadedLevelName = name;
-            loadedLevel = index;
             List<GameObject> roots = new List<GameObject>();
             foreach (string view in scenes[index].views)
             {
@@ -113,18 +103,11 @@ namespace UnityEngine
             scenes.Clear();
             pendingLoad = null;
             pendingAsync = null;
-            loadedLevelName = "";
-            loadedLevel = -1;
         }
 
         public static void Quit()
         {
             EngineHost.quit = true;
-        }
-
-        public static void OpenURL(string url)
-        {
-            Debug.Log("OpenURL " + url);
         }
     }
 

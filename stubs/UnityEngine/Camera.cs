@@ -3,43 +3,20 @@ using System;
 
 namespace UnityEngine
 {
-    // Nothing is drawn; the projection is a plain perspective (or orthographic) one over the whole screen.
+    // Nothing is drawn; the projection is a plain perspective one over the whole screen.
     public class Camera : Behaviour
     {
         public float fieldOfView = 60f;
         public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
-        public float depth;
-        public bool orthographic;
-        public float orthographicSize = 5f;
-
-        public static Camera main
-        {
-            get
-            {
-                foreach (GameObject go in Engine.SceneObjects())
-                {
-                    Camera c = go.GetComponent<Camera>();
-                    if (c != null && go.tag == "MainCamera" && c.isActiveAndEnabled)
-                    {
-                        return c;
-                    }
-                }
-                return null;
-            }
-        }
-
-        // Set only while a camera renders, which never happens headless.
-        public static Camera current { get { return null; } }
 
         public float aspect { get { return (float)pixelWidth / pixelHeight; } }
         public int pixelWidth { get { return Screen.width; } }
         public int pixelHeight { get { return Screen.height; } }
 
-        // Half sizes of the view at distance 1 (perspective) or of the whole view (orthographic).
+        // Half sizes of the view at distance z.
         Vector2 Extent(float z)
         {
-            float h = orthographic ? orthographicSize : (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * z;
+            float h = (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * z;
             return new Vector2(h * aspect, h);
         }
 
@@ -65,8 +42,7 @@ namespace UnityEngine
         public Ray ViewportPointToRay(Vector3 v)
         {
             Vector3 near = ViewportToWorldPoint(new Vector3(v.x, v.y, nearClipPlane));
-            Vector3 dir = orthographic ? transform.forward : near - transform.position;
-            return new Ray(near, dir);
+            return new Ray(near, near - transform.position);
         }
     }
 }

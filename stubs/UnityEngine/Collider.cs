@@ -3,14 +3,6 @@ using System;
 
 namespace UnityEngine
 {
-    public enum ForceMode
-    {
-        Force = 0,
-        Impulse = 1,
-        VelocityChange = 2,
-        Acceleration = 5
-    }
-
     public class Collider : Component
     {
         public bool enabled = true;
@@ -187,40 +179,19 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public float mass = 1f;
         public bool useGravity = true;
-        public bool isKinematic;
         public bool freezeRotation;
         public Vector3 velocity;
         Vector3 pending;
 
-        // Applied at the next physics step, as in Unity.
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
+        // A force on a mass of 1, applied at the next physics step, as in Unity.
+        public void AddForce(Vector3 force)
         {
-            switch (mode)
-            {
-                case ForceMode.Force:
-                    pending += force / mass * Time.fixedDeltaTime;
-                    break;
-                case ForceMode.Acceleration:
-                    pending += force * Time.fixedDeltaTime;
-                    break;
-                case ForceMode.Impulse:
-                    pending += force / mass;
-                    break;
-                default:
-                    pending += force;
-                    break;
-            }
+            pending += force * Time.fixedDeltaTime;
         }
 
         internal void Step(float dt)
         {
-            if (isKinematic)
-            {
-                pending = Vector3.zero;
-                return;
-            }
             velocity += pending + (useGravity ? Physics.gravity * dt : Vector3.zero);
             pending = Vector3.zero;
             transform.position += velocity * dt;

@@ -6,11 +6,8 @@ namespace UnityEngine
     // Writes the log to standard error; errors and exceptions are also kept in EngineHost.errors.
     public static class Debug
     {
-
         public static void Log(object message) { Console.Error.WriteLine(message); }
-        public static void Log(object message, Object context) { Log(message); }
         public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + message); }
-        public static void LogError(object message, Object context) { LogError(message); }
 
         public static void LogError(object message)
         {

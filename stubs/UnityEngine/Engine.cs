@@ -16,7 +16,6 @@ namespace UnityEngine
             public MonoBehaviour mb;
             public string method;
             public float at;
-            public float rate;
         }
 
         internal static readonly List<GameObject> scene = new List<GameObject>();
@@ -116,7 +115,7 @@ namespace UnityEngine
                 IEnumerator routine = CallMethod(mb, name, null, false) as IEnumerator;
                 if (routine != null)
                 {
-                    StartCoroutine(mb, routine, name);
+                    StartCoroutine(mb, routine);
                 }
             }
         }
@@ -477,19 +476,14 @@ namespace UnityEngine
 
         // ---------------------------------------------------------------- Invoke
 
-        internal static void AddInvoke(MonoBehaviour mb, string method, float delay, float rate)
+        internal static void AddInvoke(MonoBehaviour mb, string method, float delay)
         {
-            invokes.Add(new InvokeCall { mb = mb, method = method, at = Time.time + delay, rate = rate });
+            invokes.Add(new InvokeCall { mb = mb, method = method, at = Time.time + delay });
         }
 
         internal static void CancelInvoke(MonoBehaviour mb, string method)
         {
             invokes.RemoveAll(i => i.mb == mb && (method == null || i.method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour mb, string method)
-        {
-            return invokes.Exists(i => i.mb == mb && (method == null || i.method == method));
         }
 
         static void RunInvokes()
@@ -500,14 +494,7 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                if (i.rate > 0f)
-                {
-                    i.at += i.rate;
-                }
-                else
-                {
-                    invokes.Remove(i);
-                }
+                invokes.Remove(i);
                 if (!HasMethod(i.mb, i.method))
                 {
                     Debug.LogError("Trying to Invoke method: " + i.mb.GetType().Name + "." + i.method + " couldn't be called.");
@@ -519,29 +506,18 @@ namespace UnityEngine
 
         // ---------------------------------------------------------------- coroutines
 
-        internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine)
         {
             if (!mb.go.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + mb.name + "' is inactive!");
                 return null;
             }
-            Coroutine co = new Coroutine { owner = mb, routine = routine, methodName = methodName };
+            Coroutine co = new Coroutine { owner = mb };
             co.stack.Push(routine);
             coroutines.Add(co);
             Advance(co);
             return co;
-        }
-
-        internal static void StopCoroutines(MonoBehaviour mb, Predicate<Coroutine> match)
-        {
-            foreach (Coroutine co in coroutines)
-            {
-                if (co.owner == mb && match(co))
-                {
-                    co.done = true;
-                }
-            }
         }
 
         static void Advance(Coroutine co)

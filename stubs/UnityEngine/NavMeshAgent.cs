@@ -5,8 +5,6 @@ namespace UnityEngine
     public class NavMeshAgent : Behaviour
     {
         public float speed = 3.5f;
-        public float stoppingDistance;
-        public bool isStopped;
         Vector3 target;
         bool hasTarget;
 
@@ -20,30 +18,14 @@ namespace UnityEngine
             }
         }
 
-        public float remainingDistance { get { return hasTarget ? Vector3.Distance(transform.position, target) : 0f; } }
-
-        public bool SetDestination(Vector3 target)
-        {
-            destination = target;
-            return true;
-        }
-
-        public void Stop() { isStopped = true; }
-        public void Resume() { isStopped = false; }
-
         internal override void EngineUpdate()
         {
-            if (!hasTarget || isStopped)
+            if (!hasTarget)
             {
                 return;
             }
             Vector3 to = target - transform.position;
-            float step = speed * Time.deltaTime;
-            if (to.magnitude <= stoppingDistance)
-            {
-                return;
-            }
-            transform.position = Vector3.MoveTowards(transform.position, target, step);
+            transform.position = Vector3.MoveTowards(transform.position, target, speed * Time.deltaTime);
             Vector3 flat = new Vector3(to.x, 0f, to.z);
             if (flat.sqrMagnitude > 1e-6f)
             {

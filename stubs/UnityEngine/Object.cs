@@ -1,19 +1,8 @@
 // Stand-in for the Unity engine (UnityEngine.Object): plain headless version for running the game's scripts.
-using System;
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
     public enum HideFlags
     {
-        None = 0,
-        HideInHierarchy = 1,
-        HideInInspector = 2,
-        DontSaveInEditor = 4,
-        NotEditable = 8,
-        DontSaveInBuild = 16,
-        DontUnloadUnusedAsset = 32,
-        DontSave = 52,
         HideAndDontSave = 61
     }
 
@@ -32,11 +21,6 @@ namespace UnityEngine
         }
 
         public HideFlags hideFlags { get; set; }
-
-        public int GetInstanceID()
-        {
-            return id;
-        }
 
         internal static bool Alive(Object o)
         {

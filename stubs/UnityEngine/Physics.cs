@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine (UnityEngine.Physics, Ray, RaycastHit): plain headless version for running the game's scripts.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -40,7 +39,6 @@ namespace UnityEngine
         public float distance { get; set; }
         public Collider collider { get; internal set; }
         public Transform transform { get { return collider != null ? collider.transform : null; } }
-        public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
     }
 
     // Rays against enabled Box and Sphere colliders on active objects; bodies move by velocity and gravity;

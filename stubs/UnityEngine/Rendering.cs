@@ -5,8 +5,6 @@ namespace UnityEngine
 {
     public class Texture : Object
     {
-        public virtual int width { get; set; } = 256;
-        public virtual int height { get; set; } = 256;
     }
 
     public class Texture2D : Texture
@@ -40,10 +38,6 @@ namespace UnityEngine
 
     public static class Graphics
     {
-        public static void Blit(Texture source, RenderTexture dest)
-        {
-        }
-
         public static void Blit(Texture source, RenderTexture dest, Material mat, int pass = -1)
         {
         }
@@ -51,7 +45,6 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled = true;
     }
 
     public class LineRenderer : Renderer

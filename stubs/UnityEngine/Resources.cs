@@ -39,11 +39,6 @@ namespace UnityEngine
             return type.IsInstanceOfType(o) ? o : null;
         }
 
-        public static T Load<T>(string path) where T : Object
-        {
-            return (T)Load(path, typeof(T));
-        }
-
         internal static void Clear()
         {
             cache.Clear();

@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 namespace UnityEngine
 {
     // The request starts at construction; a coroutine that yields it resumes once it is done.
-    public class WWW : IDisposable
+    public class WWW
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
@@ -19,26 +19,18 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            this.url = url;
             request = Send(new HttpRequestMessage(HttpMethod.Get, url));
         }
 
-        public WWW(string url, WWWForm form) : this(url, form.data)
+        public WWW(string url, WWWForm form)
         {
-        }
-
-        public WWW(string url, byte[] postData)
-        {
-            this.url = url;
             HttpRequestMessage message = new HttpRequestMessage(HttpMethod.Post, url);
-            message.Content = new ByteArrayContent(postData ?? new byte[0]);
+            message.Content = new ByteArrayContent(form.data);
             message.Content.Headers.TryAddWithoutValidation("Content-Type", "application/x-www-form-urlencoded");
             request = Send(message);
         }
 
-        public string url { get; private set; }
         public bool isDone { get { return request.IsCompleted; } }
-        public float progress { get { return isDone ? 1f : 0f; } }
         public string error { get { return isDone ? failure : null; } }
         public byte[] bytes { get { return isDone && data != null ? data : new byte[0]; } }
         public string text { get { return Encoding.UTF8.GetString(bytes); } }
@@ -65,10 +57,6 @@ namespace UnityEngine
         internal void WaitDone()
         {
             request.Wait();
-        }
-
-        public void Dispose()
-        {
         }
     }
 
