@@ -15,11 +15,6 @@ public class EventDelegate
         callback = call;
     }
 
-    public bool isValid
-    {
-        get { return callback != null; }
-    }
-
     public void Execute()
     {
         if (callback != null)
@@ -85,24 +80,5 @@ public class EventDelegate
         del.oneShot = oneShot;
         list.Add(del);
         return del;
-    }
-
-    public static void Set(List<EventDelegate> list, Callback callback)
-    {
-        list.Clear();
-        list.Add(new EventDelegate(callback));
-    }
-
-    public static bool Remove(List<EventDelegate> list, Callback callback)
-    {
-        for (int i = 0; i < list.Count; i++)
-        {
-            if (list[i] != null && list[i].callback == callback)
-            {
-                list.RemoveAt(i);
-                return true;
-            }
-        }
-        return false;
     }
 }

@@ -6,31 +6,12 @@ public class TweenAlpha : UITweener
     public float from = 1f;
     public float to = 1f;
 
-    private UIRect mRect;
-
-    public float value
-    {
-        get { return Target() != null ? mRect.alpha : 0f; }
-        set
-        {
-            if (Target() != null)
-            {
-                mRect.alpha = value;
-            }
-        }
-    }
-
-    private UIRect Target()
-    {
-        if (mRect == null)
-        {
-            mRect = GetComponent<UIRect>();
-        }
-        return mRect;
-    }
-
     protected override void OnUpdate(float factor, bool isFinished)
     {
-        value = Mathf.Lerp(from, to, factor);
+        UIRect rect = GetComponent<UIRect>();
+        if (rect != null)
+        {
+            rect.alpha = Mathf.Lerp(from, to, factor);
+        }
     }
 }

@@ -6,31 +6,12 @@ public class TweenWidth : UITweener
     public int from = 100;
     public int to = 100;
 
-    private UIWidget mWidget;
-
-    public int value
-    {
-        get { return Target() != null ? mWidget.width : 0; }
-        set
-        {
-            if (Target() != null)
-            {
-                mWidget.width = value;
-            }
-        }
-    }
-
-    private UIWidget Target()
-    {
-        if (mWidget == null)
-        {
-            mWidget = GetComponent<UIWidget>();
-        }
-        return mWidget;
-    }
-
     protected override void OnUpdate(float factor, bool isFinished)
     {
-        value = Mathf.RoundToInt(from * (1f - factor) + to * factor);
+        UIWidget widget = GetComponent<UIWidget>();
+        if (widget != null)
+        {
+            widget.width = Mathf.RoundToInt(from * (1f - factor) + to * factor);
+        }
     }
 }

@@ -8,13 +8,6 @@ public class UICenterOnChild : MonoBehaviour
 
     public OnCenterCallback onCenter;
 
-    private GameObject mCenteredObject;
-
-    public GameObject centeredObject
-    {
-        get { return mCenteredObject; }
-    }
-
     void OnEnable()
     {
         Recenter();
@@ -61,10 +54,9 @@ public class UICenterOnChild : MonoBehaviour
             Vector3 offset = OffsetInView(scrollView, target);
             scrollView.MoveRelative(new Vector3(-offset.x, -offset.y, 0f));
         }
-        mCenteredObject = (target != null) ? target.gameObject : null;
         if (onCenter != null)
         {
-            onCenter(mCenteredObject);
+            onCenter(target != null ? target.gameObject : null);
         }
     }
 

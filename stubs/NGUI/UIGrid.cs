@@ -1,20 +1,10 @@
-// Stand-in for NGUI's UIGrid: lays its children out in cells, ordered by name.
+// Stand-in for NGUI's UIGrid: lays its children out in a row of cells, ordered by name.
 using System.Collections.Generic;
 using UnityEngine;
 
 public class UIGrid : MonoBehaviour
 {
-    public enum Arrangement
-    {
-        Horizontal,
-        Vertical,
-    }
-
-    public Arrangement arrangement = Arrangement.Horizontal;
-    public int maxPerLine;
-    public float cellWidth = 200f;
-    public float cellHeight = 200f;
-    public bool hideInactive;
+    const float CELL_WIDTH = 200f;
 
     /// <summary>
     /// Lays out once when it starts and once each time it is enabled again, then switches itself off.
@@ -33,38 +23,23 @@ public class UIGrid : MonoBehaviour
 
     /// <summary>
     /// Children are sorted by name with the culture-aware comparison ("_07" comes before "03"); the
-    /// first goes to (0,0), the next one a cell to the right (or down when Vertical), wrapping after
-    /// maxPerLine cells.
+    /// first goes to (0,0), the next one a cell to the right.
     /// </summary>
     public void Reposition()
     {
         List<Transform> children = new List<Transform>();
         for (int i = 0; i < transform.childCount; i++)
         {
-            Transform child = transform.GetChild(i);
-            if (!hideInactive || child.gameObject.activeSelf)
-            {
-                children.Add(child);
-            }
+            children.Add(transform.GetChild(i));
         }
         children.Sort(delegate(Transform a, Transform b)
         {
             return string.Compare(a.name, b.name, System.StringComparison.InvariantCulture);
         });
 
-        int x = 0;
-        int y = 0;
-        foreach (Transform t in children)
+        for (int x = 0; x < children.Count; x++)
         {
-            float z = t.localPosition.z;
-            t.localPosition = (arrangement == Arrangement.Horizontal)
-                ? new Vector3(cellWidth * x, -cellHeight * y, z)
-                : new Vector3(cellWidth * y, -cellHeight * x, z);
-            if (++x >= maxPerLine && maxPerLine > 0)
-            {
-                x = 0;
-                ++y;
-            }
+            children[x].localPosition = new Vector3(CELL_WIDTH * x, 0f, children[x].localPosition.z);
         }
     }
 }

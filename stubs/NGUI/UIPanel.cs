@@ -1,9 +1,8 @@
-// Stand-in for NGUI's UIPanel: keeps alpha, depth and the clipping offset of a scrolled area.
+// Stand-in for NGUI's UIPanel: keeps alpha and the clipping offset of a scrolled area.
 using UnityEngine;
 
 public class UIPanel : UIRect
 {
-    public int depth;
     public Vector2 clipOffset;
 
     private float mAlpha = 1f;

@@ -1,9 +1,7 @@
-// Stand-in for NGUI's UIRoot: the top of the interface, holding the virtual screen heights.
+// Stand-in for NGUI's UIRoot: the top of the interface, holding its largest virtual screen height.
 using UnityEngine;
 
 public class UIRoot : MonoBehaviour
 {
-    public int manualHeight = 720;
-    public int minimumHeight = 320;
     public int maximumHeight = 1536;
 }

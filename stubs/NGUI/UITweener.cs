@@ -1,6 +1,5 @@
 // Stand-in for NGUI's UITweener: the base of the tweens, run over time from Update while enabled.
 using System.Collections.Generic;
-using AnimationOrTween;
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
@@ -9,13 +8,11 @@ public abstract class UITweener : MonoBehaviour
     {
         Once,
         Loop,
-        PingPong,
     }
 
     public static UITweener current;
 
     public Style style = Style.Once;
-    public bool ignoreTimeScale = true;
     public float delay;
     public float duration = 1f;
     public int tweenGroup;
@@ -38,17 +35,6 @@ public abstract class UITweener : MonoBehaviour
         }
     }
 
-    public float tweenFactor
-    {
-        get { return mFactor; }
-        set { mFactor = Mathf.Clamp01(value); }
-    }
-
-    public Direction direction
-    {
-        get { return amountPerDelta < 0f ? Direction.Reverse : Direction.Forward; }
-    }
-
     protected virtual void Start()
     {
         Update();
@@ -66,8 +52,8 @@ public abstract class UITweener : MonoBehaviour
     /// </summary>
     void Update()
     {
-        float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
-        float time = ignoreTimeScale ? Time.unscaledTime : Time.time;
+        float delta = Time.unscaledDeltaTime;
+        float time = Time.unscaledTime;
 
         if (!mStarted)
         {
@@ -82,26 +68,9 @@ public abstract class UITweener : MonoBehaviour
 
         mFactor += (duration == 0f) ? 1f : amountPerDelta * delta;
 
-        if (style == Style.Loop)
+        if (style == Style.Loop && mFactor > 1f)
         {
-            if (mFactor > 1f)
-            {
-                mFactor -= Mathf.Floor(mFactor);
-            }
-        }
-        else if (style == Style.PingPong)
-        {
-            if (mFactor > 1f)
-            {
-                mFactor = 1f - (mFactor - Mathf.Floor(mFactor));
-                mAmountPerDelta = -mAmountPerDelta;
-            }
-            else if (mFactor < 0f)
-            {
-                mFactor = -mFactor;
-                mFactor -= Mathf.Floor(mFactor);
-                mAmountPerDelta = -mAmountPerDelta;
-            }
+            mFactor -= Mathf.Floor(mFactor);
         }
 
         if (style == Style.Once && (duration == 0f || mFactor > 1f || mFactor < 0f))
@@ -140,11 +109,6 @@ public abstract class UITweener : MonoBehaviour
         Play(true);
     }
 
-    public void PlayReverse()
-    {
-        Play(false);
-    }
-
     public void Play(bool forward)
     {
         mAmountPerDelta = Mathf.Abs(amountPerDelta);
@@ -165,18 +129,5 @@ public abstract class UITweener : MonoBehaviour
         mStarted = false;
         mFactor = (amountPerDelta < 0f) ? 1f : 0f;
         Sample(mFactor, false);
-    }
-
-    public void Toggle()
-    {
-        if (mFactor > 0f)
-        {
-            mAmountPerDelta = -amountPerDelta;
-        }
-        else
-        {
-            mAmountPerDelta = Mathf.Abs(amountPerDelta);
-        }
-        enabled = true;
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIWidget: keeps the colour, size and depth the game sets (nothing is drawn).
+// Stand-in for NGUI's UIWidget: keeps the colour and size the game sets (nothing is drawn).
 using UnityEngine;
 
 public class UIWidget : UIRect
@@ -6,7 +6,6 @@ public class UIWidget : UIRect
     public Color color = Color.white;
     public int width = 100;
     public int height = 100;
-    public int depth;
 
     public override float alpha
     {
