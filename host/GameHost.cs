@@ -1,5 +1,5 @@
 // The start: plays Unity's part for the game's scripts. It builds the first scene, runs frames,
-// takes typed commands (click, press, release, type, key, drag, wait, screen, quit) and prints a text screen.
+// takes typed commands (click, press, release, type, slide, key, drag, wait, screen, quit) and prints a text screen.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -27,11 +27,11 @@ public static class GameHost
     }
 
     /// <summary>
-    /// Every level scene the game loads: the guide, endless, PK, tank and each map's scene names.
+    /// Every level scene the game loads: the guide, endless, tank and each map's scene names.
     /// </summary>
     static IEnumerable<string> LevelScenes()
     {
-        HashSet<string> names = new HashSet<string> { "10", "Endless", "PK", "Tank0" };
+        HashSet<string> names = new HashSet<string> { "10", "Endless", "Tank0" };
         for (int i = 0; i < GameConst.mapData.GetLength(1); i++)
         {
             names.Add(GameConst.mapData[2, i]);
@@ -77,6 +77,13 @@ public static class GameHost
                     return "no such object: " + arg + "\n";
                 }
                 target.GetComponent<UIInput>().value = arg.Substring(words[1].Length).Trim();
+                break;
+            case "slide":
+                if ((target = Find(words.Length > 1 ? words[1] : "")) == null)
+                {
+                    return "no such object: " + arg + "\n";
+                }
+                target.GetComponent<UISlider>().value = float.Parse(words[2]);
                 break;
             case "key":
                 KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), arg, true);

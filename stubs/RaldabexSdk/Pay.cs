@@ -1,4 +1,5 @@
-// Stand-in for the carrier-billing SDK's Java class com.raldabex.op.Pay: every payment answers unpaid.
+// Stand-in for the carrier-billing SDK's Java class com.raldabex.op.Pay: every payment answers unpaid;
+// more games is offered and its view only logged.
 using UnityEngine;
 
 namespace RaldabexSdk
@@ -6,8 +7,6 @@ namespace RaldabexSdk
     [JavaClass("com.raldabex.op.Pay")]
     public class Pay
     {
-        public const string OP_ID = "10005439";
-
         /// <summary>
         /// Only a test sets this, to have payments answer paid.
         /// </summary>
@@ -28,23 +27,14 @@ namespace RaldabexSdk
             }
         }
 
-        public bool isEnableMusic(MainActivity activity)
+        public bool hasMoreGames(MainActivity activity)
         {
             return true;
         }
 
-        public string getOpId(MainActivity activity)
-        {
-            return OP_ID;
-        }
-
-        public bool hasMoreGames(MainActivity activity)
-        {
-            return false;
-        }
-
         public void viewMoreGames(MainActivity activity)
         {
+            Debug.Log("View more games");
         }
 
         public void onExit(MainActivity activity)

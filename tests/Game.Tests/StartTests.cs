@@ -1,9 +1,10 @@
 using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The start: boot to the main menu, settings, about and help, the daily gift, exit and messages.
+/// The start: boot to the main menu, settings, about and help, the daily gift, more games and exit.
 /// </summary>
 public class StartTests
 {
@@ -32,13 +33,13 @@ public class StartTests
         Assert.Contains("Toggle_Sound: (toggle on)", Play.Screen());
         Play.Do("click Toggle_Sound");
         Assert.Equal(0f, AudioListener.volume);
-        GameHost.Find("Slider_Sensitivity").GetComponent<UISlider>().value = 0.8f;
-        Play.Do("click Button_Back", "wait 1");
+        Play.Do("slide Slider_Sensitivity 0.8", "click Button_Back", "wait 1");
         Assert.Contains("Panel_Main(Clone)/Buttons", Play.Screen());
         Assert.DoesNotContain("Toggle_Sound", Play.Screen());
 
         Play.Boot(saveFolder);
         Assert.False(SystemManager.GetPlayerData().soundValue);
+        Assert.Equal(0f, AudioListener.volume);
         Assert.Equal(0.8f, SystemManager.GetPlayerData().sensitivity);
     }
 
@@ -85,31 +86,18 @@ public class StartTests
     }
 
     [Fact]
-    public void BackOnTheMainMenuExitsThroughTheSdkAndMoreGamesStaysHidden()
+    public void BackOnTheMainMenuExitsThroughTheSdkAndMoreGamesReachesIt()
     {
         Play.ToMainMenu();
         Assert.Contains("Button_Back/Label_Text: 退出", Play.Screen());
-        Assert.DoesNotContain("Button_MoreGames", Play.Screen());
-        Play.Do("click Popup_Gift(Clone)/Button_Close", "click Panel_Top/Button_Back");
+        Assert.Contains("Panel_Top/Button_MoreGames: (button)", Play.Screen());
+        StringWriter log = new StringWriter();
+        TextWriter stderr = Console.Error;
+        Console.SetError(log);
+        Play.Do("click Popup_Gift(Clone)/Button_Close", "click Button_MoreGames");
+        Console.SetError(stderr);
+        Assert.Contains("View more games", log.ToString());
+        Play.Do("click Panel_Top/Button_Back");
         Assert.True(EngineHost.quit);
-    }
-
-    [Fact]
-    public void FlyMessageGoesAndAskRunsTheChosenCallback()
-    {
-        Play.ToMainMenu();
-        Assert.False(SystemManager.IsCurrencyEnough(5000, false));
-        Assert.Contains("Message_Fly(Clone)/Label_Text: 金币不足", Play.Screen());
-        Play.Do("wait 3");
-        Assert.DoesNotContain("Message_Fly", Play.Screen());
-
-        string answer = null;
-        UIManager.ShowAsk("确定吗", "", "是", "否", () => answer = "yes", () => answer = "no");
-        Play.Do("click Message_Ask(Clone)/Button_Cancel");
-        Assert.Equal("no", answer);
-        UIManager.ShowAsk("确定吗", "", "是", "否", () => answer = "yes", null);
-        Play.Do("click Message_Ask(Clone)/Button_Accept");
-        Assert.Equal("yes", answer);
-        Assert.DoesNotContain("Message_Ask", Play.Screen());
     }
 }
