@@ -33,7 +33,7 @@ public class EconomyTests
         // Each weapon's clip in the shop is the one its gun fires with in a level.
         for (int i = 0; i < GameConst.weaponData.GetLength(1); i++)
         {
-            Assert.Equal(int.Parse(GameConst.weaponData[4, i]), Resources.Load<GunNew>("Weapons/" + GameConst.weaponData[2, i]).BulltCount);
+            Assert.Equal(int.Parse(GameConst.weaponData[4, i]), ((GameObject)Resources.Load("Weapons/" + GameConst.weaponData[2, i])).GetComponent<GunNew>().BulltCount);
         }
 
         Play.Do("click Items_LightWeapon/01", "click Infos/Button_Buy");
