@@ -54,7 +54,7 @@ public class CameraController : MonoBehaviour
     {
         this.isSquat = isSquat;
         isMoving = true;
-        markTime = Time.time;
+        markTime = Time.unscaledTime;
         markPosition = basePosition;
 
         // Going into cover puts the guns, the scope and the aiming sight away at once.
@@ -93,7 +93,7 @@ public class CameraController : MonoBehaviour
     {
         if (isMoving)
         {
-            float t = (Time.time - markTime) / MOVE_TIME;
+            float t = (Time.unscaledTime - markTime) / MOVE_TIME;
             basePosition = Vector3.Lerp(markPosition, isSquat ? squatPosition : standPosition, t);
             if (t >= 1f)
             {
