@@ -65,11 +65,12 @@ public class EnemyManager : MonoBehaviour
     private int shownTime;
 
     /// <summary>
-    /// Guide steps that wait for the next wave to come (the RPG step waits for the tank's shell).
+    /// Guide steps that wait for the next wave to come (the RPG step comes on the tank's shell, or
+    /// on the next wave when the tank dies first).
     /// </summary>
     private static readonly int[] GUIDE_WAVE_STEPS =
     {
-        GuideManager.TALK_WAIT0, GuideManager.TALK_WAIT1, GuideManager.TALK_TANK, GuideManager.ARROW
+        GuideManager.TALK_WAIT0, GuideManager.TALK_WAIT1, GuideManager.TALK_TANK, GuideManager.RPG, GuideManager.ARROW
     };
 
     public static EnemyManager GetInstance()
