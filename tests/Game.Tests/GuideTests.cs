@@ -135,6 +135,29 @@ public class GuideTests
     }
 
     [Fact]
+    public void AShotAtTheSquatStepAndATankKilledBeforeItFiresStillLeadOnToTheMedkit()
+    {
+        ToGuideLevel();
+        Play.Do("click " + GUIDE + "Talk", "wait 1", "drag 20 0", "wait 3.5");
+        Play.Do("press Button_Shoot", "release Button_Shoot", "click Button_Squat", "wait 2.5");
+        PointsAt("Panel_Game/Button_Shoot", "Item_Finger(Scale)(Clone)", "右侧按键进行射击");
+        Play.Do("press Button_Shoot", "release Button_Shoot");
+
+        PlayUntil(() => Showing(GuideManager.TALK_WAIT0), true);
+        Play.Do("click " + GUIDE + "Talk");
+        PlayUntil(() => Showing(GuideManager.TALK_WAIT1), true);
+        Play.Do("click " + GUIDE + "Talk", "wait 1.5", "click Button_Grenade");
+        PlayUntil(() => Showing(GuideManager.TALK_TANK), true);
+        Play.Do("click " + GUIDE + "Talk");
+        // No shell has landed: the next wave brings the medkit.
+        PlayUntil(() => GuideManager.GetStep() != GuideManager.RPG, true);
+        Assert.Equal(5, GameConst.waveIndex);
+        Play.Do("wait 1.5");
+        PointsAt("Panel_Game/Button_Blood", "Item_Finger(Scale)(Clone)", "你的生命值降低了，快使用急救包治疗自己。");
+        Assert.Empty(EngineHost.errors);
+    }
+
+    [Fact]
     public void SniperPartEndsTheGuideAndTheDailyGiftShowsOnTheNextStart()
     {
         string saveFolder = Play.Boot();
