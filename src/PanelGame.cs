@@ -638,9 +638,9 @@ public class PanelGame : MonoBehaviour
 
     private void OnButtonBlood()
     {
-        // Blood can't be used at full HP; the blood effect plays at once, without waiting for the
-        // prop callback.
-        if (GameUIManager.GetInstance().IsCanTouch() && !PlayerManager.IsHPFull())
+        // Blood can't be used at full HP but on guide step 14; the blood effect plays at once,
+        // without waiting for the prop callback.
+        if (GameUIManager.GetInstance().IsCanTouch() && (!PlayerManager.IsHPFull() || GuideManager.GetStep() == 14))
         {
             PropManager.UsePropIngame(PropIndex.Blood, PropUsed);
             PlayerManager.CreateBloodEffect();

@@ -149,11 +149,14 @@ public class GuideTests
         Play.Do("click " + GUIDE + "Talk", "wait 1.5", "click Button_Grenade");
         PlayUntil(() => Showing(GuideManager.TALK_TANK), true);
         Play.Do("click " + GUIDE + "Talk");
-        // No shell has landed: the next wave brings the medkit.
+        // No shell has landed: the next wave brings the medkit, which serves at full HP too.
         PlayUntil(() => GuideManager.GetStep() != GuideManager.RPG, true);
         Assert.Equal(5, GameConst.waveIndex);
         Play.Do("wait 1.5");
         PointsAt("Panel_Game/Button_Blood", "Item_Finger(Scale)(Clone)", "你的生命值降低了，快使用急救包治疗自己。");
+        Play.Do("click Button_Blood");
+        Assert.Equal(GuideManager.ARROW, GuideManager.GetStep());
+        Assert.Equal(1f, Time.timeScale);
         Assert.Empty(EngineHost.errors);
     }
 
