@@ -172,9 +172,10 @@ public class GuideTests
         Play.Do("click Button_Mode_General", "wait 1", "click Item_Map_Area(Clone)/Item_Map0", "wait 1", "click Button_Play", "wait 5");
         Play.Do("click " + GUIDE + "Talk");
 
-        // The sniper of the second wave takes its cover: switch to the sniper rifle, aim, scope.
+        // The others of the second wave are shot as they come; the sniper, off their line of fire,
+        // takes its cover: switch to the sniper rifle, aim, scope.
         PlayUntil(() => GameConst.waveIndex == 2, true);
-        PlayUntil(() => Showing(GuideManager.CHANGE_WEAPON), false);
+        PlayUntil(() => Showing(GuideManager.CHANGE_WEAPON), true);
         PointsAt("Panel_Game/Button_Weapon", "Item_Finger(Scale)(Clone)", "点击按钮将武器换为狙击枪");
         // Step 38 runs the game on, so a reload the rifle's switch left running ends meanwhile.
         Play.Do("click Button_Weapon", "wait 3.5");
