@@ -135,6 +135,32 @@ public class GuideTests
     }
 
     [Fact]
+    public void AShotAtTheSquatStepAndATankKilledBeforeItFiresStillLeadOnToTheMedkit()
+    {
+        ToGuideLevel();
+        Play.Do("click " + GUIDE + "Talk", "wait 1", "drag 20 0", "wait 3.5");
+        Play.Do("press Button_Shoot", "release Button_Shoot", "click Button_Squat", "wait 2.5");
+        PointsAt("Panel_Game/Button_Shoot", "Item_Finger(Scale)(Clone)", "右侧按键进行射击");
+        Play.Do("press Button_Shoot", "release Button_Shoot");
+
+        PlayUntil(() => Showing(GuideManager.TALK_WAIT0), true);
+        Play.Do("click " + GUIDE + "Talk");
+        PlayUntil(() => Showing(GuideManager.TALK_WAIT1), true);
+        Play.Do("click " + GUIDE + "Talk", "wait 1.5", "click Button_Grenade");
+        PlayUntil(() => Showing(GuideManager.TALK_TANK), true);
+        Play.Do("click " + GUIDE + "Talk");
+        // No shell has landed: the next wave brings the medkit, which serves at full HP too.
+        PlayUntil(() => GuideManager.GetStep() != GuideManager.RPG, true);
+        Assert.Equal(5, GameConst.waveIndex);
+        Play.Do("wait 1.5");
+        PointsAt("Panel_Game/Button_Blood", "Item_Finger(Scale)(Clone)", "你的生命值降低了，快使用急救包治疗自己。");
+        Play.Do("click Button_Blood");
+        Assert.Equal(GuideManager.ARROW, GuideManager.GetStep());
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Empty(EngineHost.errors);
+    }
+
+    [Fact]
     public void SniperPartEndsTheGuideAndTheDailyGiftShowsOnTheNextStart()
     {
         string saveFolder = Play.Boot();
@@ -146,9 +172,10 @@ public class GuideTests
         Play.Do("click Button_Mode_General", "wait 1", "click Item_Map_Area(Clone)/Item_Map0", "wait 1", "click Button_Play", "wait 5");
         Play.Do("click " + GUIDE + "Talk");
 
-        // The sniper of the second wave takes its cover: switch to the sniper rifle, aim, scope.
+        // The others of the second wave are shot as they come; the sniper, off their line of fire,
+        // takes its cover: switch to the sniper rifle, aim, scope.
         PlayUntil(() => GameConst.waveIndex == 2, true);
-        PlayUntil(() => Showing(GuideManager.CHANGE_WEAPON), false);
+        PlayUntil(() => Showing(GuideManager.CHANGE_WEAPON), true);
         PointsAt("Panel_Game/Button_Weapon", "Item_Finger(Scale)(Clone)", "点击按钮将武器换为狙击枪");
         // Step 38 runs the game on, so a reload the rifle's switch left running ends meanwhile.
         Play.Do("click Button_Weapon", "wait 3.5");
