@@ -92,15 +92,8 @@ public class CampaignTests
         Play.Do("click Button_Left", "wait 2", "key A", "wait 1");
         Assert.Equal(EnemyManager.GetInstance().playerPoints[0].point, player.transform.position);
         Assert.True(GameUIManager.GetInstance().IsCanTouch());
-        Play.Do("key D", "wait 2", "key D", "wait 2", "key A", "wait 2", "click Button_Squat", "wait 0.5");
+        Play.Do("key D", "wait 2");
         Assert.Equal(EnemyManager.GetInstance().playerPoints[1].point, player.transform.position);
-
-        // After the moves the aim still finds an enemy's head, and the shot hits it.
-        Status enemy = EngineHost.Roots().Select(g => g.GetComponent<Status>()).First(e => e != null && e.hp > 0);
-        float enemyHp = enemy.hp;
-        Play.AimAt(enemy.transform.FindChild("Head").position);
-        Play.Do("press Button_Shoot", "release Button_Shoot");
-        Assert.True(enemy.hp < enemyHp);
 
         // No grenade left: it costs gems. One air support left: it uses it.
         Play.Do("click Button_Grenade", "wait 2", "click Button_Support", "wait 1");
@@ -157,6 +150,9 @@ public class CampaignTests
     {
         ToLevel();
         int cards = SystemManager.GetPlayerData().expCards.Count;
+        // A move to each side stand and back leaves the aim on the field.
+        Play.Do("click Button_Right", "wait 3", "click Button_Left", "wait 3", "click Button_Left", "wait 3", "click Button_Right", "wait 3");
+        Assert.Equal(EnemyManager.GetInstance().playerPoints[1].point, PlayerController.GetInstance().transform.position);
         Play.Do("click Button_Squat", "wait 0.5");
         Play.ShootEveryEnemy();
         Assert.Equal(9, StatisticsManager.GetEnemyCount());
