@@ -146,12 +146,16 @@ public class GuideTests
         PlayUntil(() => Showing(GuideManager.TALK_WAIT0), true);
         Play.Do("click " + GUIDE + "Talk");
         PlayUntil(() => Showing(GuideManager.TALK_WAIT1), true);
-        Play.Do("click " + GUIDE + "Talk", "wait 1.5", "click Button_Grenade");
+        Play.Do("click " + GUIDE + "Talk", "wait 1.5", "click Button_Grenade", "wait 3");
         PlayUntil(() => Showing(GuideManager.TALK_TANK), true);
+        int tankWave = GameConst.waveIndex;
+        int kills = StatisticsManager.GetEnemyCount();
         Play.Do("click " + GUIDE + "Talk");
-        // No shell has landed: the next wave brings the medkit, which serves at full HP too.
+        // No shell has landed: the tank's death alone brings the next wave, and with it the
+        // medkit, which serves at full HP too.
         PlayUntil(() => GuideManager.GetStep() != GuideManager.RPG, true);
-        Assert.Equal(5, GameConst.waveIndex);
+        Assert.Equal(tankWave + 1, GameConst.waveIndex);
+        Assert.Equal(kills + 1, StatisticsManager.GetEnemyCount());
         Play.Do("wait 1.5");
         PointsAt("Panel_Game/Button_Blood", "Item_Finger(Scale)(Clone)", "你的生命值降低了，快使用急救包治疗自己。");
         Play.Do("click Button_Blood");
