@@ -140,7 +140,7 @@ public class EnemyManager : MonoBehaviour
         {
             endlessWaveCount = waveNumber;
         }
-        GameConst.waveIndex = waveNumber + 1;
+        GameConst.waveIndex = (isEndless ? waveNumber : index) + 1;
         StatisticsManager.AddWaveCount();
         GameUIManager.GetPanelGame().UpdateTime(shownTime);
 

@@ -119,6 +119,8 @@ public class GuideTests
         PointsAt("Panel_Game/Button_Support", "Item_Finger(Scale)(Clone)", "援护攻击可以同时消灭大量敌人");
         Play.Do("click Button_Support", "wait 6.5");
         Assert.True(GameConst.isInvincible);
+        // The guide level's five waves start over, and so does the label.
+        Assert.Matches(@"Panel_Game/Label_Wave: [1-5]/5\s", Play.Screen());
         Assert.Contains(GUIDE + "Box: []", Play.Screen());
 
         // Back in the menu: the talk, then the gift of props, which saves step 21.

@@ -85,6 +85,9 @@ public class ModesTests
             Assert.DoesNotContain("Panel_Rank(Clone)/Info", Play.Screen());
             Play.Do("click Button_Fight", "wait 1", "click Button_Play", "wait 3");
             Assert.Contains("Panel_Game/Label_Wave_Endless: 1", Play.Screen());
+            // The endless level's three waves start over, and its label counts on.
+            Play.ShootEveryEnemy(() => StatisticsManager.GetWaveCount() == 3);
+            Assert.Contains("Panel_Game/Label_Wave_Endless: 4", Play.Screen());
             Assert.Empty(EngineHost.errors);
         }
         finally

@@ -113,11 +113,11 @@ public static class Play
     }
 
     /// <summary>
-    /// Aims at each living enemy's head in turn and shoots, until the level's result shows.
+    /// Aims at each living enemy's head in turn and shoots, until the level's result shows or until done.
     /// </summary>
-    public static void ShootEveryEnemy()
+    public static void ShootEveryEnemy(System.Func<bool> done = null)
     {
-        for (int i = 0; i < 100 && GameHost.Find("Panel_GameFinish") == null; i++)
+        for (int i = 0; i < 100 && GameHost.Find("Panel_GameFinish") == null && (done == null || !done()); i++)
         {
             Enemy enemy = EngineHost.Roots().Select(g => g.GetComponent<Enemy>()).FirstOrDefault(e => e != null && e.GetComponent<Status>().hp > 0);
             if (enemy == null)
