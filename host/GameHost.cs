@@ -72,18 +72,20 @@ public static class GameHost
                 UICamera.Notify(target, "OnPress", words[0] == "press");
                 break;
             case "type":
-                if ((target = Find(words.Length > 1 ? words[1] : "")) == null)
-                {
-                    return "no such object: " + arg + "\n";
-                }
-                target.GetComponent<UIInput>().value = arg.Substring(words[1].Length).Trim();
-                break;
             case "slide":
                 if ((target = Find(words.Length > 1 ? words[1] : "")) == null)
                 {
                     return "no such object: " + arg + "\n";
                 }
-                target.GetComponent<UISlider>().value = float.Parse(words[2]);
+                string value = arg.Substring(words[1].Length).Trim();
+                if (words[0] == "type")
+                {
+                    target.GetComponent<UIInput>().value = value;
+                }
+                else
+                {
+                    target.GetComponent<UISlider>().value = float.Parse(value);
+                }
                 break;
             case "key":
                 KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), arg, true);
