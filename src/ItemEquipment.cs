@@ -62,6 +62,11 @@ public class ItemEquipment : ItemBasic
 		// fires, or Show reads a null equipment.
 		SystemManager.GetInstance().onUpdatePlayerData += Show;
 	}
+
+	void OnDestroy()
+	{
+		SystemManager.GetInstance().onUpdatePlayerData -= Show;
+	}
 	
 	public void Init(Equipment equipment, OnSelect os)
 	{

@@ -63,6 +63,11 @@ public class ItemMap : ItemBasic
 
     }
 
+    void OnDestroy()
+    {
+        SystemManager.GetInstance().onUpdateMap -= Show;
+    }
+
     public void Init(Map map,ItemMapArea area,OnSelect onSelect,OnUnlock onUnlock)
     {
         this.map = map;

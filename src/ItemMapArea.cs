@@ -25,6 +25,10 @@ public override void DoInit()
         animatorEffectLock = transform.FindChild("Lock/Lock/Effect21_Lock").GetComponent<Animator>();
     }
 
+    void OnDestroy()
+    {
+        SystemManager.GetInstance().onUpdateMap -= Show;
+    }
 
 public void Init(int index)
 {

@@ -43,6 +43,11 @@ public class ItemMissionMap : ItemBasic {
 
     }
 
+    void OnDestroy()
+    {
+        SystemManager.GetInstance().onUpdateMap -= Show;
+    }
+
     public void Init(Map map, MapType specialType, OnSelect onSelect)
     {
         this.map = map;

@@ -34,6 +34,11 @@ public class ItemShop : ItemBasic {
         SystemManager.GetInstance().onUpdatePlayerData += UpdateItem;
     }
 
+    void OnDestroy()
+    {
+        SystemManager.GetInstance().onUpdatePlayerData -= UpdateItem;
+    }
+
     public void Init(Equipment equipment, OnSelect os)
     {
         this.equipment = equipment;

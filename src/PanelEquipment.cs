@@ -15,9 +15,14 @@ public class PanelEquipment : PanelBasic
         weaponMain = GameTools.GetComponent<ItemEquipment>(gameObject, WEAPON_MAIN);
         weaponDeputy = GameTools.GetComponent<ItemEquipment>(gameObject, WEAPON_DEPUTY);
         armor = GameTools.GetComponent<ItemEquipment>(gameObject, ARMOR);
-        // Re-shows the slots whenever player data changes, even while the panel is hidden; the
-        // handler is never removed.
+        // Re-shows the slots whenever player data changes, even while the panel is hidden, until
+        // the panel is destroyed.
         SystemManager.GetInstance().onUpdatePlayerData += Show;
+    }
+
+    void OnDestroy()
+    {
+        SystemManager.GetInstance().onUpdatePlayerData -= Show;
     }
 
     public override void DoShow()

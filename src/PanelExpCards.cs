@@ -27,6 +27,11 @@ public class PanelExpCards : PanelBasic
         SystemManager.GetInstance().onUpdatePlayerData += Show;
     }
 
+    void OnDestroy()
+    {
+        SystemManager.GetInstance().onUpdatePlayerData -= Show;
+    }
+
     public override void DoShow()
     {
         Show();

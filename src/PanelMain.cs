@@ -48,9 +48,15 @@ public class PanelMain : PanelBasic
         giftButtonsTweener = GameTools.GetComponent<TweenWidth>(gameObject, BUTTON_GIFTS_BG);
         missionFinishedIcon = GameTools.GetComponent<UISprite>(gameObject, "Buttons/MenuButtons/Button_Mission/MissionFinishedIcon");
 
-        // These handlers are added on every DoInit call and never removed in this class.
+        // These handlers are added on every DoInit call and removed when the panel is destroyed.
         MissionManager.onUpdateMission += UpdateMissionFinishedIcon;
         SystemManager.GetInstance().onUpdatePlayerData += UpdateSaleView;
+    }
+
+    void OnDestroy()
+    {
+        MissionManager.onUpdateMission -= UpdateMissionFinishedIcon;
+        SystemManager.GetInstance().onUpdatePlayerData -= UpdateSaleView;
     }
 
     public override void DoShow()

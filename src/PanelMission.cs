@@ -25,9 +25,13 @@ public class PanelMission : PanelBasic
         panelMarkPos = grid.GetComponent<UIPanel>().clipOffset;
         CreateItems();
         UpdateItems();
-        // The subscription is never removed, so the handler stays registered for the panel's
-        // lifetime.
+        // The handler stays registered for the panel's lifetime.
         MissionManager.onUpdateMission += new MissionManager.OnUpdateMission(UpdateItems);
+    }
+
+    void OnDestroy()
+    {
+        MissionManager.onUpdateMission -= new MissionManager.OnUpdateMission(UpdateItems);
     }
 
     public void LateUpdate()

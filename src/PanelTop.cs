@@ -71,13 +71,18 @@ public class PanelTop : MonoBehaviour
 
     void Start()
     {
-        // Subscribed before the first Show so any later player-data change refreshes the counts;
-        // nothing here unsubscribes.
+        // Subscribed before the first Show so any later player-data change refreshes the counts,
+        // until the bar is destroyed.
         SystemManager.GetInstance().onUpdatePlayerData += Show;
         Show();
         // The main panel is opened from here, so the top bar has to start before any other panel
         // is shown.
         UIManager.GetInstance().ShowPanel("Panel_Main");
+    }
+
+    void OnDestroy()
+    {
+        SystemManager.GetInstance().onUpdatePlayerData -= Show;
     }
 
     void Show()

@@ -21,7 +21,9 @@ public static class Play
     {
         saveFolder ??= Path.Combine(Path.GetTempPath(), "sniper-test-" + Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", saveFolder);
-        // A start is a new process: the game's static state that starts empty begins empty again.
+        // The last start quits first, then a start is a new process: the game's static state that
+        // starts empty begins empty again.
+        EngineHost.Reset();
         foreach (FieldInfo field in emptyStatics ??= EmptyStatics())
         {
             field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
