@@ -39,9 +39,7 @@ public class EndCamera : MonoBehaviour
 
         // 得到摄像机终点
 		startPoint = transform.position;
-		// startPoint now holds the camera position, so this divides by distanceMax. Points 30
-		// apart with 2 and 10 end 6 units out.
-		endPoint = endPoint + direct * distanceMin / Vector3.Distance(startPoint, endPoint);
+		endPoint = endPoint + direct * distanceMin / direct.magnitude;
 
 		markTime = Time.unscaledTime;
 

@@ -134,6 +134,11 @@ public class PanelGame : MonoBehaviour
         }
     }
 
+    private void OnDestroy()
+    {
+        SystemManager.GetInstance().onUpdatePlayerData -= UpdatePropCount;
+    }
+
     private void Start()
     {
         ShowWeapon(false);
@@ -181,10 +186,11 @@ public class PanelGame : MonoBehaviour
     /// </summary>
     private void UpdateHP(float ratio, bool isHit)
     {
-        // Hits set the slider at once, and at most five hit overlays exist at the same time; heals
-        // animate in Update instead.
+        // Hits set the slider at once and end a running heal animation, and at most five hit
+        // overlays exist at the same time; heals animate in Update instead.
         if (isHit)
         {
+            isUpdateHP = false;
             sliderHP.value = ratio;
 
             if (itemHitViewCount < 5)
@@ -194,16 +200,16 @@ public class PanelGame : MonoBehaviour
         }
         else
         {
-            // A heal that arrives while an earlier heal animation is still running is ignored, so
-            // its target value is not applied.
+            // A heal that arrives while an earlier heal animation is still running moves that
+            // animation's target.
             if (!isUpdateHP)
             {
                 isUpdateHP = true;
                 markTime = Time.time;
                 markValue = sliderHP.value;
-                targetValue = ratio;
                 buttonBlood.audio.Play();
             }
+            targetValue = ratio;
         }
 
         // Colour bands: (0, 0.2] red, (0.2, 0.6] yellow, above 0.6 green; a ratio of 0 or below

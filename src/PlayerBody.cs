@@ -31,10 +31,9 @@ public class PlayerBody : MonoBehaviour {
 
     private void CheckHP() {
 
-        // Caps at the saved base hp, which excludes the armor bonus PlayerController passes to
-        // Init.
-        if (hp >= SystemManager.GetPlayerData().hp) {
-            hp = SystemManager.GetPlayerData().hp;
+        // Caps at the starting hp, which includes the armor bonus PlayerController passes to Init.
+        if (hp >= markHP) {
+            hp = markHP;
         }
 
         if (hp <= 0)

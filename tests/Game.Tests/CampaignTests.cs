@@ -75,6 +75,9 @@ public class CampaignTests
         Play.Do("click Item_Map_Area(Clone)/Item_Map0", "wait 1", "click Button_Play", "wait 2");
         PlayerController player = PlayerController.GetInstance();
         Assert.Equal(EnemyManager.GetInstance().playerPoints[1].point, player.transform.position);
+        // A graze keeps the armour's bonus hp.
+        player.playerBody.ApplyDamage(5);
+        Assert.Equal(SystemManager.GetPlayerData().hp + EquipmentManager.GetArmor().addHp - 5, PlayerManager.GetInstance().GetHP());
         Assert.False(player.GetGunHandler().useWeapons[0].IsSniper);
         Assert.True(player.GetGunHandler().useWeapons[1].IsSniper);
 
@@ -106,7 +109,12 @@ public class CampaignTests
         WaitWhile(() => PlayerManager.GetInstance().GetHP() > 400);
         float hp = PlayerManager.GetInstance().GetHP();
         Assert.Equal(hp / SystemManager.GetPlayerData().hp, GameHost.Find("Slider_HP").GetComponent<UISlider>().value, 3);
-        Play.Do("key B", "wait 0.5", "key C");
+        // A hit while the bar still fills shows at once.
+        Play.Do("key B");
+        player.playerBody.ApplyDamage(200);
+        Play.Do("wait 0.6");
+        Assert.Equal(PlayerManager.GetInstance().GetHP() / SystemManager.GetPlayerData().hp, GameHost.Find("Slider_HP").GetComponent<UISlider>().value, 3);
+        Play.Do("key C");
         Assert.True(PlayerManager.GetInstance().GetHP() > hp);
         Assert.Equal(10 - int.Parse(GameConst.props[5, 2]) - int.Parse(GameConst.props[5, 0]), SystemManager.GetGemCount());
         WaitWhile(() => GameHost.Find("Message_Revival(Clone)") == null);
@@ -143,6 +151,8 @@ public class CampaignTests
         Assert.Null(GameObject.Find("PlayerManager(Clone)"));
         Assert.Contains("UIManager/UI Root/Panel_Top", Play.Screen());
         Assert.Equal(1f, Time.timeScale);
+        // The level's panels leave no handler on the player data behind.
+        Assert.All(SystemManager.GetInstance().onUpdatePlayerData.GetInvocationList(), d => Assert.True((UnityEngine.Object)d.Target != null));
     }
 
     [Fact]
@@ -156,6 +166,10 @@ public class CampaignTests
         Play.Do("click Button_Squat", "wait 0.5");
         Play.ShootEveryEnemy();
         Assert.Equal(9, StatisticsManager.GetEnemyCount());
+        // The kill-cam comes to rest 2 units before the last enemy, or 10 before an explosive one.
+        Vector3 endCamera = EngineHost.Roots().Select(g => g.GetComponent<EndCamera>()).Single(c => c != null).transform.position;
+        Assert.Contains(EngineHost.Roots().Select(g => g.GetComponent<Enemy>()).Where(e => e != null),
+            e => new[] { 2f, 10f }.Any(d => Mathf.Abs(Vector3.Distance(endCamera, e.transform.position + Vector3.up * 1.5f) - d) < 0.05f));
         Assert.True(StatisticsManager.GetHeadShotCount() >= 1);
         Assert.Equal("3/3", Label("Label_Wave"));
 
