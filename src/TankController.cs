@@ -67,6 +67,11 @@ public class TankController : MonoBehaviour
         transform.rotation = destinationPoint.transform.rotation;
     }
 
+    void OnDestroy()
+    {
+        EnemyManager.onCreateEnemy -= Move;
+    }
+
     public Destination GetDestination()
     {
         return destinationPoint;
@@ -84,13 +89,12 @@ public class TankController : MonoBehaviour
 
     private void Move()
     {
-        // The post-increment means the first move targets playerPoints[0], the point Start placed
-        // it on.
-        SetDestination(EnemyManager.GetInstance().playerPoints[pointIndex++]);
+        SetDestination(EnemyManager.GetInstance().playerPoints[++pointIndex]);
     }
 
     private void SetDestination(Destination destination)
     {
+        destinationPoint = destination;
         agent.enabled = true;
         agent.destination = destination.transform.position;
 

@@ -112,14 +112,16 @@ public class ModesTests
         Assert.True(gunHandler.localRotation.eulerAngles.y > 5f);
         Play.Do("drag -100 0");
 
-        // The enemies come straight down the road; the first kill brings a wave of two.
+        // The enemies come straight down the road; the first kill brings a wave of two, and each
+        // new enemy sends the tank one stand on.
         for (int i = 0; i < 20 && StatisticsManager.GetEnemyCount() == 0; i++)
         {
             Play.Do("press Button_Shoot", "release Button_Shoot", "wait 0.5");
         }
         Assert.Equal(1, StatisticsManager.GetEnemyCount());
         Play.Do("wait 1");
-        Assert.Equal(EnemyManager.GetInstance().playerPoints[1].point, tank.transform.position);
+        Assert.Equal(EnemyManager.GetInstance().playerPoints[2].point, tank.transform.position);
+        Assert.Same(EnemyManager.GetInstance().playerPoints[2], tank.GetDestination());
 
         // The last of the three waves down, the win page follows.
         for (int i = 0; i < 60 && GameHost.Find("Panel_GameFinish") == null; i++)
