@@ -9,7 +9,7 @@ public class PopupGift : PanelBasic
 {
     /// <summary>
     /// Slot of the weapon gift, which is an exp card gift once the weapon is owned; the bundle
-    /// gives that many small exp cards instead of the weapon.
+    /// then gives ten small exp cards instead of the weapon.
     /// </summary>
     private const int WEAPON_SLOT = 2;
 

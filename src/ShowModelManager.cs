@@ -345,15 +345,15 @@ public class ShowModelManager : MonoBehaviour
                 model = instance.modelsProp[equipment.index];
                 break;
             case 5://SALE
-                // This branch tests indices 0 and 2, not 0 to 2 as GetTexture does, so sale index
-                // 1 goes to modelsSaleWeapon with saleWeaponIndex.
-                if (equipment.index == 0 || equipment.index == 2)
+                // Sale indices 0 to 2 are the random goods, as in GetTexture; a sale weapon takes
+                // its weapon's slot in the sale order.
+                if (equipment.index == 0 || equipment.index == 1 || equipment.index == 2)
                 {
                     model = instance.modelsSale[equipment.saleType];
                 }
                 else
                 {
-                    model = instance.modelsSaleWeapon[equipment.saleWeaponIndex];
+                    model = instance.modelsSaleWeapon[System.Array.IndexOf(GameConst.saleWeapon, equipment.index)];
                 } 
                 break;
         }

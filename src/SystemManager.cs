@@ -249,7 +249,7 @@ public class SystemManager : MonoBehaviour {
             }
             else
             {
-                EquipmentManager.AddExpCard(ExpCardType.Small, gift.count);   // 大礼包4
+                EquipmentManager.AddExpCard(ExpCardType.Small, 10);   // 大礼包4
                 AddHint(HintType.SmallExpCard, 10, 1);
             }
 

@@ -52,6 +52,8 @@ public class EconomyTests
     public void SaleOffersAskForGemsThenGiveTheirGoodsAndTheRandomOfferAWeapon()
     {
         ToMenu();
+        // With the other sale weapons sold, the random offer is the last one.
+        SystemManager.GetPlayerData().saleWeaponsIndex.RemoveRange(0, GameConst.saleWeapon.Length - 1);
         Play.Do("click Button_Shop", "wait 1", "click Toggle_Sale", "click Infos/Button_Buy");
         Assert.Contains("Message_Ask(Clone)/Label_Large: 宝石不足", Play.Screen());
         Play.Do("click Message_Ask(Clone)/Button_Cancel");
@@ -63,7 +65,9 @@ public class EconomyTests
 
         string offer = GameHost.Find("Items_Sale").transform.GetChild(3).name;
         int weapon = int.Parse(offer);
-        Play.Do("click Message_Hint(Clone)/Button_Any", "click Items_Sale/" + offer, "click Infos/Button_Buy", "wait 1");
+        Play.Do("click Message_Hint(Clone)/Button_Any", "click Items_Sale/" + offer);
+        Assert.StartsWith("Gun" + weapon + "_", GameObject.Find("TurnCamera").transform.parent.name);
+        Play.Do("click Infos/Button_Buy", "wait 1");
         Assert.Equal(5, SystemManager.GetGemCount());
         Assert.True(EquipmentManager.IsHaveWeapon(weapon));
         Assert.Equal(59, EquipmentManager.GetWeapon(weapon).level);

@@ -61,6 +61,17 @@ public class PaymentTests
         Assert.True(EquipmentManager.IsHaveWeapon(13));
         Assert.True(EquipmentManager.IsHaveArmor(2));
         Assert.DoesNotContain("Popup_Gift(Clone)/Button_GetAll", Play.Screen());
+
+        // On the day the weapon is claimed, the bundle gives the ten small exp cards it shows.
+        Play.ToMainMenu();
+        DataManager.GetInstance().gameData.timeLine.day = 2;
+        Play.Do("click Popup_Gift(Clone)/Button_Close", "click Panel_Top/Button_Sign", "click Popup_Gift(Clone)/Button_Get");
+        Assert.True(EquipmentManager.IsHaveWeapon(13));
+        int cards = SystemManager.GetPlayerData().expCards.Count;
+        Play.Do("click Message_Hint(Clone)/Button_Any", "click Panel_Top/Button_Sign");
+        Paid(() => Play.Do("click Popup_Gift(Clone)/Button_GetAll"));
+        Assert.Contains("Message_Hint(Clone)/Grid1/Item_Hint0/Items_2D/Label_Count: 10", Play.Screen());
+        Assert.Equal(cards + 10, SystemManager.GetPlayerData().expCards.Count);
     }
 
     [Fact]
