@@ -353,6 +353,9 @@ public class EnemyGeneral : Enemy
                 Debug.Log("     EnemyDied 555");
 				Destroy(itemHpBar.gameObject);
             }
+            if (markObject != null) {
+                Destroy(markObject);
+            }
             if (onDied != null) {
                 Debug.Log("     EnemyDied 666");
                 onDied(this);

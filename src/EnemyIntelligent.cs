@@ -102,6 +102,9 @@ public class EnemyIntelligent : Enemy
 			{
 				Destroy(itemHpBar.gameObject);
 			}
+			if (markObject != null) {
+				Destroy(markObject);
+			}
 
 			if(onDied != null)
 			{

@@ -425,12 +425,11 @@ public class EquipmentManager : MonoBehaviour {
 	/// <param name="criticalHit">Critical hit.</param>
 	public static bool IsCriticleHit(float criticalHit)
 	{
-		// Range(0,100) on ints yields 0 to 99, and the test uses <=, so a rate of r hits on r+1 of
-		// 100 rolls. For example, a 4.1 rate rounds to 4 and hits 5% of the time. A rate of 99 or
-		// more always hits.
+		// Range(0,100) on ints yields 0 to 99, so a rate of r hits on r of 100 rolls. For example,
+		// a 4.1 rate rounds to 4 and hits 4% of the time. A rate of 100 or more always hits.
 		int temp = UnityEngine.Random.Range (0,100);
 		int rateCount = GameTools.Float2Int(criticalHit);
-		if (temp <= rateCount) {
+		if (temp < rateCount) {
 			return true;
 		}
 		return false;
@@ -608,7 +607,7 @@ public class EquipmentManager : MonoBehaviour {
 		Equipment equipment = GetUpgradeEquipment ();
 
 		//表示到达了等级的上限 不能继续升级
-		if (IsCanUpgrade (equipment) || equipment.level > 59) {
+		if (IsCanUpgrade (equipment) || equipment.level >= 59) {
 			Debug.Log ("Can't upgrade level");
 			if (onUpgradeFinish != null) {				
 				// The first callback argument reports whether a quality upgrade is available, and

@@ -62,9 +62,9 @@ public class GunNew : MonoBehaviour
 
 	public void Reload(bool isDelay)
 	{
-		PlayerManager.GetInstance().GetPlayer().GetGunHandler().StopNoBulletsSound();
 		if (!isEnemy)
 		{
+			PlayerManager.GetInstance().GetPlayer().GetGunHandler().StopNoBulletsSound();
 			GameUIManager.FrontSightAnimation(0);
 		}
 		// The reload starts 0.3 seconds after the request; an enemy's gun just refills after its
@@ -103,6 +103,8 @@ public class GunNew : MonoBehaviour
 
 	public void ReloadOver()
 	{
+		// A reload still waiting for its start is dropped too.
+		CancelInvoke("ReloadStart");
 		// Only acts while a reload runs, which is when itemReload has been set.
 		if (GameConst.isReloading)
 		{
@@ -289,6 +291,10 @@ public class GunNew : MonoBehaviour
 			{
 				GameUIManager.PlayBulletFlySound(Random.Range(0, 2));
 			}
+		}
+		if (bullet == null)
+		{
+			return;
 		}
 
 

@@ -65,9 +65,10 @@ public class PanelInit : MonoBehaviour
         {
             realProgressValue = 1f;
         }
-        // The shown percentage climbs 1% per frame no matter how fast the real load runs; once the
-        // load is done, the Lerp uses the value itself as t and so jumps closer to 100%.
-        curProgressValue += 0.01f;
+        // The shown percentage climbs 1% per frame up to 100% no matter how fast the real load
+        // runs; once the load is done, the Lerp uses the value itself as t and so jumps closer to
+        // 100%.
+        curProgressValue = Mathf.Clamp01(curProgressValue + 0.01f);
         if (curProgressValue < 1f && async.isDone)
         {
             curProgressValue = Mathf.Lerp(curProgressValue, 1f, curProgressValue);

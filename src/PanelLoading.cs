@@ -60,7 +60,7 @@ public class PanelLoading : PanelBasic
         {
             realProgressValue = 1f;
         }
-        curProgressValue += 0.01f;
+        curProgressValue = Mathf.Clamp01(curProgressValue + 0.01f);
         // With t equal to the value itself, 0.5 becomes 0.75 in one frame, so the bar speeds up
         // after the load is done.
         if (curProgressValue < 1f && async.isDone)

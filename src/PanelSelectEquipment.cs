@@ -56,6 +56,11 @@ public class PanelSelectEquipment : PanelBasic
 		
 		CreateItems();
 	}
+
+	void OnDestroy()
+	{
+		SystemManager.GetInstance().onUpdateEquipments -= UpdateItems;
+	}
 	
 	public override void DoShow()
 	{	
@@ -147,6 +152,7 @@ public class PanelSelectEquipment : PanelBasic
 	private void UpdateItems()
 	{
 		CreateItems();
+		Show();
 	}
 	
 	/// <summary>

@@ -263,14 +263,17 @@ public class PanelShop : PanelBasic {
 	{
 		selectedEquipment = equipment;
 		
-		// A null equipment hides the name, stats and preview; the buy, equip and upgrade buttons
-		// keep their last state.
+		// A null equipment hides the name, stats, preview and the buy, equip and upgrade buttons.
 		if (equipment == null)
 		{
+			buttonBuy.gameObject.SetActive(false);
+			buttonEquip.gameObject.SetActive(false);
+			buttonUpgrade.gameObject.SetActive(false);
 			labelName.gameObject.SetActive(false);
 			infoWeapon.SetActive(false);
 			infoArmor.SetActive(false);
 			infoProp.SetActive(false);
+			infoSale.SetActive(false);
 			
 			textureModel.enabled = false;
 			return;

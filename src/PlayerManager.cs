@@ -54,7 +54,7 @@ public class PlayerManager : MonoBehaviour
 
     public Vector3 CameraCenter()
     {
-        return GetMyCamera().ScreenToWorldPoint(new Vector3(Screen.width << 1, Screen.height << 1, 0));
+        return GetMyCamera().ScreenToWorldPoint(new Vector3(Screen.width >> 1, Screen.height >> 1, 0));
     }
 
     private void InitPlayer()

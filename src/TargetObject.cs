@@ -48,6 +48,7 @@ public class TargetObject : MonoBehaviour {
 	}
 	
 	void Fall_Invoke() {
+		isFall = true;
 		Fall();
 	}
 	

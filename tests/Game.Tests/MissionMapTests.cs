@@ -70,6 +70,11 @@ public class MissionMapTests
                 continue;
             }
             Play.AimAt(standing.GetComponentInChildren<TargetBody>().transform.position);
+            // One that lies down on its own while aimed at pays nothing.
+            if (standing.GetBool("Fall"))
+            {
+                continue;
+            }
             Play.Do("press Button_Shoot", "release Button_Shoot");
             Assert.True(standing.GetBool("Fall"));
             Assert.Equal(++hits, StatisticsManager.GetCoinCount());
