@@ -52,8 +52,8 @@ public class EnemyIntelligent : Enemy
 			itemHpBar.Init(name, HP, enemyType, GameConst.HP_BAR_ENEMY, false);
 		}
 
-		// This subscription on the static event is removed in Died; an enemy destroyed without
-		// Died stays subscribed.
+		// This subscription on the static event is removed in Died, or when the enemy is destroyed
+		// without dying.
 		PlayerManager.onUpdateStatus += OnPlayerStatusChange;
 
 		ChangeStatus(EnemyStatus.Idle);
@@ -72,6 +72,11 @@ public class EnemyIntelligent : Enemy
 	void Change_Invoke()
 	{
 		SetStatus(nextStatus);
+	}
+
+	void OnDestroy()
+	{
+		PlayerManager.onUpdateStatus -= OnPlayerStatusChange;
 	}
 
 	public override void Died(bool isHeadShot)
