@@ -71,7 +71,6 @@ public class CampaignTests
     public void ALevelIsPlayedWithItsControlsUntilARefusedRevivalLosesIt()
     {
         ToMap();
-        SystemManager.GetPlayerData().props[1].count = 1;
         Play.Do("click Item_Map_Area(Clone)/Item_Map0", "wait 1", "click Button_Play", "wait 2");
         PlayerController player = PlayerController.GetInstance();
         Assert.Equal(EnemyManager.GetInstance().playerPoints[1].point, player.transform.position);
@@ -98,10 +97,9 @@ public class CampaignTests
         Play.Do("key D", "wait 2");
         Assert.Equal(EnemyManager.GetInstance().playerPoints[1].point, player.transform.position);
 
-        // No grenade left: it costs gems. One air support left: it uses it.
-        Play.Do("click Button_Grenade", "wait 2", "click Button_Support", "wait 1");
+        // No grenade left: it costs gems.
+        Play.Do("click Button_Grenade", "wait 2");
         Assert.Equal(10 - int.Parse(GameConst.props[5, 2]), SystemManager.GetGemCount());
-        Assert.Equal(0, SystemManager.GetPlayerData().props[1].count);
 
         // Out of cover the enemies wear the player down (their reloads are theirs alone); the
         // medkit (B) costs gems too and puts the player back in cover.
@@ -111,11 +109,11 @@ public class CampaignTests
         Assert.Equal(hp / SystemManager.GetPlayerData().hp, GameHost.Find("Slider_HP").GetComponent<UISlider>().value, 3);
         // A hit while the bar still fills shows at once.
         Play.Do("key B");
+        Assert.True(PlayerManager.GetInstance().GetHP() > hp);
         player.playerBody.ApplyDamage(200);
         Play.Do("wait 0.6");
         Assert.Equal(PlayerManager.GetInstance().GetHP() / SystemManager.GetPlayerData().hp, GameHost.Find("Slider_HP").GetComponent<UISlider>().value, 3);
         Play.Do("key C");
-        Assert.True(PlayerManager.GetInstance().GetHP() > hp);
         Assert.Equal(10 - int.Parse(GameConst.props[5, 2]) - int.Parse(GameConst.props[5, 0]), SystemManager.GetGemCount());
         WaitWhile(() => GameHost.Find("Message_Revival(Clone)") == null);
         Play.Do("wait 3");

@@ -117,7 +117,9 @@ public class GuideTests
         Assert.DoesNotContain("Panel_Game/Button_Right", Play.Screen());
         Play.Do("click " + GUIDE + "Talk", "wait 1.5");
         PointsAt("Panel_Game/Button_Support", "Item_Finger(Scale)(Clone)", "援护攻击可以同时消灭大量敌人");
+        int supports = EquipmentManager.GetProp(PropIndex.Support).count;
         Play.Do("click Button_Support", "wait 6.5");
+        Assert.Equal(supports - 1, EquipmentManager.GetProp(PropIndex.Support).count);
         Assert.True(GameConst.isInvincible);
         // The guide level's five waves start over, and so does the label.
         Assert.Matches(@"Panel_Game/Label_Wave: [1-5]/5\s", Play.Screen());
