@@ -37,7 +37,11 @@ public class MissionMapTests
         Assert.Equal(MapType.Elite, GameConst.mapType);
         Play.Do("click Button_Play", "wait 3", "click Button_Squat", "wait 3");
         Assert.Contains("Panel_Game/Slider_HP: (slider 1.00)", Play.Screen());
-        Play.Do("press Button_Shoot", "release Button_Shoot", "wait 6");
+        Play.Do("press Button_Shoot", "release Button_Shoot");
+        for (int i = 0; i < 20 && Play.Screen().Contains("Panel_Game/Slider_HP: (slider 1.00)"); i++)
+        {
+            Play.Do("wait 1");
+        }
         Assert.DoesNotContain("Panel_Game/Slider_HP: (slider 1.00)", Play.Screen());
 
         // Back in cover until the unhurt escapee walks off the end of its route.
