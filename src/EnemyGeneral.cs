@@ -561,15 +561,15 @@ public class EnemyGeneral : Enemy
 	/// </summary>
 	Destination GetMoveDestination()
 	{
-		List<Destination> moveDestipnations = new List<Destination>();
+		List<Destination> moveDestinations = new List<Destination>();
 		for (int i = 0; i < destinations.Count; i++) {
 			if (destinations[i].currentEnemy == null) {
-				moveDestipnations.Add(destinations[i]);
+				moveDestinations.Add(destinations[i]);
 			}
 		}
 
-		if (moveDestipnations.Count > 0) {
-			return moveDestipnations[Random.Range(0, moveDestipnations.Count)];
+		if (moveDestinations.Count > 0) {
+			return moveDestinations[Random.Range(0, moveDestinations.Count)];
 		}
 
 		return null;

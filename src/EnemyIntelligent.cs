@@ -12,7 +12,7 @@ public class EnemyIntelligent : Enemy
 	const int ANIM_IDLE = 2;
 	const int ANIM_SHOOT = 3;
 	const int ANIM_MOVE = 4;
-	const int ANIM_GREANDE = 5;
+	const int ANIM_GRENADE = 5;
 	const int ANIM_RELOAD = 6;
 
 	/// <summary>

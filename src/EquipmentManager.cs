@@ -39,7 +39,7 @@ public class EquipmentManager : MonoBehaviour {
 		eqmt.accurateMax = GetWeaponAccurateMax(eqmt.index,1);
 		eqmt.accurateMin = GetWeaponAccurateMin(eqmt.index,1);
 		eqmt.spreadDelayTime = GameTools.String2Float(GameConst.weaponData[5,index]);
-		eqmt.criticalHit = GetWeaponCriticleHit(eqmt.index,eqmt.level);
+		eqmt.criticalHit = GetWeaponCriticalHit(eqmt.index,eqmt.level);
 		eqmt.reloadTime = GetWeaponReloadTime(eqmt.index,eqmt.level);
 		eqmt.score = GetWeaponScore(eqmt.index,eqmt.level);
 		// Upgrade price and parts count come from the current quality, so they are recomputed
@@ -161,7 +161,7 @@ public class EquipmentManager : MonoBehaviour {
 	/// <returns>The weapon criticle hit.</returns>
 	/// <param name="index">Index.</param>
 	/// <param name="level">Level.</param>
-	public static float GetWeaponCriticleHit(int index,int level)
+	public static float GetWeaponCriticalHit(int index,int level)
 	{
 		switch(index)
 		{
@@ -223,7 +223,7 @@ public class EquipmentManager : MonoBehaviour {
 	{
 		// Score weights damage by 10, critical rate by 100 and reload time below 8 seconds by 100.
 		// Example: index 0 at level 0 gives 1000+400+540 = 1940.
-		float score = GetWeaponDamage(index,level)*10 + GetWeaponCriticleHit(index,level)*100 + (8-GetWeaponReloadTime(index,level))*100;
+		float score = GetWeaponDamage(index,level)*10 + GetWeaponCriticalHit(index,level)*100 + (8-GetWeaponReloadTime(index,level))*100;
 
 		return GameTools.Float2Int(score);
 	}
@@ -423,7 +423,7 @@ public class EquipmentManager : MonoBehaviour {
 	/// </summary>
 	/// <returns><c>true</c>, if criticle hit was ised, <c>false</c> otherwise.</returns>
 	/// <param name="criticalHit">Critical hit.</param>
-	public static bool IsCriticleHit(float criticalHit)
+	public static bool IsCriticalHit(float criticalHit)
 	{
 		// Range(0,100) on ints yields 0 to 99, so a rate of r hits on r of 100 rolls. For example,
 		// a 4.1 rate rounds to 4 and hits 4% of the time. A rate of 100 or more always hits.

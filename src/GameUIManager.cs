@@ -79,7 +79,7 @@ public class GameUIManager : MonoBehaviour
 
     public static void FrontSightAnimation(int status)
     {
-        panelGame.FrontSightAnimatin(status);
+        panelGame.FrontSightAnimation(status);
     }
 
     public static void FrontSightColor(bool isSightEnemy)

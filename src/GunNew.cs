@@ -11,7 +11,7 @@ public class GunNew : MonoBehaviour
 	public float ReloadTime;//换弹时间
 	public float SpreadMax, SpreadMin, SpreadDelayTime;//偏移最大值，偏移最小值、偏移开始时间
 	public int BulltCount;//子弹数
-	public float CriticleHit;
+	public float CriticalHit;
 	public bool isEnemy;//是否是敌人
 	public bool IsSniper;
 
@@ -25,8 +25,8 @@ public class GunNew : MonoBehaviour
 	float markTime;
 	int m_bulletCount;
 
-	Vector3 bulltPosition;
-	Quaternion bulltRotation;
+	Vector3 bulletPosition;
+	Quaternion bulletRotation;
 
 	Animator myAnimator;
 
@@ -116,7 +116,7 @@ public class GunNew : MonoBehaviour
 
 	public void ReloadContinue()
 	{
-		if (!IsBulltEnough())
+		if (!IsBulletEnough())
 		{
 			Reload(false);
 		}
@@ -160,7 +160,7 @@ public class GunNew : MonoBehaviour
 			}
 
 			// An empty gun does not fire. StopShoot queues the reload.
-			if (!IsBulltEnough())
+			if (!IsBulletEnough())
 			{
 				StopShoot();
 				return;
@@ -168,7 +168,7 @@ public class GunNew : MonoBehaviour
 
 			ShowMuzzleFlashes(true);
 
-			rayEmitter.Shoot(CriticleHit, Damage);
+			rayEmitter.Shoot(CriticalHit, Damage);
 
 			m_bulletCount--;
 			if (m_bulletCount <= 0)
@@ -218,7 +218,7 @@ public class GunNew : MonoBehaviour
 
 		ShowMuzzleFlashes(false);
 
-		if (!IsBulltEnough())
+		if (!IsBulletEnough())
 		{
 			Reload(true);
 		}
@@ -236,7 +236,7 @@ public class GunNew : MonoBehaviour
 		return isDone;
 	}
 
-	bool IsBulltEnough()
+	bool IsBulletEnough()
 	{
 		bool isEnough = m_bulletCount > 0;
 		return isEnough;

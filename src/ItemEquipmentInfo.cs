@@ -140,7 +140,7 @@ public class ItemEquipmentInfo : ItemBasic
 				// per-level lookup, so both labels show the current count.
 				labelDamageMax.text			= EquipmentManager.GetWeaponDamage(equipment.index, 59).ToString();
 				labelCriticalHit.text		= equipment.criticalHit + "%";
-				labelCriticalHitMax.text	= EquipmentManager.GetWeaponCriticleHit(equipment.index, 59) + "%";
+				labelCriticalHitMax.text	= EquipmentManager.GetWeaponCriticalHit(equipment.index, 59) + "%";
 				labelReloadTime.text		= equipment.reloadTime + "S";
 				labelReloadTimeMax.text		= EquipmentManager.GetWeaponReloadTime(equipment.index, 59) + "S";
 				labelBulletCount.text		= equipment.bulletCount.ToString();

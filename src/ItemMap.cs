@@ -12,7 +12,7 @@ public class ItemMap : ItemBasic
     private const int STAR_COUNT = 3;
 
     public bool isBoss;
-    public bool isCurrentSeleted;
+    public bool isCurrentSelected;
 
     UILabel labelNumber;
     UISprite spriteIcon;
@@ -107,7 +107,7 @@ public class ItemMap : ItemBasic
 
 
         // The selection colour wins over the boss and normal colours.
-        if (isCurrentSeleted)
+        if (isCurrentSelected)
             labelNumber.color = new Color(241f / 255f, 85f / 255f, 8f / 255f);
         else if (isBoss)
             labelNumber.color = map.isOpen ? new Color(255f / 255f, 213f / 255f, 52f / 255f) : new Color(186f / 255f, 153f / 255f, 27f / 255f);
@@ -172,7 +172,7 @@ public class ItemMap : ItemBasic
 
     public void UnSetMapIconArrowParent()
     {
-        isCurrentSeleted = false;
+        isCurrentSelected = false;
         if (isBoss)
             labelNumber.color =  map.isOpen && area.IsUnlock() ? new Color(255f / 255f, 213f / 255f, 52f / 255f) : new Color(186f / 255f, 153f / 255f, 27f / 255f);
         else
@@ -181,7 +181,7 @@ public class ItemMap : ItemBasic
 
     public void SetMapIconArrowParent()
     {
-        isCurrentSeleted = true;
+        isCurrentSelected = true;
         // Only general maps get the highlight colour; for special types the arrow is parented to
         // the mission icon instead.
         if (GameConst.mapType == MapType.General)

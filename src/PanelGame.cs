@@ -412,7 +412,7 @@ public class PanelGame : MonoBehaviour
     /// <summary>
     /// 准星动画
     /// </summary>
-    public void FrontSightAnimatin(int status)
+    public void FrontSightAnimation(int status)
     {
         // Status 1 means firing; the first firing call marks the start time so Update can measure
         // how long firing has lasted.

@@ -13,7 +13,7 @@ public class PanelMission : PanelBasic
     private Transform centerOnObject;
 
     private List<ItemMission> items = new List<ItemMission>();
-    private Vector3 grideMarkPos;
+    private Vector3 gridMarkPos;
     private Vector2 panelMarkPos;
     private bool needResetPosition;
 
@@ -21,7 +21,7 @@ public class PanelMission : PanelBasic
     {
         grid = GameTools.GetComponent<UIGrid>(gameObject, "Main/Items");
         itemsScrollView = GameTools.GetComponent<UIScrollView>(gameObject, "Main/Items");
-        grideMarkPos = grid.transform.localPosition;
+        gridMarkPos = grid.transform.localPosition;
         panelMarkPos = grid.GetComponent<UIPanel>().clipOffset;
         CreateItems();
         UpdateItems();
@@ -84,7 +84,7 @@ public class PanelMission : PanelBasic
     {
         // Restores the saved grid position and clip offset so the list reopens scrolled to the
         // top.
-        grid.transform.localPosition = grideMarkPos;
+        grid.transform.localPosition = gridMarkPos;
         grid.GetComponent<UIPanel>().clipOffset = panelMarkPos;
         // Layout is delayed 0.1 s, giving new item objects a moment to initialize first.
         Invoke("Reposition_Invoke", 0.1f);

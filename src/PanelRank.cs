@@ -46,7 +46,7 @@ public class PanelRank : PanelBasic
             // The last entry of the server list is the player's own rank.
             GameConst.myRank = ranks[ranks.Count - 1];
             InitMyItem();
-            initItems();
+            InitItems();
             Reposition();
         }
     }
@@ -59,7 +59,7 @@ public class PanelRank : PanelBasic
         }
     }
 
-    private void initItems()
+    private void InitItems()
     {
         bool isHaveSelf = false;
         Rank self = GameConst.myRank;

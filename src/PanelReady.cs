@@ -29,7 +29,7 @@ public class PanelReady : PanelBasic
     /// These paths must match the prefab hierarchy exactly, including the existing "Itmes" spelling
     /// above.
     /// </summary>
-    private const string LNFO_SNIPER_REQUIRE_VALUE = "Info/Info_Sniper/Labels/Label_Req_Value";
+    private const string INFO_SNIPER_REQUIRE_VALUE = "Info/Info_Sniper/Labels/Label_Req_Value";
 
     private ItemEquipment weaponMain;
     private ItemEquipment weaponDeputy;
@@ -56,7 +56,7 @@ public class PanelReady : PanelBasic
         GameTools.SetButton(gameObject, BUTTON_GIFT_LIMIT, OnButtonGiftLimit);
         labelName = GameTools.GetComponent<UILabel>(gameObject, "Info/Info_General/Labels/Label_Name");
         labelSniperName = GameTools.GetComponent<UILabel>(gameObject, "Info/Info_Sniper/Labels/Label_Name");
-        labelSniperRequireValue = GameTools.GetComponent<UILabel>(gameObject, LNFO_SNIPER_REQUIRE_VALUE);
+        labelSniperRequireValue = GameTools.GetComponent<UILabel>(gameObject, INFO_SNIPER_REQUIRE_VALUE);
         labelConditions = new UILabel[CONDITION_COUNT];
         for (int i = 0; i < labelConditions.Length; i++)
         {

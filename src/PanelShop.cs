@@ -31,7 +31,7 @@ public class PanelShop : PanelBasic {
 	private const string BUTTON_BUY        	= "Infos/Button_Buy";
 	private const string BUTTON_EQUIP      	= "Infos/Button_Equip";
 	private const string BUTTON_UPGRADE 	= "Infos/Button_Upgrade";
-	private const string UNITE 				= "Sprite_Unit";
+	private const string UNIT 				= "Sprite_Unit";
 	
 	private const string ROOT_LIGHT_WEAPON 	= "Items/Items_LightWeapon";
 	private const string ROOT_HEAVY_WEAPON 	= "Items/Items_HeavyWeapon";
@@ -129,7 +129,7 @@ public class PanelShop : PanelBasic {
 		buttonEquip 		= GameTools.GetComponent<UIButton>(gameObject, BUTTON_EQUIP);
 		buttonUpgrade 		= GameTools.GetComponent<UIButton>(gameObject, BUTTON_UPGRADE);
 		
-		spriteUnit 			= GameTools.GetComponent<UISprite>(buttonBuy.gameObject, UNITE);
+		spriteUnit 			= GameTools.GetComponent<UISprite>(buttonBuy.gameObject, UNIT);
 		labelPrice 			= GameTools.GetComponent<UILabel>(buttonBuy.gameObject, PRICE);
 		
 		GameTools.SetButton(gameObject, BUTTON_BUY, OnButtonBuy);
@@ -313,7 +313,7 @@ public class PanelShop : PanelBasic {
 			// the score.
 			labelDamageMax.text = EquipmentManager.GetWeaponDamage(equipment.index, 59).ToString();
 			labelCriticalHit.text = GameTools.FloatLimit2(equipment.criticalHit) + "%";
-			labelCriticalHitMax.text = GameTools.FloatLimit2(EquipmentManager.GetWeaponCriticleHit(equipment.index, 59)) + "%";
+			labelCriticalHitMax.text = GameTools.FloatLimit2(EquipmentManager.GetWeaponCriticalHit(equipment.index, 59)) + "%";
 			labelReloadTime.text = equipment.reloadTime + "s";
 			labelReloadTimeMax.text = EquipmentManager.GetWeaponReloadTime(equipment.index, 59) + "s";
 			labelBulletCount.text = equipment.bulletCount.ToString();

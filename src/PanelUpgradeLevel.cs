@@ -192,7 +192,7 @@ public class PanelUpgradeLevel : PanelBasic
                 // columns.
                 labelDamageMax.text = EquipmentManager.GetWeaponDamage(equipment.index, 59).ToString();
                 labelCriticalHit.text = GameTools.FloatLimit2(equipment.criticalHit) + "%";
-                labelCriticalHitMax.text = GameTools.FloatLimit2(EquipmentManager.GetWeaponCriticleHit(equipment.index, 59)) + "%";
+                labelCriticalHitMax.text = GameTools.FloatLimit2(EquipmentManager.GetWeaponCriticalHit(equipment.index, 59)) + "%";
                 labelReloadTime.text = equipment.reloadTime + "s";
                 labelReloadTimeMax.text = EquipmentManager.GetWeaponReloadTime(equipment.index, 59) + "s";
                 labelBulletCount.text = equipment.bulletCount.ToString();

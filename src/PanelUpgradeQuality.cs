@@ -144,7 +144,7 @@ public class PanelUpgradeQuality : PanelBasic
                 labelDamage.text = equipment.damage.ToString();
                 labelDamageMax.text = EquipmentManager.GetWeaponDamage(equipment.index, 59).ToString();
                 labelCriticalHit.text = GameTools.FloatLimit2(equipment.criticalHit) + "%";
-                labelCriticalHitMax.text = GameTools.FloatLimit2(EquipmentManager.GetWeaponCriticleHit(equipment.index, 59)) + "%";
+                labelCriticalHitMax.text = GameTools.FloatLimit2(EquipmentManager.GetWeaponCriticalHit(equipment.index, 59)) + "%";
                 labelReloadTime.text = equipment.reloadTime + "s";
                 labelReloadTimeMax.text = EquipmentManager.GetWeaponReloadTime(equipment.index, 59) + "s";
                 labelBulletCount.text = equipment.bulletCount.ToString();

@@ -45,7 +45,7 @@ public class PlayerBody : MonoBehaviour {
 
     private void AskRevival()
     {
-        UIManager.ShowMessageRevial(Revival, Died);
+        UIManager.ShowMessageRevival(Revival, Died);
     }
 
     private void Revival()

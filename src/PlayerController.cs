@@ -230,7 +230,7 @@ public class PlayerController : MonoBehaviour
         gnM.SpreadMax = EquipmentManager.GetWeaponSpread(eM.accurateMax);
         gnM.SpreadMin = EquipmentManager.GetWeaponSpread(eM.accurateMin);
         gnM.SpreadDelayTime = eM.spreadDelayTime;
-        gnM.CriticleHit = eM.criticalHit;
+        gnM.CriticalHit = eM.criticalHit;
         gnM.ReloadTime = eM.reloadTime;
         gnM.CreateRayHit();
         // Main is added before deputy in both useWeapons and showWeapons, so index 0 is main and 1
@@ -245,7 +245,7 @@ public class PlayerController : MonoBehaviour
         gnD.SpreadMax = EquipmentManager.GetWeaponSpread(eD.accurateMax);
         gnD.SpreadMin = EquipmentManager.GetWeaponSpread(eD.accurateMin);
         gnD.SpreadDelayTime = eD.spreadDelayTime;
-        gnD.CriticleHit = eD.criticalHit;
+        gnD.CriticalHit = eD.criticalHit;
         gnD.ReloadTime = eD.reloadTime;
         gnD.CreateRayHit();
         gunHandler.useWeapons.Add(gnD);

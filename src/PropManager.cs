@@ -13,7 +13,7 @@ public class PropManager
 
     public const int REWARD_ID_GRENADE = 18;
     public const int REWARD_ID_BLOOD = 19;
-    public const int REWARD_ID_SUPPOTR = 20;
+    public const int REWARD_ID_SUPPORT = 20;
     public const int REWARD_ID_COIN = 24;
     public const int REWARD_ID_GEM = 25;
 
@@ -283,7 +283,7 @@ public class PropManager
                     case REWARD_ID_BLOOD:
                         AddProp(PropIndex.Blood, count);
                         break;
-                    case REWARD_ID_SUPPOTR:
+                    case REWARD_ID_SUPPORT:
                         AddProp(PropIndex.Support, count);
                         break;
                     case REWARD_ID_COIN:

@@ -132,7 +132,7 @@ public class RayEmitter : MonoBehaviour
 		{
 			AS_BulletHiter hitTarget = hit.collider.gameObject.GetComponent<AS_BulletHiter>();
 			// A critical hit doubles the damage.
-			hitTarget.OnHit(ray, hit, EquipmentManager.IsCriticleHit(criticalHit) ? damage * 2 : damage, isEnemy, false);
+			hitTarget.OnHit(ray, hit, EquipmentManager.IsCriticalHit(criticalHit) ? damage * 2 : damage, isEnemy, false);
 			isEnemyHit = true;
 		}
 		else if (hit.collider.gameObject.GetComponent<OilBarrel>())

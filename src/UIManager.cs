@@ -310,10 +310,10 @@ public class UIManager : MonoBehaviour
     }
 
     /// <summary>
-    /// With random set, saleType is ignored and First is never chosen; weeaponIndex -1 means pick
+    /// With random set, saleType is ignored and First is never chosen; weaponIndex -1 means pick
     /// from the player's sale weapons.
     /// </summary>
-    public static void ShowSale(SaleType saleType, bool random = false, bool isTimeLimit = false, int weeaponIndex = -1)
+    public static void ShowSale(SaleType saleType, bool random = false, bool isTimeLimit = false, int weaponIndex = -1)
     {
         int index = 0;
         if (random)
@@ -351,15 +351,15 @@ public class UIManager : MonoBehaviour
                 prop.Init(new Sale(false, 3, 3, 3,0));
                 break;
             case (int)SaleType.Weapon:
-                if (weeaponIndex == -1)
+                if (weaponIndex == -1)
                 {
                     PlayerData data = SystemManager.GetPlayerData();
                     List<int> weapons = data.saleWeaponsIndex;
                 
                     if (weapons.Count > 0)
                     {
-                        int weaponIndex = weapons[Random.Range(0, weapons.Count)];
-                        Equipment weapon = EquipmentManager.NewWeapon(weaponIndex, 3, 59, 0, true);
+                        int saleWeaponIndex = weapons[Random.Range(0, weapons.Count)];
+                        Equipment weapon = EquipmentManager.NewWeapon(saleWeaponIndex, 3, 59, 0, true);
                         SaleWeapon sWeapon = LoadSale("Sale_Weapon") as SaleWeapon;
                         sWeapon.Init(new Sale(isTimeLimit, weapon));
                     }
@@ -372,7 +372,7 @@ public class UIManager : MonoBehaviour
                 }
                 else
                 {
-                    Equipment weapon = EquipmentManager.NewWeapon(weeaponIndex, 3, 59, 0, true);
+                    Equipment weapon = EquipmentManager.NewWeapon(weaponIndex, 3, 59, 0, true);
                     SaleWeapon sWeapon = LoadSale("Sale_Weapon") as SaleWeapon;
                     sWeapon.Init(new Sale(isTimeLimit, weapon));
                 }
@@ -387,7 +387,7 @@ public class UIManager : MonoBehaviour
         message.Init(SystemManager.GetHints());
     }
 
-    public static void ShowMessageRevial(MessageRevival.OnAccept oa, MessageRevival.OnCancel oc)
+    public static void ShowMessageRevival(MessageRevival.OnAccept oa, MessageRevival.OnCancel oc)
     {
         MessageRevival message = LoadMessage("Message_Revival", GameUIManager.panelEffects) as MessageRevival;
         message.Init(oa, oc);
