@@ -53,8 +53,8 @@ public class EndCamera : MonoBehaviour
 			// Unscaled time keeps the 3-second move running under slow motion or pause. The sine
 			// eases it out.
 			currentTime = (Time.unscaledTime - markTime) / 3;
-			float dy = Mathf.Sin (currentTime * Mathf.PI / 2);
-			transform.position = Vector3.Lerp (startPoint, endPoint, dy);
+			float progress = Mathf.Sin (currentTime * Mathf.PI / 2);
+			transform.position = Vector3.Lerp (startPoint, endPoint, progress);
 
 			if (currentTime >= 1) {
 				isShow = false;

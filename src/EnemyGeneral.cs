@@ -12,7 +12,7 @@ public class EnemyGeneral : Enemy
 	/// attackCount reaches this value on the second Find.
 	/// </summary>
 	const int ATTACK_MAX_COUNT = 2;
-	const float TEMP_TIME = 0.2f; //最小间隔时间
+	const float MIN_INTERVAL = 0.2f; //最小间隔时间
 
 	GameObject bulletPoint;	//枪的发射点
 	Vector3 grenadeTargetPoint;	//目标点（手榴弹炸弹）
@@ -202,7 +202,7 @@ public class EnemyGeneral : Enemy
 
 		case EnemyStatus.Show:	//探身
 			PlayShowAnimation(destination.hideType);
-			ChangeStatus(EnemyStatus.Find, TEMP_TIME);
+			ChangeStatus(EnemyStatus.Find, MIN_INTERVAL);
 			break;
 
 		case EnemyStatus.Find:	//寻找
@@ -282,9 +282,9 @@ public class EnemyGeneral : Enemy
 			PlayIdleAnimation(destination.hideType);
 			if (isGeneralEnemy || isGrenadeEnemy) {
 				if (attackCount <= 0) {
-					ChangeStatus(EnemyStatus.Hide, TEMP_TIME);
+					ChangeStatus(EnemyStatus.Hide, MIN_INTERVAL);
 				} else if ((attackCount > 0) && (attackCount < ATTACK_MAX_COUNT)) {
-					ChangeStatus(EnemyStatus.Find, TEMP_TIME);
+					ChangeStatus(EnemyStatus.Find, MIN_INTERVAL);
 				} else {
 					// After the last Find round the counter is reset; there is a 40% chance of
 					// freeing this cover and taking a random free one.
@@ -293,15 +293,15 @@ public class EnemyGeneral : Enemy
 						destination.currentEnemy = null;
 						destination = GetMoveDestination();
 						destination.currentEnemy = this;
-						ChangeStatus(EnemyStatus.Move, TEMP_TIME);
+						ChangeStatus(EnemyStatus.Move, MIN_INTERVAL);
 					} else {
-						ChangeStatus(EnemyStatus.Hide, TEMP_TIME);
+						ChangeStatus(EnemyStatus.Hide, MIN_INTERVAL);
 					}
 				}
 			} else if (isSniperEnemy || isRPGEnemy) {
-				ChangeStatus(EnemyStatus.Hide, TEMP_TIME);
+				ChangeStatus(EnemyStatus.Hide, MIN_INTERVAL);
 			} else if (isHMGEnemy) {
-				ChangeStatus(EnemyStatus.Find, TEMP_TIME);
+				ChangeStatus(EnemyStatus.Find, MIN_INTERVAL);
 			}
 			break;
 

@@ -30,7 +30,7 @@ public class EnemyIntelligent : Enemy
 	Quaternion markRotation;
 	Vector3 playerPosition;
 	GameObject markObject;
-	Vector3 tempPoint;
+	Vector3 bulletPointEuler;
 	Vector3 grenadeTargetPoint;
 
 	public override void Init(Vector3 position, List<Destination> destinations, int destinationIndex, OnDied od)
@@ -159,7 +159,7 @@ public class EnemyIntelligent : Enemy
 		{
 		case EnemyStatus.Move:
 			destination.currentEnemy = null;
-			destination = GetNextDistance();
+			destination = GetNextDestination();
 			destination.currentEnemy = this;
 			agent.enabled = true;
 			agent.destination = destination.point;
@@ -270,8 +270,8 @@ public class EnemyIntelligent : Enemy
 			markObject.transform.position = transform.position;
 			markObject.transform.LookAt(playerPosition);
 			bulletPoint.transform.LookAt(PlayerManager.GetInstance().GetBody());
-			tempPoint = new Vector3(bulletPoint.transform.localRotation.eulerAngles.x, 0f, 0f);
-			bulletPoint.transform.localRotation = Quaternion.Euler(tempPoint);
+			bulletPointEuler = new Vector3(bulletPoint.transform.localRotation.eulerAngles.x, 0f, 0f);
+			bulletPoint.transform.localRotation = Quaternion.Euler(bulletPointEuler);
 		}
 		
 		transform.rotation = Quaternion.Lerp(markRotation, markObject.transform.rotation, (Time.time - markTime) / FindDelay);
@@ -338,7 +338,7 @@ public class EnemyIntelligent : Enemy
 	/// <summary>
 	/// Steps to a neighbouring cover index, bouncing back at either end of the list.
 	/// </summary>
-	Destination GetNextDistance()
+	Destination GetNextDestination()
 	{
 		if (destinationIndex == 0) {
 			destinationIndex++;

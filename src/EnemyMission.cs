@@ -22,11 +22,11 @@ public class EnemyMission : Enemy {
 		// The loop condition is always true; it stops only when the next numbered "Destination"
 		// child is missing, so the child names must be contiguous from 0.
 		for( int i = 0; i < i + 1; i++ ) {
-			Transform temp = destination.transform.FindChild( "Destination" + i );
-			if( temp == null ) {
+			Transform child = destination.transform.FindChild( "Destination" + i );
+			if( child == null ) {
 				break;
 			}
-			this.destinations.Add( temp.GetComponent<Destination>() );
+			this.destinations.Add( child.GetComponent<Destination>() );
 		}
 		// Non-Normal enemies start at index 1 because they are already placed on entry 0 below, so
 		// the first target is the next child.
@@ -174,9 +174,9 @@ public class EnemyMission : Enemy {
 		}
 	}
 
-	float RandomTime( float off ) {
-		// For off = 1.5 this returns a value between 1.0 and 2.0.
-		return Random.Range( off - 0.5f, off + 0.5f );
+	float RandomTime( float center ) {
+		// For center = 1.5 this returns a value between 1.0 and 2.0.
+		return Random.Range( center - 0.5f, center + 0.5f );
 	}
 
 	Destination GetNextDestination() {

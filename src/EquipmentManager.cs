@@ -10,7 +10,7 @@ public class EquipmentManager : MonoBehaviour {
 	/// <summary>
 	/// 武器或者装备
 	/// </summary>
-	private static Equipment updateEquipment;
+	private static Equipment upgradeEquipment;
 
 	#region 设置武器和装备数值
 
@@ -339,7 +339,7 @@ public class EquipmentManager : MonoBehaviour {
 	public static void Selected(Equipment equipment){
 		switch (GameConst.selectionType) {
 		case SelectionType.All:
-			updateEquipment = equipment;
+			upgradeEquipment = equipment;
 			break;
 		case SelectionType.MainWeapon:
 			// A weapon already equipped as the spare cannot also become the main weapon; armour is
@@ -427,9 +427,9 @@ public class EquipmentManager : MonoBehaviour {
 	{
 		// Range(0,100) on ints yields 0 to 99, so a rate of r hits on r of 100 rolls. For example,
 		// a 4.1 rate rounds to 4 and hits 4% of the time. A rate of 100 or more always hits.
-		int temp = UnityEngine.Random.Range (0,100);
+		int roll = UnityEngine.Random.Range (0,100);
 		int rateCount = GameTools.Float2Int(criticalHit);
-		if (temp < rateCount) {
+		if (roll < rateCount) {
 			return true;
 		}
 		return false;
@@ -457,27 +457,27 @@ public class EquipmentManager : MonoBehaviour {
 	public static Equipment GetUpgradeEquipment()
 	{
 		// With nothing selected, upgrades fall back to the current main weapon.
-		if (updateEquipment == null) {
-			updateEquipment = GetMainWeapon ();
+		if (upgradeEquipment == null) {
+			upgradeEquipment = GetMainWeapon ();
 		}
-		return updateEquipment;
+		return upgradeEquipment;
 	}
 
 	public static void UpdateEquipment(Equipment equipment){
-		updateEquipment = equipment;
+		upgradeEquipment = equipment;
 		List<Equipment> weapons = SystemManager.GetPlayerData ().weapons;
 		List<Equipment> armors = SystemManager.GetPlayerData ().armors;
 		for (int i = 0; i < weapons.Count; i++) {
 			// Matching needs both type and index, because weapons and armour can share index
 			// values.
-			if (updateEquipment.type == weapons [i].type && updateEquipment.index == weapons [i].index) {
-				weapons [i] = updateEquipment;
+			if (upgradeEquipment.type == weapons [i].type && upgradeEquipment.index == weapons [i].index) {
+				weapons [i] = upgradeEquipment;
 				return;
 			}
 		}
 		for (int i = 0; i < armors.Count; i++) {
-			if (updateEquipment.type == armors [i].type && updateEquipment.index == armors [i].index) {
-				armors [i] = updateEquipment;
+			if (upgradeEquipment.type == armors [i].type && upgradeEquipment.index == armors [i].index) {
+				armors [i] = upgradeEquipment;
 				return;
 			}
 		}

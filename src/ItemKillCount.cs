@@ -65,7 +65,7 @@ public class ItemKillCount : ItemBasic
 		// The slider goes from 1 to 0 over seven seconds. At 3.5 s it reads 0.5.
 		sliderTime.value = Mathf.Lerp(1, 0, (Time.time - markTime) / LIFE_TIME);
 		if(sliderTime.value <= 0) {
-			DestroyMyself();
+			Hide();
 		}
 	}
 
@@ -74,7 +74,7 @@ public class ItemKillCount : ItemBasic
 		markTime = Time.time;
 	}
 
-	void DestroyMyself()
+	void Hide()
 	{
 		gameObject.SetActive(false);
 	}

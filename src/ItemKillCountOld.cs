@@ -37,9 +37,9 @@ public class ItemKillCountOld : ItemBasic
 		}
 	}
 
-	public void Init(int count, bool isHeadShot, OnReset os)
+	public void Init(int count, bool isHeadShot, OnReset onReset)
 	{
-		onReset					= os;
+		this.onReset			= onReset;
 
 		for(int i = 0; i < KILL_COUNT; i++) {
 			// One arrow lights for each kill. A count above 6 still shows only six, and a count of

@@ -27,7 +27,7 @@ public class ItemPoint : ItemBasic {
     bool isShow;
 
     Vector3 markPosition;
-    bool isDestroy;
+    bool isKept;
 
     public override void DoInit()
     {
@@ -51,16 +51,16 @@ public class ItemPoint : ItemBasic {
 
         if(PlayerManager.GetInstance().GetPosition() != markPosition)
         {
-            isDestroy = false;
+            isKept = false;
             Destroy(gameObject);
         }
         else
-            isDestroy = true;
+            isKept = true;
     }
 
     public bool IsShow()
     {
-        return isDestroy;
+        return isKept;
     }
 
     public void SetPosition(Vector3 worldPoint)

@@ -19,10 +19,10 @@ public class ItemProp : ItemBasic{
         GameTools.SetButton(gameObject, BG, OnButtonClick);
     }
 
-    public void Init(Equipment equipment,OnSelect os)
+    public void Init(Equipment equipment,OnSelect onSelect)
     {
         this.equipment = equipment;
-        this.onSelect = os;
+        this.onSelect = onSelect;
 
         Show();
     }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 public class PanelGame : MonoBehaviour
 {
-    private const float BLEND_IVALUE = 0.3f;
+    private const float HIT_VIEW_DURATION = 0.3f;
 
     private string[] allFrontSight = { "SpriteUp", "SpriteDown", "SpriteLeft", "SpriteRight" };
     private UISprite[] spriteAllFrontSight = new UISprite[4];
@@ -257,7 +257,7 @@ public class PanelGame : MonoBehaviour
                 tweenHitView.enabled = true;
             }
 
-            tweenHitView.duration = BLEND_IVALUE;
+            tweenHitView.duration = HIT_VIEW_DURATION;
             tweenHitView.style = UITweener.Style.Once;
             tweenHitView.ResetToBeginning();
         }

@@ -126,10 +126,10 @@ public class PanelSelectEquipment : PanelBasic
 			{
 				// GetRoot returns null for a type outside the four tabs, so such an item is not
 				// parented under any grid.
-				ItemEquipmentInfo equipment = 
+				ItemEquipmentInfo item = 
 					(ItemEquipmentInfo)UIManager.GetInstance().LoadItem("Item_EquipmentInfo", GetRoot(weaponsD[i]));
 				
-				weaponItems.Add(equipment);
+				weaponItems.Add(item);
 				weapons.Add(weaponsD[i]);
 			}
 		}
@@ -140,10 +140,10 @@ public class PanelSelectEquipment : PanelBasic
 		{
 			if (armorsD[i].isGot)
 			{
-				ItemEquipmentInfo equipment = 
+				ItemEquipmentInfo item = 
 					(ItemEquipmentInfo)UIManager.GetInstance().LoadItem("Item_EquipmentInfo", GetRoot(armorsD[i]));
 				
-				armorItems.Add(equipment);
+				armorItems.Add(item);
 				armors.Add(armorsD[i]);
 			}
 		}

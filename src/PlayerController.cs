@@ -222,37 +222,37 @@ public class PlayerController : MonoBehaviour
     private void InitWeapons()
     {
 		// An active trial weapon replaces the main weapon.
-		Equipment eM= TryWeaponManager.IsTry()?TryWeaponManager.GetWeapon():EquipmentManager.GetMainWeapon();
-        GameObject wmM = GameTools.Create((GameObject)Resources.Load("Weapons/" + eM.modelName), gunHandler.gameObject);
-        GameTools.SetParent(wmM, gunsParent);
-        GunNew gnM = wmM.GetComponent<GunNew>();
-        gnM.Damage = eM.damage;
-        gnM.SpreadMax = EquipmentManager.GetWeaponSpread(eM.accurateMax);
-        gnM.SpreadMin = EquipmentManager.GetWeaponSpread(eM.accurateMin);
-        gnM.SpreadDelayTime = eM.spreadDelayTime;
-        gnM.CriticalHit = eM.criticalHit;
-        gnM.ReloadTime = eM.reloadTime;
-        gnM.CreateRayHit();
+		Equipment mainWeapon= TryWeaponManager.IsTry()?TryWeaponManager.GetWeapon():EquipmentManager.GetMainWeapon();
+        GameObject mainGunObject = GameTools.Create((GameObject)Resources.Load("Weapons/" + mainWeapon.modelName), gunHandler.gameObject);
+        GameTools.SetParent(mainGunObject, gunsParent);
+        GunNew mainGun = mainGunObject.GetComponent<GunNew>();
+        mainGun.Damage = mainWeapon.damage;
+        mainGun.SpreadMax = EquipmentManager.GetWeaponSpread(mainWeapon.accurateMax);
+        mainGun.SpreadMin = EquipmentManager.GetWeaponSpread(mainWeapon.accurateMin);
+        mainGun.SpreadDelayTime = mainWeapon.spreadDelayTime;
+        mainGun.CriticalHit = mainWeapon.criticalHit;
+        mainGun.ReloadTime = mainWeapon.reloadTime;
+        mainGun.CreateRayHit();
         // Main is added before deputy in both useWeapons and showWeapons, so index 0 is main and 1
         // is deputy in each.
-        gunHandler.useWeapons.Add(gnM);
+        gunHandler.useWeapons.Add(mainGun);
 
-        Equipment eD = EquipmentManager.GetDeputyWeapon();
-        GameObject wmD = GameTools.Create((GameObject)Resources.Load("Weapons/" + eD.modelName), gunHandler.gameObject);
-        GameTools.SetParent(wmD, gunsParent);
-        GunNew gnD = wmD.GetComponent<GunNew>();
-        gnD.Damage = eD.damage;
-        gnD.SpreadMax = EquipmentManager.GetWeaponSpread(eD.accurateMax);
-        gnD.SpreadMin = EquipmentManager.GetWeaponSpread(eD.accurateMin);
-        gnD.SpreadDelayTime = eD.spreadDelayTime;
-        gnD.CriticalHit = eD.criticalHit;
-        gnD.ReloadTime = eD.reloadTime;
-        gnD.CreateRayHit();
-        gunHandler.useWeapons.Add(gnD);
+        Equipment deputyWeapon = EquipmentManager.GetDeputyWeapon();
+        GameObject deputyGunObject = GameTools.Create((GameObject)Resources.Load("Weapons/" + deputyWeapon.modelName), gunHandler.gameObject);
+        GameTools.SetParent(deputyGunObject, gunsParent);
+        GunNew deputyGun = deputyGunObject.GetComponent<GunNew>();
+        deputyGun.Damage = deputyWeapon.damage;
+        deputyGun.SpreadMax = EquipmentManager.GetWeaponSpread(deputyWeapon.accurateMax);
+        deputyGun.SpreadMin = EquipmentManager.GetWeaponSpread(deputyWeapon.accurateMin);
+        deputyGun.SpreadDelayTime = deputyWeapon.spreadDelayTime;
+        deputyGun.CriticalHit = deputyWeapon.criticalHit;
+        deputyGun.ReloadTime = deputyWeapon.reloadTime;
+        deputyGun.CreateRayHit();
+        gunHandler.useWeapons.Add(deputyGun);
 
 
-        GameObject showM =GameTools.Create((GameObject)Resources.Load("Weapons(show)/" + eM.modelName), weaponModelParent);
-        GameObject showD =GameTools.Create((GameObject)Resources.Load("Weapons(show)/" + eD.modelName), weaponModelParent);
+        GameObject showM =GameTools.Create((GameObject)Resources.Load("Weapons(show)/" + mainWeapon.modelName), weaponModelParent);
+        GameObject showD =GameTools.Create((GameObject)Resources.Load("Weapons(show)/" + deputyWeapon.modelName), weaponModelParent);
 
         gunHandler.showWeapons.Add(showM);
         gunHandler.showWeapons.Add(showD);

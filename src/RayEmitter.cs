@@ -62,17 +62,17 @@ public class RayEmitter : MonoBehaviour
 		}
 
 		Ray ray = new Ray(transform.position, transform.forward + currentSpread);
-		int layer;
+		int layerMask;
 		if (isEnemy)
 		{
 			// Enemy rays test layers 0 and 19; player rays test 0 and 17.
-			layer = 1 << 0 | 1 << 19;
+			layerMask = 1 << 0 | 1 << 19;
 		}
 		else
 		{
-			layer = 1 << 0 | 1 << 17;
+			layerMask = 1 << 0 | 1 << 17;
 		}
-		isHit = Physics.Raycast(ray, out hit, 100, layer);
+		isHit = Physics.Raycast(ray, out hit, 100, layerMask);
 
 		if (isShoot)
 		{

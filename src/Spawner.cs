@@ -69,8 +69,8 @@ public class Spawner : MonoBehaviour {
 	}
 
 	void InitEnemy( int enemyType, int hpMultiple, int damageMultiple ) {
-		GameObject enemyPrefab = EnemyManager.GetInstance().LoadEnemy( enemyType, null );
-		Enemy enemy = enemyPrefab.GetComponent<Enemy>();
+		GameObject enemyObject = EnemyManager.GetInstance().LoadEnemy( enemyType, null );
+		Enemy enemy = enemyObject.GetComponent<Enemy>();
 		enemy.enemyType = enemyType;
 		// The multipliers are applied to the spawned instance's current values, so they stack if
 		// Init is reached again on the same object.

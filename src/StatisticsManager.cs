@@ -158,7 +158,7 @@ public class StatisticsManager : MonoBehaviour
     public static UpgradePart GetPartReward()
     {
         int typeID = 0;
-        int partType = 0;
+        int quality = 0;
         UpgradePart part = null;
 
         if (EnemyManager.GetInstance().isBossLevel)
@@ -166,25 +166,25 @@ public class StatisticsManager : MonoBehaviour
             switch (GameConst.levelID)
             {
                 case 5:
-                    typeID = 0; partType = 0;
+                    typeID = 0; quality = 0;
                     break;
                 case 10:
-                    typeID = 1; partType = 0;
+                    typeID = 1; quality = 0;
                     break;
                 case 15:
-                    typeID = 0; partType = 1;
+                    typeID = 0; quality = 1;
                     break;
                 case 20:
-                    typeID = 1; partType = 1;
+                    typeID = 1; quality = 1;
                     break;
                 case 25:
-                    typeID = 0; partType = 2;
+                    typeID = 0; quality = 2;
                     break;
                 case 30:
-                    typeID = 1; partType = 2;
+                    typeID = 1; quality = 2;
                     break;
             }
-            part = EquipmentManager.NewPart(typeID, partType, UnityEngine.Random.Range(0, 3), 1);
+            part = EquipmentManager.NewPart(typeID, quality, UnityEngine.Random.Range(0, 3), 1);
         }
         return part;
     }
@@ -232,186 +232,184 @@ public class StatisticsManager : MonoBehaviour
     /// <summary>
     /// 根据关卡ID获取过关条件状态
     /// </summary>
-    /// <param name="index"></param>
+    /// <param name="levelID"></param>
     /// <returns></returns>
-    private static bool[] GetPassLevelConditions(int index, bool isLevelFinish)
+    private static bool[] GetPassLevelConditions(int levelID, bool isLevelFinish)
     {
-        bool[] a = new bool[3];
-        string[] c = new string[3];
-        int b = instance.headShotCount;//爆头
-        float d = PlayerManager.GetInstance().GetHP();//最后hp
-        int e = instance.killMaxCount;//最大连杀
-        int f = instance.grenadeCount;//手雷
-        bool g = instance.isUseBloodVial;//使用回血
-        bool h = instance.isUseSupport;//使用援护
-        float j = instance.useTime;//使用时间
-        bool k = isLevelFinish;
-        float m = d / SystemManager.GetPlayerData().hp;
-        c = GameConst.passLevelConditions[index - 1];
-        switch (index)
+        bool[] conditions = new bool[3];
+        int headShotCount = instance.headShotCount;//爆头
+        float hp = PlayerManager.GetInstance().GetHP();//最后hp
+        int killMaxCount = instance.killMaxCount;//最大连杀
+        int grenadeCount = instance.grenadeCount;//手雷
+        bool isUseBloodVial = instance.isUseBloodVial;//使用回血
+        bool isUseSupport = instance.isUseSupport;//使用援护
+        float useTime = instance.useTime;//使用时间
+        float hpRatio = hp / SystemManager.GetPlayerData().hp;
+        string[] conditionNames = GameConst.passLevelConditions[levelID - 1];
+        switch (levelID)
         {
             case 1:
-                a[0] = k;
-                a[1] =(b >= 1);
-                a[2] = (m >= 0.5f);
+                conditions[0] = isLevelFinish;
+                conditions[1] =(headShotCount >= 1);
+                conditions[2] = (hpRatio >= 0.5f);
                 break;
             case 2:
-                a[0] = (b >= 2);
-                a[1] = (m >= 0.5f);
-                a[2] = k;
+                conditions[0] = (headShotCount >= 2);
+                conditions[1] = (hpRatio >= 0.5f);
+                conditions[2] = isLevelFinish;
                 break;
             case 3:
-                a[0] = (j <= 90);
-                a[1] = (b >= 2);
-                a[2] = k;
+                conditions[0] = (useTime <= 90);
+                conditions[1] = (headShotCount >= 2);
+                conditions[2] = isLevelFinish;
                 break;
             case 4:
-                a[0] = (b >= 2);
-                a[1] = (j <= 90);
-                a[2] = (m >= 0.5f);
+                conditions[0] = (headShotCount >= 2);
+                conditions[1] = (useTime <= 90);
+                conditions[2] = (hpRatio >= 0.5f);
                 break;
             case 5:
-                a[0] = (j <= 90);
-                a[1] = (b >= 2);
-                a[2] = k;
+                conditions[0] = (useTime <= 90);
+                conditions[1] = (headShotCount >= 2);
+                conditions[2] = isLevelFinish;
                 break;
             case 6:
-                a[0] = (e >= 3);
-                a[1] = k;
-                a[2] = (j <= 80);
+                conditions[0] = (killMaxCount >= 3);
+                conditions[1] = isLevelFinish;
+                conditions[2] = (useTime <= 80);
                 break;
             case 7:
-                a[0] = k;
-                a[1] = (b >= 3);
-                a[2] = (e >= 2);
+                conditions[0] = isLevelFinish;
+                conditions[1] = (headShotCount >= 3);
+                conditions[2] = (killMaxCount >= 2);
                 break;
             case 8:
-                a[0] = (b >= 4);
-                a[1] = (m >= 0.6f);
-                a[2] = k;
+                conditions[0] = (headShotCount >= 4);
+                conditions[1] = (hpRatio >= 0.6f);
+                conditions[2] = isLevelFinish;
                 break;
             case 9:
-                a[0] = (b >= 3);
-                a[1] = (j <= 90);
-                a[2] = (m >= 0.5f);
+                conditions[0] = (headShotCount >= 3);
+                conditions[1] = (useTime <= 90);
+                conditions[2] = (hpRatio >= 0.5f);
                 break;
             case 10:
-                a[0] = (m >= 0.8f);
-                a[1] = k;
-                a[2] = (b >= 3);
+                conditions[0] = (hpRatio >= 0.8f);
+                conditions[1] = isLevelFinish;
+                conditions[2] = (headShotCount >= 3);
                 break;
             case 11:
-                a[0] = (j <= 90);
-                a[1] = (b >= 3);
-                a[2] = (m >= 0.8f);
+                conditions[0] = (useTime <= 90);
+                conditions[1] = (headShotCount >= 3);
+                conditions[2] = (hpRatio >= 0.8f);
                 break;
             case 12:
-                a[0] = (j <= 80);
-                a[1] = (m >= 0.7f);
-                a[2] = (b >= 3);
+                conditions[0] = (useTime <= 80);
+                conditions[1] = (hpRatio >= 0.7f);
+                conditions[2] = (headShotCount >= 3);
                 break;
             case 13:
-                a[0] = k;
-                a[1] = (e >= 3);
-                a[2] = (j <= 90);
+                conditions[0] = isLevelFinish;
+                conditions[1] = (killMaxCount >= 3);
+                conditions[2] = (useTime <= 90);
                 break;
             case 14:
-                a[0] = (b >= 5);
-                a[1] = (m >= 0.7f);
-                a[2] = (e >= 3);
+                conditions[0] = (headShotCount >= 5);
+                conditions[1] = (hpRatio >= 0.7f);
+                conditions[2] = (killMaxCount >= 3);
                 break;
             case 15:
-                a[0] = (m >= 0.6f);
-                a[1] = k;
-                a[2] = (b >= 3);
+                conditions[0] = (hpRatio >= 0.6f);
+                conditions[1] = isLevelFinish;
+                conditions[2] = (headShotCount >= 3);
                 break;
             case 16:
-                a[0] = (b >= 5);
-                a[1] = (e >= 3);
-                a[2] = (j <= 80);
+                conditions[0] = (headShotCount >= 5);
+                conditions[1] = (killMaxCount >= 3);
+                conditions[2] = (useTime <= 80);
                 break;
             case 17:
-                a[0] = k;
-                a[1] = (b >= 7);
-                a[2] = (e >= 3);
+                conditions[0] = isLevelFinish;
+                conditions[1] = (headShotCount >= 7);
+                conditions[2] = (killMaxCount >= 3);
                 break;
             case 18:
-                a[0] = (b >= 6);
-                a[1] = (j <= 90);
-                a[2] = (m >= 0.5f);
+                conditions[0] = (headShotCount >= 6);
+                conditions[1] = (useTime <= 90);
+                conditions[2] = (hpRatio >= 0.5f);
                 break;
             case 19:
-                a[0] = (j <= 90);
-                a[1] = (b >= 6);
-                a[2] = k;
+                conditions[0] = (useTime <= 90);
+                conditions[1] = (headShotCount >= 6);
+                conditions[2] = isLevelFinish;
                 break;
             case 20:
-                a[0] = (e >= 3);
-                a[1] = k;
-                a[2] = (j <= 80);
+                conditions[0] = (killMaxCount >= 3);
+                conditions[1] = isLevelFinish;
+                conditions[2] = (useTime <= 80);
                 break;
             case 21:
-                a[0] = k;
-                a[1] = (b >= 7);
-                a[2] = (e >= 3);
+                conditions[0] = isLevelFinish;
+                conditions[1] = (headShotCount >= 7);
+                conditions[2] = (killMaxCount >= 3);
                 break;
             case 22:
-                a[0] = (b >= 6);
-                a[1] = (m >= 0.8f);
-                a[2] = k;
+                conditions[0] = (headShotCount >= 6);
+                conditions[1] = (hpRatio >= 0.8f);
+                conditions[2] = isLevelFinish;
                 break;
             case 23:
-                a[0] = (b >= 7);
-                a[1] = (j <= 90);
-                a[2] = (m >= 0.8f);
+                conditions[0] = (headShotCount >= 7);
+                conditions[1] = (useTime <= 90);
+                conditions[2] = (hpRatio >= 0.8f);
                 break;
             case 24:
-                a[0] = (m >= 0.8f);
-                a[1] = (j <= 80);
-                a[2] = (b >= 6);
+                conditions[0] = (hpRatio >= 0.8f);
+                conditions[1] = (useTime <= 80);
+                conditions[2] = (headShotCount >= 6);
                 break;
             case 25:
-                a[0] = j <= 90;
-                a[1] = (b >= 2);
-                a[2] = (m >= 0.8f);
+                conditions[0] = useTime <= 90;
+                conditions[1] = (headShotCount >= 2);
+                conditions[2] = (hpRatio >= 0.8f);
                 break;
             case 26:
-                a[0] = (j <= 80);
-                a[1] = (m >= 0.7f);
-                a[2] = (b >= 6);
+                conditions[0] = (useTime <= 80);
+                conditions[1] = (hpRatio >= 0.7f);
+                conditions[2] = (headShotCount >= 6);
                 break;
             case 27:
-                a[0] = (m >= 0.9f);
-                a[1] = k;
-                a[2] = (j <= 90);
+                conditions[0] = (hpRatio >= 0.9f);
+                conditions[1] = isLevelFinish;
+                conditions[2] = (useTime <= 90);
                 break;
             case 28:
-                a[0] = k;
-                a[1] = (m >= 0.7f);
-                a[2] = (e >= 3);
+                conditions[0] = isLevelFinish;
+                conditions[1] = (hpRatio >= 0.7f);
+                conditions[2] = (killMaxCount >= 3);
                 break;
             case 29:
-                a[0] = (m >= 0.8f);
-                a[1] = k;
-                a[2] = (b >= 7);
+                conditions[0] = (hpRatio >= 0.8f);
+                conditions[1] = isLevelFinish;
+                conditions[2] = (headShotCount >= 7);
                 break;
             case 30:
-                a[0] = (b >= 3);
-                a[1] = (m >= 0.8f);
-                a[2] = (j <= 80);
+                conditions[0] = (headShotCount >= 3);
+                conditions[1] = (hpRatio >= 0.8f);
+                conditions[2] = (useTime <= 80);
                 break;
         }
 
         Debug.LogWarning("----------过关星级条件----------");
-        Debug.LogWarning("爆头: " + b);
-        Debug.LogWarning("生命值: " + d + "/" + SystemManager.GetPlayerData().hp + "  " + m);
-        Debug.LogWarning("连杀: " + e);
-        Debug.LogWarning("手雷: " + f);
-        Debug.LogWarning("N秒内过关: " + j);
-        Debug.LogWarning("使用1次急救包: " + g);
-        Debug.LogWarning("使用1次援护: " + h);
+        Debug.LogWarning("爆头: " + headShotCount);
+        Debug.LogWarning("生命值: " + hp + "/" + SystemManager.GetPlayerData().hp + "  " + hpRatio);
+        Debug.LogWarning("连杀: " + killMaxCount);
+        Debug.LogWarning("手雷: " + grenadeCount);
+        Debug.LogWarning("N秒内过关: " + useTime);
+        Debug.LogWarning("使用1次急救包: " + isUseBloodVial);
+        Debug.LogWarning("使用1次援护: " + isUseSupport);
         Debug.LogWarning("------------------------------");
-        instance.LevelConditionName = c;
-        return a;
+        instance.LevelConditionName = conditionNames;
+        return conditions;
     }
 }

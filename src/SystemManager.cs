@@ -118,7 +118,7 @@ public class SystemManager : MonoBehaviour {
         }
 
         // 地图初始化
-        int[] ints = { 0, 1, 2, 3, 4 };
+        int[] iconIndexes = { 0, 1, 2, 3, 4 };
         // Thirty maps in six rows of five. Each row gets its own random ordering of the ids 0 to
         // 4.
         List<int> ids = new List<int>();
@@ -128,7 +128,7 @@ public class SystemManager : MonoBehaviour {
             if ((i % 5) == 0)
             {
                 // Refill the pool at the start of each row, so no id repeats within a row.
-                ids = new List<int>(ints);
+                ids = new List<int>(iconIndexes);
             }
 
             int rangeValue = Random.Range(0, ids.Count);
@@ -578,13 +578,13 @@ public class SystemManager : MonoBehaviour {
     public static int GetMapsStarCount()
     {
         List<Map> maps = SystemManager.GetPlayerData().maps;
-        int startCount = 0;
+        int starCount = 0;
         for (int i = 0; i < maps.Count; i++)
         {
-            startCount += maps[i].starCount;
+            starCount += maps[i].starCount;
         }
 
-        return startCount;
+        return starCount;
     }
 
 
