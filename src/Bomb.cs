@@ -140,7 +140,7 @@ public class Bomb : MonoBehaviour {
   ///   Creates the particle.
   /// </summary>
   void CreateParticle() {
-    if ((bool)ExplosionEffect) {
+    if (ExplosionEffect) {
       GameObject explosion = (GameObject)Instantiate(ExplosionEffect, transform.position, Quaternion.identity);
       Destroy(explosion, 2f);
     }

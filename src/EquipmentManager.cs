@@ -151,8 +151,7 @@ public class EquipmentManager : MonoBehaviour {
 	{
 		// Maps accuracy to spread. Example: 1000 gives 20, and 800 gives (200/12.5)+20 = 36. Lower
 		// accuracy means wider spread.
-		float weaponSpread = (1000-accurate)/12.5f+20;
-		return weaponSpread;
+		return (1000-accurate)/12.5f+20;
 	}
 
 	/// <summary>
@@ -446,8 +445,7 @@ public class EquipmentManager : MonoBehaviour {
 	public static Equipment GetWeapon(int index)
 	{
 		PlayerData playerData = SystemManager.GetPlayerData ();
-		Equipment weapon = playerData.weapons[index];
-		return weapon;
+		return playerData.weapons[index];
 	}
 
 	/// <summary>
@@ -513,12 +511,10 @@ public class EquipmentManager : MonoBehaviour {
 	/// <returns>The main weapon.</returns>
 	public static Equipment GetMainWeapon()
 	{
-		Equipment mainWeapon = null;
 		PlayerData playerData = SystemManager.GetPlayerData ();
 		// Assumes mainWeaponIndex is a valid position in the weapons list. The weapon is fetched
 		// by list position, not by its index field.
-		mainWeapon = playerData.weapons [playerData.mainWeaponIndex];
-		return mainWeapon;
+		return playerData.weapons [playerData.mainWeaponIndex];
 	}
 
 	/// <summary>
@@ -590,7 +586,7 @@ public class EquipmentManager : MonoBehaviour {
 		int price = 0;
 		for (int i = 0; i < upgradeExpCards.Count; i++) {
 			// The cost is counted once per selected card, so duplicate card types add up.
-			price += GameConst.expCardData [1] [(int)upgradeExpCards [i].type];
+			price += GameConst.expCardData [1] [upgradeExpCards [i].type];
 		}
 		return price;
 	}

@@ -238,8 +238,7 @@ public class GunNew : MonoBehaviour
 
 	bool IsBulletEnough()
 	{
-		bool isEnough = m_bulletCount > 0;
-		return isEnough;
+		return m_bulletCount > 0;
 	}
 
 	public void ShowBulletCount()
@@ -328,8 +327,7 @@ public class GunNew : MonoBehaviour
 	{
 		if (BulletPrefab != null)
 		{
-			GameObject item = GameTools.Create(BulletPrefab, BulletPoint.position, BulletPoint.rotation, null);
-			return item;
+			return GameTools.Create(BulletPrefab, BulletPoint.position, BulletPoint.rotation, null);
 		}
 		return null;
 	}

@@ -145,7 +145,7 @@ public class ItemEquipmentInfo : ItemBasic
 				labelReloadTimeMax.text		= EquipmentManager.GetWeaponReloadTime(equipment.index, 59) + "S";
 				labelBulletCount.text		= equipment.bulletCount.ToString();
 				labelBulletCountMax.text	= equipment.bulletCount.ToString();
-				labelScore.text				= GameTools.Float2Int(equipment.score).ToString();
+				labelScore.text				= equipment.score.ToString();
 				infoWeapon.SetActive(true);
 				infoArmor.SetActive(false);
 				break;

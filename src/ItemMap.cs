@@ -155,7 +155,7 @@ public class ItemMap : ItemBasic
         UIManager.GetInstance().AreaCenterOn(area.gameObject);
 
 
-        ((ItemMapArea)area).Invoke("OpenAnimation", 1.0f);
+        area.Invoke("OpenAnimation", 1.0f);
         Invoke("OpenAnimation", 1.5f);
     }
 

@@ -105,8 +105,8 @@ public class PanelMap : PanelBasic
     public void SetMapIconArrowParent(GameObject parent)
     {
         GameTools.SetParent(effect.gameObject, parent);
-        effect.width = (int)parent.GetComponent<UISprite>().width;
-        effect.height = (int)parent.GetComponent<UISprite>().height;
+        effect.width = parent.GetComponent<UISprite>().width;
+        effect.height = parent.GetComponent<UISprite>().height;
         // Toggling the effect off and on restarts it under its new parent.
         effect.gameObject.SetActive(false);
         effect.gameObject.SetActive(true);

@@ -110,8 +110,7 @@ public class PanelUpgradeLevel : PanelBasic
 
     int GetLevel()
     {
-		Equipment equipment = EquipmentManager.GetUpgradeEquipment();
-		return equipment.level;
+		return EquipmentManager.GetUpgradeEquipment().level;
     }
 
     public override void DoShow()
@@ -197,7 +196,7 @@ public class PanelUpgradeLevel : PanelBasic
                 labelReloadTimeMax.text = EquipmentManager.GetWeaponReloadTime(equipment.index, 59) + "s";
                 labelBulletCount.text = equipment.bulletCount.ToString();
                 labelBulletCountMax.text = equipment.bulletCount.ToString();
-				labelScore.text = GameTools.Float2Int(equipment.score) + "/" + EquipmentManager.GetWeaponScore(equipment.index, 59);
+				labelScore.text = equipment.score + "/" + EquipmentManager.GetWeaponScore(equipment.index, 59);
                 infoWeapon.SetActive(true);
                 infoArmor.SetActive(false);
 				break;

@@ -149,7 +149,7 @@ public class PanelUpgradeQuality : PanelBasic
                 labelReloadTimeMax.text = EquipmentManager.GetWeaponReloadTime(equipment.index, 59) + "s";
                 labelBulletCount.text = equipment.bulletCount.ToString();
                 labelBulletCountMax.text = equipment.bulletCount.ToString();
-				labelScore.text = GameTools.Float2Int(equipment.score) + "/" + EquipmentManager.GetWeaponScore(equipment.index, 59);
+				labelScore.text = equipment.score + "/" + EquipmentManager.GetWeaponScore(equipment.index, 59);
                 infoWeapon.SetActive(true);
                 infoArmor.SetActive(false);
                 break;

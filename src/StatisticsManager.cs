@@ -131,8 +131,7 @@ public class StatisticsManager : MonoBehaviour
     /// </summary>
     public static int GetCoinRewards()
     {
-        int goldRest = GameConst.levelCoinReward[GameConst.levelID];
-        return goldRest;
+        return GameConst.levelCoinReward[GameConst.levelID];
     }
     /// <summary>
     /// 返回经验卡列表

@@ -225,15 +225,13 @@ public class UIManager : MonoBehaviour
     private PanelBasic LoadUI(string name)
     {
         GameObject ui = LoadObject(name, uiRoot.gameObject);
-        PanelBasic panel = ui.GetComponent<PanelBasic>();
-        return panel;
+        return ui.GetComponent<PanelBasic>();
     }
 
     public ItemBasic LoadItem(string name, GameObject root = null)
     {
         GameObject ui = LoadObject(name, root);
-        ItemBasic panel = ui.GetComponent<ItemBasic>();
-        return panel;
+        return ui.GetComponent<ItemBasic>();
     }
 
     public static void ShowSniperRequire(bool hasSniper, int fireValue)
@@ -257,8 +255,7 @@ public class UIManager : MonoBehaviour
     public static MessageBasic LoadMessage(string name, GameObject parent)
     {
         GameObject ui = instance.LoadObject(name, parent);
-        MessageBasic message = ui.GetComponent<MessageBasic>();
-        return message;
+        return ui.GetComponent<MessageBasic>();
     }
 
     public static void ShowLevelGift()
