@@ -6,7 +6,7 @@ public static class DebugManager
 {
     public static int GetGuideIndex()
     {
-        return 1;
+        return GuideManager.TALK_START;
     }
 
     public static float GetSoundValue(bool isOn)

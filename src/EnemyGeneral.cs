@@ -273,7 +273,7 @@ public class EnemyGeneral : Enemy
 			if (isSniperEnemy) {
 				gun.HideInfrared();
 
-                if (GuideManager.GetStep() == 37) {
+                if (GuideManager.GetStep() == GuideManager.CHANGE_WEAPON) {
                     GuideManager.Guide();
                 }
 			}

@@ -84,7 +84,7 @@ public class EnemyManager : MonoBehaviour
         // Handlers of an earlier level's objects are dropped.
         onCreateEnemy = null;
         isEndless = GameConst.levelID == 0;
-        isGuide = SystemManager.GetPlayerData().guideStep == 1;
+        isGuide = SystemManager.GetPlayerData().guideStep == GuideManager.TALK_START;
         spawners = GetComponentsInChildren<Spawner>();
 
         GameConst.waveIndex = 0;

@@ -174,7 +174,7 @@ public class GunNew : MonoBehaviour
 			if (m_bulletCount <= 0)
 			{
 				// While guideStep is below 35 the magazine refills at once instead of reloading.
-				if (SystemManager.GetPlayerData().guideStep < 35)
+				if (SystemManager.GetPlayerData().guideStep < GuideManager.SNIPER_LEVEL_START)
 				{
 					m_bulletCount = BulltCount;
 				}

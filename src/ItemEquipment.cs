@@ -85,7 +85,7 @@ public class ItemEquipment : ItemBasic
 		if(labelName != null)
 			labelName.text = equipment.showName;
 		if(labelScore != null)
-			labelScore.text	= GameTools.Float2Int(equipment.type == 3 ? equipment.addHp : equipment.score).ToString();
+			labelScore.text	= GameTools.Float2Int(equipment.type == (int)EquipmentType.Armor ? equipment.addHp : equipment.score).ToString();
 		if(labelCount != null)
 			labelCount.text	= equipment.count.ToString();
 		if(spriteQuality != null)

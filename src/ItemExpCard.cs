@@ -66,7 +66,7 @@ public class ItemExpCard : ItemBasic
 		Show();
 
         // A tap completes guide step 26 when the guide is at that step.
-        if (GuideManager.GetStep() == 26)
+        if (GuideManager.GetStep() == GuideManager.SELECT_EXPCARD)
         {
             GuideManager.StepDone();
         }

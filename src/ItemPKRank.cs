@@ -48,7 +48,7 @@ public class ItemPKRank : ItemBasic
         if (spriteIcon != null)
         {
             // Ranks below 4 use "Rank" plus the number, e.g. "Rank1"; 4 and above hide the icon.
-            if (rank.rank < 4)
+            if (rank.rank < NO_ICON_INDEX)
             {
                 spriteIcon.spriteName = "Rank" + rank.rank;
             }

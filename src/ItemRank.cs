@@ -45,7 +45,7 @@ public class ItemRank : ItemBasic
         if(spriteIcon != null)
         {
             // Ranks below 4 use "Rank" plus the number; 4 and above hide the icon.
-            if (rank.rank < 4)
+            if (rank.rank < NO_ICON_INDEX)
             {
                 spriteIcon.spriteName = "Rank" + rank.rank;
             }

@@ -31,32 +31,32 @@ public class ItemRankReward : ItemBasic
         // the texture unchanged.
         switch(ID)
         {
-            case 18:
+            case PropManager.REWARD_ID_GRENADE:
                 equipment = new Equipment();
-                equipment.type = 4;
-                equipment.index = 2;
+                equipment.type = (int)EquipmentType.Prop;
+                equipment.index = (int)PropIndex.Grenade;
                 textureIcon.mainTexture = ShowModelManager.GetTexture(equipment);
                 break;
 
-            case 19:
+            case PropManager.REWARD_ID_BLOOD:
                 equipment = new Equipment();
-                equipment.type = 4;
-                equipment.index = 0;
+                equipment.type = (int)EquipmentType.Prop;
+                equipment.index = (int)PropIndex.Blood;
                 textureIcon.mainTexture = ShowModelManager.GetTexture(equipment);
                 break;
 
-            case 20:
+            case PropManager.REWARD_ID_SUPPORT:
                 equipment = new Equipment();
-                equipment.type = 4;
-                equipment.index = 1;
+                equipment.type = (int)EquipmentType.Prop;
+                equipment.index = (int)PropIndex.Support;
                 textureIcon.mainTexture = ShowModelManager.GetTexture(equipment);
                 break;
 
-            case 24:
+            case PropManager.REWARD_ID_COIN:
                 currency = new Currency();
                 textureIcon.mainTexture = ShowModelManager.GetTexture(currency);
                 break;
-            case 25:
+            case PropManager.REWARD_ID_GEM:
                 currency = new Currency();
                 currency.isGem = true;
                 textureIcon.mainTexture = ShowModelManager.GetTexture(currency);

@@ -49,11 +49,11 @@ public class ItemShop : ItemBasic {
 
     void UpdateItem()
     {
-        // Types 0, 1 and 2 are replaced by the instance from GetNewWeapon, and the equipped check
+        // Weapons are replaced by the instance from GetNewWeapon, and the equipped check
         // in Show then compares that instance with the current slots.
-        if(equipment.type == 1 ||
-            equipment.type == 0 ||
-            equipment.type == 2)
+        if(equipment.type == (int)EquipmentType.HeavyWeapon ||
+            equipment.type == (int)EquipmentType.LightWeapon ||
+            equipment.type == (int)EquipmentType.Sniper)
         {
             equipment = EquipmentManager.GetNewWeapon(equipment);
         }
@@ -72,8 +72,8 @@ public class ItemShop : ItemBasic {
         // Named by index with two-digit padding, e.g. 5 becomes "05".
         gameObject.name = equipment.index < 10 ? "0" + equipment.index : equipment.index.ToString();
 
-        // Only type 4 shows a count.
-        if(equipment.type == 4)
+        // Only a prop shows a count.
+        if(equipment.type == (int)EquipmentType.Prop)
         {
             labelCount.gameObject.SetActive(true);
             labelCount.text = equipment.count.ToString();

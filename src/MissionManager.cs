@@ -76,7 +76,7 @@ public class MissionManager : MonoBehaviour {
     public static bool IsHaveMissionFinished()
     {
         // Reads the first 15 slots, so the list must hold at least 15 missions.
-        for (int i = 0; i < 15; i++)
+        for (int i = 0; i < (int)MissionType.Count; i++)
         {
             if (GetMission((MissionType)i).isFinish)
                 return true;

@@ -74,7 +74,7 @@ public class PanelExpCards : PanelBasic
         UIManager.GetInstance().BackPanel();
 
         // Closing this panel completes guide step 27, and only that step.
-        if (GuideManager.GetStep() == 27)
+        if (GuideManager.GetStep() == GuideManager.BUTTON_ACCEPT)
         {
             GuideManager.StepDone();
         }

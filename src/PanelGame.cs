@@ -576,9 +576,9 @@ public class PanelGame : MonoBehaviour
             PlayerManager.GetInstance().Shoot();
 
             // Shooting completes guide steps 8, 39 or 41.
-            if (GuideManager.GetStep() == 8 ||
-                GuideManager.GetStep() == 39 ||
-                GuideManager.GetStep() == 41)
+            if (GuideManager.GetStep() == GuideManager.SHOOT ||
+                GuideManager.GetStep() == GuideManager.HIT_ENEMY ||
+                GuideManager.GetStep() == GuideManager.SNIPER_SHOOT)
             {
                 GuideManager.StepDone();
             }
@@ -600,7 +600,7 @@ public class PanelGame : MonoBehaviour
             PlayerManager.GetInstance().SwitchWeapon();
             UpdateWeapon();
 
-            if (GuideManager.GetStep() == 37)
+            if (GuideManager.GetStep() == GuideManager.CHANGE_WEAPON)
             {
                 GuideManager.StepDone();
             }
@@ -610,11 +610,11 @@ public class PanelGame : MonoBehaviour
     private void OnButtonSquat()
     {
         // Crouching is blocked during guide step 8, so that step can only be finished by shooting.
-        if (GameUIManager.GetInstance().IsCanTouch() && !GameConst.isReloading && !PlayerManager.IsCameraMoving() && GuideManager.GetStep() != 8)
+        if (GameUIManager.GetInstance().IsCanTouch() && !GameConst.isReloading && !PlayerManager.IsCameraMoving() && GuideManager.GetStep() != GuideManager.SHOOT)
         {
             PlayerManager.GetInstance().Squat(false);
 
-            if (GuideManager.GetStep() == 7)
+            if (GuideManager.GetStep() == GuideManager.SQUAT)
             {
                 GuideManager.StepDone();
             }
@@ -635,7 +635,7 @@ public class PanelGame : MonoBehaviour
         {
             PlayerManager.GetInstance().Move(false);
 
-            if (GuideManager.GetStep() == 15)
+            if (GuideManager.GetStep() == GuideManager.ARROW)
             {
                 GuideManager.StepDone();
             }
@@ -646,12 +646,12 @@ public class PanelGame : MonoBehaviour
     {
         // Blood can't be used at full HP but on guide step 14; the blood effect plays at once,
         // without waiting for the prop callback.
-        if (GameUIManager.GetInstance().IsCanTouch() && (!PlayerManager.IsHPFull() || GuideManager.GetStep() == 14))
+        if (GameUIManager.GetInstance().IsCanTouch() && (!PlayerManager.IsHPFull() || GuideManager.GetStep() == GuideManager.BLOOD))
         {
             PropManager.UsePropIngame(PropIndex.Blood, PropUsed);
             PlayerManager.CreateBloodEffect();
 
-            if (GuideManager.GetStep() == 14)
+            if (GuideManager.GetStep() == GuideManager.BLOOD)
             {
                 GuideManager.StepDone();
             }
@@ -664,7 +664,7 @@ public class PanelGame : MonoBehaviour
         {
             PropManager.UsePropIngame(PropIndex.Grenade, PropUsed);
 
-            if (GuideManager.GetStep() == 11)
+            if (GuideManager.GetStep() == GuideManager.GRENADE)
             {
                 GuideManager.StepDone();
             }
@@ -677,7 +677,7 @@ public class PanelGame : MonoBehaviour
         {
             PropManager.UsePropIngame(PropIndex.Support, PropUsed);
 
-            if (GuideManager.GetStep() == 17)
+            if (GuideManager.GetStep() == GuideManager.SUPPORT)
             {
                 GuideManager.StepDone();
             }
@@ -691,13 +691,13 @@ public class PanelGame : MonoBehaviour
     {
         switch (prop.index)
         {
-            case 0:
+            case (int)PropIndex.Blood:
                 delayBlood.StartTime(prop.CDTime);
                 break;
-            case 1:
+            case (int)PropIndex.Support:
                 delaySupport.StartTime(prop.CDTime);
                 break;
-            case 2:
+            case (int)PropIndex.Grenade:
                 delayGrenade.StartTime(prop.CDTime);
                 break;
         }

@@ -102,7 +102,7 @@ public class PanelMain : PanelBasic
         UIManager.GoModeGeneral();
         // Steps 2 and 32 of the guide expect this button; a tap at any other step just opens the
         // mode.
-        if (GuideManager.GetStep() == 2 || GuideManager.GetStep() == 32)
+        if (GuideManager.GetStep() == GuideManager.MODE_GENERAL0 || GuideManager.GetStep() == GuideManager.MODE_GENERAL1)
         {
             GuideManager.StepDone();
         }
@@ -147,7 +147,7 @@ public class PanelMain : PanelBasic
     {
         UIManager.GetInstance().ShowUpgradePanel();
         // Only guide step 23 moves on when the upgrade panel is opened.
-        if (GuideManager.GetStep() == 23)
+        if (GuideManager.GetStep() == GuideManager.MENU_UPGRADE_LEVEL)
         {
             GuideManager.StepDone();
         }

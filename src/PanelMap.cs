@@ -54,9 +54,7 @@ public class PanelMap : PanelBasic
             for (int j = 0; j < MAP_COUNT; j++)
             {
                 ItemMap itemMap = GameTools.GetComponent<ItemMap>(o, "Item_Map" + j);
-                // The index uses the literal 5 rather than MAP_COUNT, so changing MAP_COUNT alone
-                // misaligns pages and map data; page 2, slot 3 reads maps[13].
-                map = SystemManager.GetPlayerData().maps[j + i * 5];
+                map = SystemManager.GetPlayerData().maps[j + i * MAP_COUNT];
                 itemMap.Init(map, script, OnSelectIcon, OnUnlockMap);
 
                 // Remembers the item for the last saved map so it can be selected once the panel
@@ -129,7 +127,7 @@ public class PanelMap : PanelBasic
         Invoke("ShowPanelReady", 0.1f);
         // Guide steps 3 and 33 are the tutorial's map-selection steps and advance only through
         // this path.
-        if (GuideManager.GetStep() == 3 || GuideManager.GetStep() == 33)
+        if (GuideManager.GetStep() == GuideManager.MAP_ICON0 || GuideManager.GetStep() == GuideManager.MAP_ICON1)
         {
             GuideManager.StepDone();
         }

@@ -238,11 +238,11 @@ public class PanelReady : PanelBasic
         UIManager.ShowBox(false);
         // Guide steps 4 and 34 end at this button; step 34 also re-enables the back-button
         // binding.
-        if (GuideManager.GetStep() == 4)
+        if (GuideManager.GetStep() == GuideManager.BUTTON_PLAY0)
         {
             GuideManager.StepDone();
         }
-        else if (GuideManager.GetStep() == 34)
+        else if (GuideManager.GetStep() == GuideManager.BUTTON_PLAY1)
         {
             GuideManager.StepDone();
             UIManager.EnableButtonBackBinding();

@@ -207,7 +207,7 @@ public class PanelShop : PanelBasic {
 		for (int i = 0; i < weaponsD.Count; i++)
 		{
 			// The weapon at index 13 never gets a shop entry.
-			if(i == 13)
+			if(i == (int)WeaponType.Weapon13_M4Gold)
 				continue;
 			ItemShop item = (ItemShop)UIManager.GetInstance().LoadItem("Item_Shop", GetRoot(weaponsD[i]));
 			item.Init(weaponsD[i], OnSelect);

@@ -185,7 +185,7 @@ public class PanelTop : MonoBehaviour
             UIManager.GetInstance().OnButtonBack();
 
             // The guide advances only if it is waiting on step 31 when back is pressed.
-            if (GuideManager.GetStep() == 31)
+            if (GuideManager.GetStep() == GuideManager.BUTTON_BACK)
             {
                 GuideManager.StepDone();
             }

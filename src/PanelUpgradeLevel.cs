@@ -183,9 +183,9 @@ public class PanelUpgradeLevel : PanelBasic
 
 		switch(equipment.type)
 		{
-			case 0:
-			case 1:
-			case 2:
+			case (int)EquipmentType.LightWeapon:
+			case (int)EquipmentType.HeavyWeapon:
+			case (int)EquipmentType.Sniper:
                 labelDamage.text = equipment.damage.ToString();
                 // Max readouts always use level 59. Bullet count shows the current value in both
                 // columns.
@@ -200,7 +200,7 @@ public class PanelUpgradeLevel : PanelBasic
                 infoWeapon.SetActive(true);
                 infoArmor.SetActive(false);
 				break;
-			case 3:
+			case (int)EquipmentType.Armor:
                 labelHP.text = equipment.addHp.ToString();
                 labelHPMax.text = EquipmentManager.GetArmorHP(equipment.index, 59).ToString();
                 infoArmor.SetActive(true);
@@ -225,7 +225,7 @@ public class PanelUpgradeLevel : PanelBasic
         {
             UIManager.GetInstance().ShowPanel("Panel_ExpCards");
 
-            if (GuideManager.GetStep() == 25)
+            if (GuideManager.GetStep() == GuideManager.BUTTON_UPGRADE_ITEM)
             {
                 GuideManager.StepDone();
             }
@@ -245,7 +245,7 @@ public class PanelUpgradeLevel : PanelBasic
         markValue = sliderExp.value;
         EquipmentManager.UpgradeLevel(OnUpgradeFinish);
 
-        if (GuideManager.GetStep() == 28)
+        if (GuideManager.GetStep() == GuideManager.BUTTON_UPGRADE_LEVEL)
         {
             GuideManager.StepDone();
         }

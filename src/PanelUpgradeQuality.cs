@@ -107,7 +107,7 @@ public class PanelUpgradeQuality : PanelBasic
     {
         Equipment equipment = EquipmentManager.GetUpgradeEquipment();
         ShowModelManager.ChangeTurnCamera(equipment);
-        buttonUpgrade.gameObject.SetActive(equipment.quality < 3);
+        buttonUpgrade.gameObject.SetActive(equipment.quality < (int)QualityType.PurpleQuality);
         spriteQuality.color = EquipmentManager.GetQualityColor((EquipmentQuality) equipment.quality);
         ShowText(equipment);
 
@@ -116,7 +116,7 @@ public class PanelUpgradeQuality : PanelBasic
         for (int i = 0; i < itemUpgrades.Count; i++)
         {
             itemUpgrades[i].Show(null, null);
-            itemUpgrades[i].gameObject.SetActive(equipment.quality < 3);
+            itemUpgrades[i].gameObject.SetActive(equipment.quality < (int)QualityType.PurpleQuality);
         }
         List<UpgradePart> list = EquipmentManager.GetParts(equipment);
         for (int i = 0; i < list.Count; i++)
@@ -138,9 +138,9 @@ public class PanelUpgradeQuality : PanelBasic
 
         switch(equipment.type)
         {
-            case 0:
-            case 1:
-            case 2:
+            case (int)EquipmentType.LightWeapon:
+            case (int)EquipmentType.HeavyWeapon:
+            case (int)EquipmentType.Sniper:
                 labelDamage.text = equipment.damage.ToString();
                 labelDamageMax.text = EquipmentManager.GetWeaponDamage(equipment.index, 59).ToString();
                 labelCriticalHit.text = GameTools.FloatLimit2(equipment.criticalHit) + "%";
@@ -153,7 +153,7 @@ public class PanelUpgradeQuality : PanelBasic
                 infoWeapon.SetActive(true);
                 infoArmor.SetActive(false);
                 break;
-            case 3:
+            case (int)EquipmentType.Armor:
                 labelHP.text = equipment.addHp.ToString();
                 labelHPMax.text = EquipmentManager.GetArmorHP(equipment.index, 59).ToString();
                 infoArmor.SetActive(true);

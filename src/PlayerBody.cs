@@ -81,7 +81,7 @@ public class PlayerBody : MonoBehaviour {
         hp -= value;
 
         // Below guide step 21 hp never drops under 50, so the player cannot die during the guide.
-        if (GuideManager.GetStep() < 21 && hp < 50) {
+        if (GuideManager.GetStep() < GuideManager.TALK_UI1 && hp < 50) {
             hp = 50;
         }
 

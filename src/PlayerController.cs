@@ -109,7 +109,7 @@ public class PlayerController : MonoBehaviour
                     {
                         destinationPoint = EnemyManager.GetInstance().playerPoints[i];
 
-                        if (SystemManager.GetPlayerData().guideStep == 1)
+                        if (SystemManager.GetPlayerData().guideStep == GuideManager.TALK_START)
                         {
                             PlayerManager.GetInstance().GuideHideArrow();
                         }
@@ -569,7 +569,7 @@ public class PlayerController : MonoBehaviour
                         controllerPositionTemp = controllerPositionNext;
 
                         // Aiming ends the guide's aim steps (6 and 38).
-                        if (GuideManager.GetStep() == 6 || GuideManager.GetStep() == 38)
+                        if (GuideManager.GetStep() == GuideManager.AIM || GuideManager.GetStep() == GuideManager.FIND_ENEMY)
                         {
                             GuideManager.StepDone();
                         }

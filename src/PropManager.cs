@@ -246,22 +246,22 @@ public class PropManager
     {
         switch (gift.type)
         {
-            case 0:
+            case (int)LevelGiftType.Coin:
                 SystemManager.AddCoin(gift.count);
                 break;
-            case 1:
+            case (int)LevelGiftType.MiddleExpCard:
                 EquipmentManager.AddExpCard(ExpCardType.Middle, gift.count);
                 break;
-            case 2:
+            case (int)LevelGiftType.OneGrenade:
                 AddProp(PropIndex.Grenade, gift.count);
                 break;
-            case 3:
+            case (int)LevelGiftType.OneBlood:
                 AddProp(PropIndex.Blood, gift.count);
                 break;
-            case 4:
+            case (int)LevelGiftType.OneSupport:
                 AddProp(PropIndex.Support, gift.count);
                 break;
-            case 5:
+            case (int)LevelGiftType.OneGem:
                 SystemManager.AddGem(gift.count);
                 break;
         }
@@ -314,22 +314,22 @@ public class PropManager
         string sprite = string.Empty;
         switch (gift.type)
         {
-            case 0:
+            case (int)GiftType.Coin:
                 sprite = "Item_Coin";
                 break;
-            case 1:
+            case (int)GiftType.Gem:
                 sprite = "Item_Gem";
                 break;
-            case 2:
+            case (int)GiftType.Grenade:
                 sprite = "Item_Grenade";
                 break;
-            case 3:
+            case (int)GiftType.Blood:
                 sprite = "Item_Blood";
                 break;
-            case 4:
+            case (int)GiftType.Support:
                 sprite = "Item_Support";
                 break;
-            case 7:
+            case (int)GiftType.SmallExpCard:
                 sprite = "Exp";
                 break;
         }

@@ -99,7 +99,7 @@ public class RayEmitter : MonoBehaviour
 			{
 				hitTarget.root.GetComponent<Enemy>().ShowHP();
 				// isGuideHit lets this emitter advance the guide only once.
-				if (GuideManager.GetStep() == 39 && hitTarget.root.GetComponent<Enemy>().enemyType == 1 && !isGuideHit)
+				if (GuideManager.GetStep() == GuideManager.HIT_ENEMY && hitTarget.root.GetComponent<Enemy>().enemyType == (int)EnemyType.Sniper && !isGuideHit)
 				{
 					isGuideHit = true;
 					GuideManager.Guide();
@@ -163,9 +163,9 @@ public class RayEmitter : MonoBehaviour
 
 		if (!isEnemy)
 		{
-			// Status 10 only for AS_BulletHiter targets. Barrels, walls and every other hit report
-			// 11.
-			PlayerManager.UpdateStatus(isEnemyHit ? 10 : 11);
+			// A hit status only for AS_BulletHiter targets. Barrels, walls and every other hit report
+			// a miss.
+			PlayerManager.UpdateStatus(isEnemyHit ? PlayerController.STATUS_HIT : PlayerController.STATUS_MISS);
 		}
 	}
 

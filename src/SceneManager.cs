@@ -9,7 +9,7 @@ public class SceneManager : MonoBehaviour
 
     void Start()
     {
-        if (GuideManager.IsCurrentGuideStep(5) || GuideManager.IsCurrentGuideStep(35))
+        if (GuideManager.IsCurrentGuideStep(GuideManager.START_FIGHT) || GuideManager.IsCurrentGuideStep(GuideManager.SNIPER_LEVEL_START))
         {
             GuideManager.Guide();
         }
@@ -24,7 +24,7 @@ public class SceneManager : MonoBehaviour
     private void LoadResources()
     {
         string path;
-        if (SystemManager.GetPlayerData().guideStep == 1)
+        if (SystemManager.GetPlayerData().guideStep == GuideManager.TALK_START)
         {
             path = "Scenes/Guide";
         }

@@ -209,17 +209,17 @@ public class ShowModelManager : MonoBehaviour
     {
         switch (equipment.type)
         {
-            // Main, deputy and grenade equipment all share the weapon texture array, indexed by
+            // Light, heavy and sniper weapons all share the weapon texture array, indexed by
             // equipment.index.
-            case 0://MAIN
-            case 1://DEPUTY
-            case 2://GRENADE
+            case (int)EquipmentType.LightWeapon:
+            case (int)EquipmentType.HeavyWeapon:
+            case (int)EquipmentType.Sniper:
                 return instance.texturesWeapon[equipment.index];
-            case 3://ARMOR
+            case (int)EquipmentType.Armor:
                 return instance.texturesArmor[equipment.index];
-            case 4://PROP
+            case (int)EquipmentType.Prop:
                 return instance.texturesProp[equipment.index];
-            case 5://SALE
+            case (int)EquipmentType.Sale:
                 // Sale indices 0 to 2 are the random goods and use saleType as the slot; any other
                 // index is treated as a sale weapon index and can yield null.
                 if (equipment.index == 0 || equipment.index == 1 || equipment.index == 2)
@@ -249,19 +249,19 @@ public class ShowModelManager : MonoBehaviour
     {
         switch (gift.type)
         {
-            case 0:
+            case (int)GiftType.Coin:
                 return instance.texturesCurrency[1];
-            case 1:
+            case (int)GiftType.Gem:
                 return instance.texturesCurrency[0];
-            case 2:
+            case (int)GiftType.Grenade:
                 return instance.texturesProp[2];
-            case 3:
+            case (int)GiftType.Blood:
                 return instance.texturesProp[0];
-            case 4:
+            case (int)GiftType.Support:
                 return instance.texturesProp[1];
-            case 5:
+            case (int)GiftType.Weapon:
                 return instance.texturesWeapon[13];
-            case 6:
+            case (int)GiftType.Armor:
                 return instance.texturesArmor[2];
             default:
                 return null;
@@ -333,18 +333,18 @@ public class ShowModelManager : MonoBehaviour
         ShowModel model = null;
         switch (equipment.type)
         {
-            case 0://MAIN
-            case 1://DEPUTY
-            case 2://GRENADE
+            case (int)EquipmentType.LightWeapon:
+            case (int)EquipmentType.HeavyWeapon:
+            case (int)EquipmentType.Sniper:
                 model = instance.modelsWeapon[equipment.index];
                 break;
-            case 3://ARMOR
+            case (int)EquipmentType.Armor:
                 model = instance.modelsArmor[equipment.index];
                 break;
-            case 4://PROP
+            case (int)EquipmentType.Prop:
                 model = instance.modelsProp[equipment.index];
                 break;
-            case 5://SALE
+            case (int)EquipmentType.Sale:
                 // Sale indices 0 to 2 are the random goods, as in GetTexture; a sale weapon takes
                 // its weapon's slot in the sale order.
                 if (equipment.index == 0 || equipment.index == 1 || equipment.index == 2)
@@ -364,15 +364,15 @@ public class ShowModelManager : MonoBehaviour
     {
         switch (gift.type)
         {
-            case 2:
+            case (int)GiftType.Grenade:
                 return instance.modelsProp[2];
-            case 3:
+            case (int)GiftType.Blood:
                 return instance.modelsProp[0];
-            case 4:
+            case (int)GiftType.Support:
                 return instance.modelsProp[1];
-            case 5:
+            case (int)GiftType.Weapon:
                 return instance.modelsWeapon[13];
-            case 6:
+            case (int)GiftType.Armor:
                 return instance.modelsArmor[2];
             default:
                 return null;

@@ -110,7 +110,7 @@ public class SystemManager : MonoBehaviour {
         }
 
         // 物品初始化
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < (int)PropIndex.Length; i++)
         {
             Equipment prop = EquipmentManager.NewProp(i);
 
@@ -268,37 +268,37 @@ public class SystemManager : MonoBehaviour {
         {
             switch (gift.type)
             {
-                case 0: // 金币
+                case (int)GiftType.Coin: // 金币
                     {
                         AddCoin(gift.count);
                         AddHint(HintType.Coin, gift.count);
                         break;
                     }
-                case 1: // 宝石
+                case (int)GiftType.Gem: // 宝石
                     {
                         AddGem(gift.count);
                         AddHint(HintType.Gem, gift.count);
                         break;
                     }
-                case 2: // 手雷
+                case (int)GiftType.Grenade: // 手雷
                     {
                         PropManager.AddProp(PropIndex.Grenade, gift.count);
                         AddHint(HintType.Grenade, gift.count);
                         break;
                     }
-                case 3: // 治疗包
+                case (int)GiftType.Blood: // 治疗包
                     {
                         PropManager.AddProp(PropIndex.Blood, gift.count);
                         AddHint(HintType.Blood, gift.count);
                         break;
                     }
-                case 4: // 天启支援
+                case (int)GiftType.Support: // 天启支援
                     {
                         PropManager.AddProp(PropIndex.Support, gift.count);
                         AddHint(HintType.Support, gift.count);
                         break;
                     }
-                case 5: // 武器
+                case (int)GiftType.Weapon: // 武器
                     {
                         Equipment weapon = EquipmentManager.NewWeapon(13, 3, 59, 0, true);
                         EquipmentManager.UpdateEquipment(weapon);
@@ -306,7 +306,7 @@ public class SystemManager : MonoBehaviour {
                         SystemManager.GetPlayerData().isThisRoundGetWeaponGift = true;
                         break;
                     }
-                case 6: // 护甲
+                case (int)GiftType.Armor: // 护甲
                     {
                         Equipment armor = EquipmentManager.NewArmor(2, 3, 59, 0, true);
                         EquipmentManager.UpdateEquipment(armor);
@@ -314,7 +314,7 @@ public class SystemManager : MonoBehaviour {
                         SystemManager.GetPlayerData().isThisRoundGetArmorGift = true;
                         break;
                     }
-                case 7: // 经验卡
+                case (int)GiftType.SmallExpCard: // 经验卡
                     {
                         EquipmentManager.AddExpCard(ExpCardType.Small, gift.count);
                         AddHint(HintType.SmallExpCard, gift.count);
@@ -340,7 +340,7 @@ public class SystemManager : MonoBehaviour {
     public static void LoadScene(int id)
     {
         // 新手之路
-        if (SystemManager.GetPlayerData().guideStep == 1)
+        if (SystemManager.GetPlayerData().guideStep == GuideManager.TALK_START)
         {
             LoadScene("10", false);
         }
@@ -360,9 +360,9 @@ public class SystemManager : MonoBehaviour {
         {
             // The last map is stored 0-based: id 5 saves 4.
             instance.SaveLastMapID(id - 1);
-            // mapType 0 reads scene names from row 2 of mapData, and any other mapType reads row
+            // The general map type reads scene names from row 2 of mapData, and any other reads row
             // 3.
-            int dataRow = GameConst.mapType == 0 ? 2 : 3;
+            int dataRow = GameConst.mapType == MapType.General ? 2 : 3;
             LoadScene(GameConst.mapData[dataRow, id - 1]);
         }
     }

@@ -68,12 +68,12 @@ public class UIManager : MonoBehaviour
 
         // Step 1 starts the guide; the daily gift only shows on a new day once the guide has
         // reached step 43.
-        if (GuideManager.GetStep() == 1)
+        if (GuideManager.GetStep() == GuideManager.TALK_START)
         {
             GuideManager.Guide();
         }
         else
-            if (DataManager.GetInstance().gameData.timeLine.isNewDay && GuideManager.GetStep() == 43)
+            if (DataManager.GetInstance().gameData.timeLine.isNewDay && GuideManager.GetStep() == GuideManager.FINISH)
             {
                 ShowPopup("Popup_Gift");
             }
@@ -117,7 +117,7 @@ public class UIManager : MonoBehaviour
                 {
                     panelMain = panel as PanelMain;
                 }
-                if (GuideManager.GetStep() == 21)
+                if (GuideManager.GetStep() == GuideManager.TALK_UI1)
                 {
                     GuideManager.Guide();
                 }
