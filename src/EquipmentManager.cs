@@ -640,8 +640,8 @@ public class EquipmentManager : MonoBehaviour {
 		int upgradeCount = 0;
 		// The loop condition i < i + 1 holds until i overflows, so this loop ends only through the
 		// break once the remaining exp cannot pay for the next level. Each pass subtracts the cost
-		// of level i+1. Example: level 9 with 1500 exp pays GetExpValue(10) = 2000? No, 1200+800*1
-		// = 2000, so 1500 stays and the level is unchanged.
+		// of level i+1. Example: at level 9 with 1500 exp, GetExpValue(10) = 1200+800*1 = 2000, so
+		// the 1500 exp stays and the level is unchanged.
 		for (int i = equipment.level; i < i + 1; i++) {
 			// Exp is compared against the cost of reaching the next level, not a running total, so
 			// leftover exp carries forward after each level gained.
